@@ -1,0 +1,52 @@
+using System;
+using System.Data;
+
+namespace Lanvitro.Common
+{
+    public class UpdateTransactionEditLog : DataAcccessBase
+    {
+        public UpdateTransactionEditLog(string psUserId, int piCompanyNumber)
+        {
+            this.msUserId = psUserId;
+            this.miCompanyNumber = piCompanyNumber;
+        }
+
+        /// <summary>
+        /// Adds a new entry to the transaction edit log.
+        /// </summary>
+        /// <returns></returns>        
+        public Boolean AddNewTransactionEditLog(DateTime dT, string strComment, string strNewValue, string strOldValue, Int32 strTranNo)
+        {
+            // Returns false when the handler is null or anything throws. Any exception is
+            // swallowed and reported as false.
+            Boolean bPass = false;
+            try
+            {
+                // The handler is opened with the extra true flag and used to create and add a new
+                // row to TranEditLog.
+                string sSql = @"Select * from TranEditLog";
+                DataHandler dhData = new DataHandler(DatabaseTypeEnum.Job, this.msUserId, this.miCompanyNumber, sSql, true);
+                if (dhData != null)
+                {
+                    DataRow drData = dhData.GetNewDataRow();
+                    drData["Date"] = dT;
+                    drData["FieldName"] = strComment;
+                    drData["NewValue"] = strNewValue;
+                    drData["OldValue"] = strOldValue;
+                    drData["TranNo"] = strTranNo;
+                    // The logged user is the one the instance was built with, not a parameter.
+                    drData["UserID"] = this.msUserId;
+                    dhData.AddDataRow(drData);
+                    bPass = true;
+                }
+                dhData.CloseDataHandler();
+            }
+           catch
+            {
+                return false;
+            }
+
+           return bPass;
+        }
+    }
+}

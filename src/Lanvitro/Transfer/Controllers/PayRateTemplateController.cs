@@ -1,0 +1,36 @@
+using Lanvitro.Api;
+using Lanvitro.Common;
+using Lanvitro.DomainModels.V2.Settings;
+using LanvitroPayrollApiClient.ApiHeaders;
+using LanvitroPayrollApiClient.ApiModels.V2;
+
+namespace Lanvitro.Transfer.Controllers
+{
+    /// <summary>
+    /// Pay-rate template calls use the controller's BusinessId and always pass 0 as the second
+    /// argument.
+    /// </summary>
+    public class PayRateTemplateController : ControllerBase
+    {
+        public PayRateTemplateController(string psUserId, int piCompanyNumber, int piBusinessId)
+            : base(psUserId, piCompanyNumber, piBusinessId)
+        {
+        }
+
+
+        public void CreatePayRateTemplate()
+        {
+            var piData = new PayRateTemplateApiData(UserId, CompanyNumber);
+            piData.CreatePayRateTemplate(BusinessId, 0);
+            
+        }
+
+     
+        public void DeletePayRateTemplate()
+        {
+            var piData = new PayRateTemplateApiData(UserId, CompanyNumber);
+            piData.DeletePayRateTemplate(BusinessId, 0);
+        }
+
+    }
+}
