@@ -1,0 +1,49 @@
+using System;
+using System.Data;
+using System.IO;
+using Xunit;
+
+namespace Lanvitro.Tests
+{
+    public class DataLayerTests
+    {
+        public DataLayerTests()
+        {
+            Database.Use();
+        }
+
+        [Fact]
+        public void DataHandlerAddsARowToTheCompanysDatabaseAndReadsItBack()
+        {
+            Database.Execute("DELETE FROM [UserLog] WHERE [Comments] = 'data layer test'");
+            DataHandler oDh = new DataHandler(DatabaseTypeEnum.Payroll, Database.UserId, Database.CompanyNumber, "SELECT * FROM [UserLog] WHERE [Counter] = 0");
+            DataRow oRow = oDh.GetNewDataRow();
+            oRow["Action_"] = 7;
+            oRow["Comments"] = "data layer test";
+            oRow["Date"] = new DateTime(2026, 1, 2);
+            oDh.AddDataRow(oRow);
+            oDh.CloseDataHandler();
+
+            DataHandler oRead = new DataHandler(DatabaseTypeEnum.Payroll, Database.UserId, Database.CompanyNumber, "SELECT * FROM [UserLog] WHERE [Comments] = 'data layer test'");
+            Assert.Equal(1, oRead.DataRowCount);
+            Assert.Equal(7, DataMethods.GetInteger(oRead.FirstDataRow, "Action_"));
+            Assert.Equal(new DateTime(2026, 1, 2), DataMethods.GetDate(oRead.FirstDataRow, "Date"));
+            Assert.True(DataMethods.GetInteger(oRead.FirstDataRow, "Counter") > 0);
+            oRead.CloseDataHandler();
+        }
+
+        [Fact]
+        public void IniFileReadsAMissingKeyAsNullAndReadsBackWhatItWrites()
+        {
+            string sFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".ini");
+            Assert.Null(IniFileMethods.ReadIniFileString("Tester", "UserID", sFile));
+            Assert.True(IniFileMethods.WriteIniValue(sFile, "Tester", "UserID", "ADMIN"));
+            Assert.True(IniFileMethods.WriteIniValue(sFile, "Tester", "CompanyID", "12"));
+            Assert.True(IniFileMethods.WriteIniValue(sFile, "Tester", "UserID", "OTHER"));
+            Assert.Equal("OTHER", IniFileMethods.ReadIniFileString("Tester", "UserID", sFile));
+            Assert.Equal(12, IniFileMethods.ReadIniFileInteger("Tester", "CompanyID", sFile));
+            Assert.Null(IniFileMethods.ReadIniFileString("Other", "UserID", sFile));
+            File.Delete(sFile);
+        }
+    }
+}
