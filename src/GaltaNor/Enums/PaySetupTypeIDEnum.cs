@@ -12,6 +12,7 @@ namespace GaltaNor.Enums {
         , Leave = 7
         , Rate = 8
         , SuperType = 9
+        , Charge_Out = 10
 
     }
 }

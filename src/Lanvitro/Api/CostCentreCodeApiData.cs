@@ -1,4 +1,3 @@
-using Lanvitro.Manager;
 using Lanvitro.Transfer.Models;
 using LanvitroPayrollApiClient.DomainModels.V2.Business;
 using LanvitroPayrollApiClient.Enums;

@@ -6,10 +6,8 @@ using System.Text;
 using System.Net;
 using System.Data;
 
-using LanvitroPayrollApiClient.Constants;
 using LanvitroPayrollApiClient.Enums;
 using LanvitroPayrollApiClient.Exceptions;
-using LanvitroPayrollApiClient.ApiClients;
 
 using LanvitroPayrollApiClient.DomainModels.V2.Employee;
 using LanvitroPayrollApiClient.DomainModels.V2.Business;
@@ -17,13 +15,8 @@ using LanvitroPayrollApiClient.DomainModels.V2.Business;
 using BeltaRa.Enums;
 using BeltaRa.PayData;
 using Lanvitro.Api;
-using Lanvitro.DomainModels.V2.Setting;
 using Lanvitro.DomainModels.V2.Employee;
 using Lanvitro.DomainModels.V2.Business;
-using Lanvitro.Migration.PayrollApi.Client.ApiModel;
-using Lanvitro.Migration.Applications;
-using Lanvitro.Data;
-using Lanvitro.DesktopControls;
 
 
 

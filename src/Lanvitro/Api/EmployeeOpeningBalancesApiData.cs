@@ -5,10 +5,8 @@ using System.Collections.Generic;
 
 
 using LanvitroPayrollApiClient.Exceptions;
-using Lanvitro.DataAccessLayer;
 using LanvitroPayrollApiClient.DomainModels.V2;
 using LanvitroPayrollApiClient.DomainModels.V2.Business;
-using LanvitroPayrollApiClient.DomainModels.V2.TimeAndAttendance;
 using Lanvitro.Common;
 
 namespace Lanvitro.Api

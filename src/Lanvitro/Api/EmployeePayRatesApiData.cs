@@ -4,7 +4,6 @@ using System.Data;
 using System.Windows.Forms;
 using System.Net;
 using Lanvitro.Common;
-using Lanvitro.Common.Enums;
 using Lanvitro.Transfer.Models;
 using GaltaNor.Enums;
 using LanvitroPayrollApiClient.DomainModels.V2.Employee;

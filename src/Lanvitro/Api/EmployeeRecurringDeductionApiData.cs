@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Lanvitro.Common;
-using Lanvitro.Common.Enums;
 using Lanvitro.Transfer.Models;
 using LanvitroPayrollApiClient.DomainModels.V2.Employee;
 using LanvitroPayrollApiClient.Exceptions;

@@ -1,6 +1,4 @@
 using Lanvitro.Common;
-using LanvitroPayrollApiClient.Data;
-using LanvitroPayrollApiClient.Domain;
 using LanvitroPayrollApiClient.DomainModels.V2.Business;
 using LanvitroPayrollApiClient.DomainModels.V2.Employee;
 using LanvitroPayrollApiClient.Exceptions;

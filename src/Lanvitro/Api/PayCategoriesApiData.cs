@@ -5,9 +5,6 @@ using Lanvitro.Common;
 using Lanvitro.Local;
 using BeltaRa.PayData;
 using LanvitroPayrollApiClient.DomainModels.V2.Business;
-using LanvitroPayrollApiClient.DomainModels.V2.Migration;
-using LanvitroPayrollApiClient.DomainModels.V2.Pay;
-using LanvitroPayrollApiClient.DomainModels.V2.Responses;
 using LanvitroPayrollApiClient.Enums;
 using LanvitroPayrollApiClient.Exceptions;
 
@@ -44,7 +41,7 @@ namespace Lanvitro.Api
         {
             // Only categories whose isSystemPayCategory is true survive this pass; every other
             // category, including ones from earlier runs, is deleted.
-            MigrationLog.AddMigrationMessage(Enums.MessageSeverityEnum.Information, "Global Pay Category", "Started Deleting");
+            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, "Global Pay Category", "Started Deleting");
             IList<PayCategoryModel> liPayCategories = null;
             int iCountDeleted = 0;
             try
@@ -53,7 +50,7 @@ namespace Lanvitro.Api
             }
             catch (ApiClientHttpException ex)
             {
-                MigrationLog.AddMigrationMessage(Enums.MessageSeverityEnum.Error, "Pay Category ", "Get List", "Cannot get list of Pay Categories. " + ex.ResponseContent);
+                MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Pay Category ", "Get List", "Cannot get list of Pay Categories. " + ex.ResponseContent);
             }
 
             // If the list call failed or came back empty, nothing is deleted and the finish
@@ -75,28 +72,28 @@ namespace Lanvitro.Api
                     }
                     catch (ApiClientHttpException axApiClientHttpEx)
                     {
-                        MigrationLog.AddMigrationMessage(Enums.MessageSeverityEnum.Error, "Pay Category ", objPayCategory.externalId + " " + objPayCategory.name, "Not Deleted" + axApiClientHttpEx.ResponseContent);
+                        MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Pay Category ", objPayCategory.externalId + " " + objPayCategory.name, "Not Deleted" + axApiClientHttpEx.ResponseContent);
                     }
                     catch (Exception axApiClientEx)
                     {
-                        MigrationLog.AddMigrationMessage(Enums.MessageSeverityEnum.Error, "Pay Category ", objPayCategory.externalId + " " + objPayCategory.name, "Not Deleted" + axApiClientEx.Message);
+                        MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Pay Category ", objPayCategory.externalId + " " + objPayCategory.name, "Not Deleted" + axApiClientEx.Message);
                     }
                 }
             }
-            MigrationLog.AddMigrationMessage(Enums.MessageSeverityEnum.Information, "Global Pay Category", "Finish Deleting . Total deleted  = " + iCountDeleted.ToString());
+            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, "Global Pay Category", "Finish Deleting . Total deleted  = " + iCountDeleted.ToString());
 
         }
 
         public void MigrateGlobalPayCategories(int piBusinessId)
         {
-            MigrationLog.AddMigrationMessage(Enums.MessageSeverityEnum.Information, "Global Pay Rate Type to Pay Category", "Migration Started");
+            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, "Global Pay Rate Type to Pay Category", "Migration Started");
             // The counters are instance fields shared by both migrate methods, so each run resets
             // them and its totals cover that run only.
             miNotMigratedCount = 0;
             miMigratedCount = 0;
             RateTypeLocalData objLocalRateTypes = new RateTypeLocalData(msUserId, miCompanyNumber);
             RateType objRateType;
-            List<RateType> liRateType = objLocalRateTypes.RateTypeList;
+            List<RateType> liRateType = new List<RateType>(objLocalRateTypes.RateTypeList);
             foreach (RateType objRateType_loopVariable in liRateType)
             {
                 objRateType = objRateType_loopVariable;
@@ -123,14 +120,14 @@ namespace Lanvitro.Api
             // when the local list is empty. They are logged as added but are not counted in the
             // totals below.
             ExecutePayrollApiPayCategoryCreate(piBusinessId, GetGlobalPayCategoryLanvitroDefaultRate());
-            MigrationLog.AddMigrationMessage(Enums.MessageSeverityEnum.Information, "Global Added to Pay Category", "Lanvitro Default Rate (Safety Trap)");
+            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, "Global Added to Pay Category", "Lanvitro Default Rate (Safety Trap)");
 
             ExecutePayrollApiPayCategoryCreate(piBusinessId, GetGlobalPayCategoryBonusAndCommisions());
-            MigrationLog.AddMigrationMessage(Enums.MessageSeverityEnum.Information, "Global Added to Pay Category", "Bonus and Commission");
+            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, "Global Added to Pay Category", "Bonus and Commission");
 
 
             string msg = string.Format("Total Pay Categories = {0}. Successfully migrated = {1}. Failed to migrate = {2}", (miMigratedCount + miNotMigratedCount), miMigratedCount, miNotMigratedCount);
-            MigrationLog.AddMigrationMessage(Enums.MessageSeverityEnum.Information, "Global Pay Rate Type to Pay Category", "Migration Finished", msg);
+            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, "Global Pay Rate Type to Pay Category", "Migration Finished", msg);
 
         }
 
@@ -149,12 +146,12 @@ namespace Lanvitro.Api
                 }
                 catch (ApiClientHttpException ex)
                 {
-                    MigrationLog.AddMigrationMessage(Enums.MessageSeverityEnum.Error, "Pay Category ", strExternalIdAndName, "Not migrated. " + ex.ResponseContent);
+                    MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Pay Category ", strExternalIdAndName, "Not migrated. " + ex.ResponseContent);
 
                 }
                 catch (Exception ex)
                 {
-                    MigrationLog.AddMigrationMessage(Enums.MessageSeverityEnum.Error, "Pay Category ", strExternalIdAndName, "Not migrated. " + ex.Message);
+                    MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Pay Category ", strExternalIdAndName, "Not migrated. " + ex.Message);
 
                 }
             }
@@ -223,7 +220,7 @@ namespace Lanvitro.Api
             // by its Counter instead.
             if (string.IsNullOrEmpty(objRateType.RateCode))
             {
-                MigrationLog.AddMigrationMessage(Enums.MessageSeverityEnum.Error, "Global Pay Rate Type", objRateType.Counter.ToString(), "Not migrated.  No Rate Code in source Database");
+                MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Global Pay Rate Type", objRateType.Counter.ToString(), "Not migrated.  No Rate Code in source Database");
                 return null;
             }
             // MANUAL and SPECIAL are skipped without regard to case. Manual rates are created per
@@ -231,7 +228,7 @@ namespace Lanvitro.Api
             // (Special)" category is added after the loop.
             if (string.Compare(objRateType.RateCode.ToUpper(), "MANUAL") == 0 || string.Compare(objRateType.RateCode.ToUpper(), "SPECIAL") == 0)
             {
-                MigrationLog.AddMigrationMessage(Enums.MessageSeverityEnum.Information, "Global Pay Rate Type", objRateType.RateCode, "Not migrated. " + objRateType.RateCode.ToUpper() + " not needed in Global Pay Categories");
+                MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, "Global Pay Rate Type", objRateType.RateCode, "Not migrated. " + objRateType.RateCode.ToUpper() + " not needed in Global Pay Categories");
                 return null;
             }
             PayCategoryModel objKeyPay = new PayCategoryModel();
@@ -269,13 +266,13 @@ namespace Lanvitro.Api
                 else
                 {
                     objKeyPay = null;
-                    MigrationLog.AddMigrationMessage(Enums.MessageSeverityEnum.Error, "Global Pay Rate Type", objRateType.RateCode, "Pay category must have a name");
+                    MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Global Pay Rate Type", objRateType.RateCode, "Pay category must have a name");
                 }
             }
             catch (Exception e)
             {
                 objKeyPay = null;
-                MigrationLog.AddMigrationMessage(Enums.MessageSeverityEnum.Error, "Global Pay Rate Type", objRateType.RateCode, "Not migrated. " + objRateType.RateCode.ToUpper() + " " + e.Message);
+                MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Global Pay Rate Type", objRateType.RateCode, "Not migrated. " + objRateType.RateCode.ToUpper() + " " + e.Message);
             }
 
             return objKeyPay;
@@ -284,7 +281,7 @@ namespace Lanvitro.Api
 
         public void MigrateEmployeeManualPayCategories(int piBusinessId, int piEmployeeLanvitroId = 0)
         {
-            MigrationLog.AddMigrationMessage(Enums.MessageSeverityEnum.Information, "Employee Manual Pay Rate Type to Pay Category", "Migration Started");
+            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, "Employee Manual Pay Rate Type to Pay Category", "Migration Started");
             miNotMigratedCount = 0;
             miMigratedCount = 0;
             RateTypeLocalData objLocalRateTypes = new RateTypeLocalData(msUserId, miCompanyNumber);
@@ -316,13 +313,13 @@ namespace Lanvitro.Api
                         catch (ApiClientHttpException ex)
                         {
                             miNotMigratedCount++;
-                            MigrationLog.AddMigrationMessage(Enums.MessageSeverityEnum.Error, "Manual Pay Category ", objKeyPay.externalId + " " + objKeyPay.name, "Not migrated. " + ex.ResponseContent);
+                            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Manual Pay Category ", objKeyPay.externalId + " " + objKeyPay.name, "Not migrated. " + ex.ResponseContent);
 
                         }
                         catch (Exception ex)
                         {
                             miNotMigratedCount++;
-                            MigrationLog.AddMigrationMessage(Enums.MessageSeverityEnum.Error, "Pay Category ", objKeyPay.externalId + " " + objKeyPay.name, "Not migrated. " + ex.Message);
+                            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Pay Category ", objKeyPay.externalId + " " + objKeyPay.name, "Not migrated. " + ex.Message);
 
                         }
                         MigrationLog.ProgressInfo("Manual Pay Category", objKeyPay.name, "", (miMigratedCount + miNotMigratedCount).ToString());
@@ -339,7 +336,7 @@ namespace Lanvitro.Api
             // 0.
             dHandlerManual.CloseDataHandler();
             string msg = string.Format("Total Pay Categories = {0}. Successfully migrated = {1}. Failed to migrate = {2}", (miMigratedCount + miNotMigratedCount), miMigratedCount, miNotMigratedCount);
-            MigrationLog.AddMigrationMessage(Enums.MessageSeverityEnum.Information, "Employee Manual Pay Rate Type to Pay Category", "Migration Finished", msg);
+            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, "Employee Manual Pay Rate Type to Pay Category", "Migration Finished", msg);
         }
 
         /// <summary>
@@ -389,13 +386,13 @@ namespace Lanvitro.Api
                         // nameless row matches the external id it would have had.
                         rateCode = ExternalIdHelper.EncodeId(rateCode, iEmployeeLanvitroId.ToString(),
                             DataMethods.GetInteger(pdRow, "Counter").ToString(), "");
-                        MigrationLog.AddMigrationMessage(Enums.MessageSeverityEnum.Error, "Global Pay Rate Type", rateCode, "Pay category must have a name");
+                        MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Global Pay Rate Type", rateCode, "Pay category must have a name");
                     }
                 }
                 catch (Exception e)
                 {
                     objKeyPay = null;
-                    MigrationLog.AddMigrationMessage(Enums.MessageSeverityEnum.Error, "Global Pay Rate Type", rateCode, "Not migrated. " + rateCode + " " + e.Message);
+                    MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Global Pay Rate Type", rateCode, "Not migrated. " + rateCode + " " + e.Message);
                 }
 
                 return objKeyPay;

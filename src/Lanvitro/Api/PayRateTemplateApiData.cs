@@ -6,9 +6,7 @@ using System.Text;
 using System.Windows.Forms;
 using Lanvitro.Common;
 using LanvitroPayrollApiClient.DomainModels.V2.Business;
-using GaltaNor.Interface;
 using System.Data;
-using GaltaNor.DataModels;
 namespace Lanvitro.Api
 {
     /// <summary>

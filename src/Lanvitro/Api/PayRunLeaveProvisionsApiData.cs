@@ -1,17 +1,13 @@
-using LanvitroPayrollApiClient.DomainModels.V1;
 using LanvitroPayrollApiClient.DomainModels.V2.Employee;
 using LanvitroPayrollApiClient.DomainModels.V2.PayRun;
 using LanvitroPayrollApiClient.Exceptions;
 using GaltaNor.Enums;
-using GaltaNor.Helpers;
-using GaltaNor.Models.Api;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Net;
 using System.Windows.Forms;
-using static GaltaNor.Helpers.ApiHelpers;
 
 namespace Lanvitro.Api
 {

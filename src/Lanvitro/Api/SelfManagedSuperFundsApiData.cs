@@ -1,5 +1,4 @@
 using Lanvitro.DomainModels.V2.Business;
-using LanvitroApiClientHttpExceptionMessage;
 using LanvitroPayrollApiClient;
 using LanvitroPayrollApiClient.Exceptions;
 using System.Windows.Forms;

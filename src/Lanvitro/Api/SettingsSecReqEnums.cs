@@ -92,6 +92,12 @@ namespace BeltaRa.Enums
         Variation       =  5,
         Transfer        =  6,
         Journal         =  7,
+        // Pay run postings: wages are paid, liabilities, provisions and super are owed.
+        Wages           = Payment,
+        PAYMENT_CREDIT  = Payment,
+        PayrollLiability= Invoice,
+        LeaveProvision  = Invoice,
+        Super           = Invoice,
     }
     /// <summary>
     /// Values line up one to one with PaySetupSuperTypeEnum, 0 through 3.

@@ -1,6 +1,4 @@
 using BeltaRa;
-using BeltaRa.V2.Business;
-using LanvitroApiClientHttpExceptionMessage;
 using LanvitroPayrollApiClient;
 using LanvitroPayrollApiClient.DomainModels.V2.Business;
 using LanvitroPayrollApiClient.Exceptions;

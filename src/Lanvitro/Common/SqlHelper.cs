@@ -4,6 +4,14 @@ namespace Lanvitro.Common
 {
     public static class SqlHelper
     {
+        /// <summary>
+        /// GetSQLDates modes named by what they select.
+        /// </summary>
+        public static class DateFilterSelectEnum
+        {
+            public const int All = 0;
+        }
+
         public static string FmtDateSQL(string psDate, bool pbAxs)
         {
             string LsDateSQL = string.Empty;
@@ -126,5 +134,21 @@ namespace Lanvitro.Common
 
             return @"SELECT Code, Name FROM CostCentres ORDER BY Tier, Code";
         }
+    }
+
+    /// <summary>
+    /// GetSQLDates mode for a single day.
+    /// </summary>
+    public enum SQLTimeFrameEnum
+    {
+        On = 3
+    }
+
+    /// <summary>
+    /// GetSQLDates mode for everything from the beginning of a day on.
+    /// </summary>
+    public static class SqlHelperFormatEnum
+    {
+        public const int BeginningOfDay = 2;
     }
 }

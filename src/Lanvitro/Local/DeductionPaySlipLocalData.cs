@@ -1,5 +1,4 @@
 using Lanvitro.Common;
-using Lanvitro.DatabaseHandler;
 using BeltaRa.PayData;
 using System.Collections.Generic;
 using System.Data;

@@ -1,5 +1,4 @@
 using Lanvitro.Common;
-using Lanvitro.DatabaseHandler;
 using BeltaRa.PayData;
 using Lanvitro.Transfer.Models;
 using BeltaRa.Enums;

@@ -1,5 +1,4 @@
 using Lanvitro.Common;
-using Lanvitro.DatabaseHandler;
 using BeltaRa.JobData;
 using Lanvitro.Transfer.Models;
 using LanvitroPayrollApiClient.Enums;

@@ -1,11 +1,6 @@
 using System.Collections.Generic;
 using BeltaRa.Enums;
-using BeltaRa.Data;
 using System.Windows.Forms;
-using BeltaRa.Generic;
-using BeltaRa.Lookups;
-using BeltaRa.DataModel;
-using BeltaRa.Assets;
 using BeltaRa.Payroll;
 using System.Data.SqlClient;
 using System.Data;

@@ -1,12 +1,7 @@
 using System.Collections.Generic;
 using System.Text;
 using BeltaRa.Enums;
-using BeltaRa.Data;
 using System.Windows.Forms;
-using BeltaRa.Generic;
-using BeltaRa.Lookups;
-using BeltaRa.DataModel;
-using BeltaRa.Assets;
 using BeltaRa.Payroll;
 using System.Data.SqlClient;
 using System.Data;

@@ -1,12 +1,7 @@
 using System.Collections.Generic;
 using System.Text;
 using BeltaRa.Enums;
-using BeltaRa.Data;
 using System.Windows.Forms;
-using BeltaRa.Generic;
-using BeltaRa.Lookups;
-using BeltaRa.DataModel;
-using BeltaRa.Assets;
 using BeltaRa.Payroll;
 using System.Data.SqlClient;
 using System.Data;
@@ -14,8 +9,6 @@ using Lanvitro.Transfer.Models;
 using System.Net.Http;
 using LanvitroPayrollApiClient.Enums;
 using BeltaRa.PayData;
-using BeltaRa.Helper;
-using BeltaRa.UserData;
 
 namespace Lanvitro.Local
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using BeltaRa.Enums;
-using BeltaRa.Data;
 using Lanvitro.Api;
 using Lanvitro.Transfer.Models;
 namespace Lanvitro.Local

@@ -5,7 +5,6 @@ using System.Data;
 using System.Text;
 using LanvitroPayrollApiClient;
 using Lanvitro.Api;
-using BeltaRa.V2.Company;
 using Lanvitro.Common;
 
 namespace Lanvitro.Local

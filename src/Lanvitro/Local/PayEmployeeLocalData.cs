@@ -1,7 +1,5 @@
 using Lanvitro.Common;
-using Lanvitro.Membership;
 using BeltaRa.PayData;
-using Lanvitro.Web;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -2,7 +2,6 @@ using Lanvitro.DomainModels.V2.Employee;
 using System;
 using System.Net;
 using LanvitroPayrollApiClient.DomainModels.V2.Employee;
-using LanvitroPayrollApiClient.DomainModels.V2.Payroll;
 using LanvitroPayrollApiClient.Exceptions;
 using Lanvitro.Transfer.Controllers;
 using Lanvitro.Common;
@@ -38,7 +37,7 @@ namespace Lanvitro.Local
         /// Sends one adjustment. HTTP errors of 400 or above are logged with the response body and
         /// swallowed so processing continues, and other exception types propagate to the caller.
         /// </summary>
-        private void ProcessPayRunInclusionTaxAdjusmtent(Models.PayData.PayEmployee Emp, string msUserID, EmployeeRecurringTaxAdjustmentModel model)
+        private void ProcessPayRunInclusionTaxAdjusmtent(BeltaRa.PayData.PayEmployee Emp, string msUserID, EmployeeRecurringTaxAdjustmentModel model)
         {
             try
             {
@@ -60,7 +59,7 @@ namespace Lanvitro.Local
         /// Finds the online employee by using the local Counter as the external ID, then posts a
         /// fixed adjustment, a percentage adjustment, or both.
         /// </summary>
-        private void ProcessAllPayRunInclusionTaxAdjustment(Models.PayData.PayEmployee Emp, string msUserID)
+        private void ProcessAllPayRunInclusionTaxAdjustment(BeltaRa.PayData.PayEmployee Emp, string msUserID)
         {
 
             var controller = new Transfer.Controllers.EmployeeDetailsController(msUserID, iCompanyID, iBusinessID);
@@ -193,7 +192,7 @@ namespace Lanvitro.Local
                     var i = 0;
                     // Each employee has its own try block, so one failure is logged and the loop
                     // moves on to the next employee.
-                    foreach (Models.PayData.PayEmployee pe in emp)
+                    foreach (BeltaRa.PayData.PayEmployee pe in emp)
                     {
                         try
                         {

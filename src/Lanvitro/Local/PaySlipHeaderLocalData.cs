@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data;
 using LanvitroPayrollApiClient;
 using Lanvitro.Api;
-using BeltaRa.V2.Company;
 using Lanvitro.Common;
 
 namespace Lanvitro.Local

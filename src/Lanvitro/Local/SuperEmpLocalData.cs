@@ -4,7 +4,6 @@ using Lanvitro.Transfer.Models;
 using Lanvitro.Common;
 
 using BeltaRa.PayData;
-using DataMethods = BeltaRa.PayData.DataMethods;
 using LanvitroPayrollApiClient.Enums;
 
 
@@ -126,7 +125,7 @@ namespace Lanvitro.Local
 
                     objDedFlatValue = new DeductionTypeModel
                     {
-                        IsTaxable = objFund.SuperMethod == 1 ? false : (objFund.SuperMethod == 2 ? true : (bool?)null),
+                        IsTaxable = (objFund.SuperMethod == 1 ? false : (objFund.SuperMethod == 2 ? true : (bool?)null)).GetValueOrDefault(),
                         Name = objFund.SuperName,
                         GroupCertType = DeductionCategoryPaymentSummaryClassificationEnum.E.ToString(),
                         Code = lsFundCode,

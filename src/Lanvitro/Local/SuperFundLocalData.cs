@@ -5,7 +5,6 @@ using Lanvitro.Api;
 using Lanvitro.DomainModels.V2.Business;
 using BeltaRa.PayData;
 using Lanvitro.Transfer.Controllers;
-using DataMethods = BeltaRa.PayData.DataMethods;
 using LanvitroPayrollApiClient.DomainModels.V2.Employee;
 using LanvitroPayrollApiClient.Exceptions;
 
@@ -145,7 +144,7 @@ namespace Lanvitro.Local
 
             try
             {
-                var objEmpSuperFundController = new NonSelfManagedSuperFundsController(msUserID, iCompanyID, iBusinessID, iEmployeeID);
+                var objEmpSuperFundController = new EmployeeSuperFundsController(msUserID, iCompanyID, iBusinessID, iEmployeeID);
 
                 var objEmpFund = new SaveSuperFundModel();
                 objEmpFund.AllocateBalance = false;
@@ -173,7 +172,7 @@ namespace Lanvitro.Local
 
                 if (loValidateErrors2.Count == 0)
                 {
-                    objEmpSuperFundController.PostNonSelfManagedSuperFundsData(objEmpFund);
+                    objEmpSuperFundController.PostEmployeeSuperFundsData(objEmpFund);
                     // The counter below increments only when validation passes and the post does
                     // not throw.
                     boolFlag = true;

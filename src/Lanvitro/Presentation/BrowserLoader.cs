@@ -1,6 +1,5 @@
 using System;
 
-using MigDashboard;
 
 namespace Lanvitro.Presentation
 {

@@ -4,12 +4,8 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using System.IO;
-using C1.Win.C1TrueDBGrid;
 
-using Lanvitro.Framework;
 using Lanvitro.Local;
-using Lanvitro.ManagedDataAccess.Client;
-using Lanvitro.ManagedDataAccess.Types;
 using Lanvitro.Transfer;
 using Lanvitro.Transfer.Controllers;
 

@@ -2,7 +2,6 @@ using System;
 using Lanvitro.Transfer.Models;
 using Lanvitro.Transfer.Controllers;
 using Lanvitro.Common;
-using Lanvitro.DomainModels.V2.KeyPay;
 using Lanvitro.Api;
 using System.Net;
 using Lanvitro.Transfer;

@@ -3,7 +3,6 @@ using Lanvitro.Local;
 using System.Collections.Generic;
 using Lanvitro.Transfer.Models;
 using LanvitroPayrollApiClient.DomainModels.V2.Employee;
-using LanvitroPayrollApiClient.Helpers;
 using BeltaRa.PayData;
 
 namespace Lanvitro.Transfer.Controllers

@@ -1,6 +1,6 @@
 using Lanvitro.Api;
 using System.Net;
-using static GaltaNor.Enums;
+using GaltaNor.Enums;
 
 namespace Lanvitro.Transfer.Controllers
 {

@@ -22,9 +22,9 @@ namespace Lanvitro.Transfer.Controllers
 
         public void PostEmployeeSuperFundsData(SaveSuperFundModel model)
         {
-            EmployeeSuperFundsApiData objSuperFund = new EmployeeSuperFundsApiData(msUserId, miCompanyNumber);
+            NonSelfManagedSuperFundsApiData objSuperFund = new NonSelfManagedSuperFundsApiData(msUserId, miCompanyNumber);
             // Uses the employee id from the constructor with the given model.
-            objSuperFund.MigrateEmployeeSuperFunds(miBusinessId, miEmployeeId, model);
+            objSuperFund.MigrateNonSelfManagedSuperFunds(miBusinessId, miEmployeeId, model);
         }
 
      

@@ -1,8 +1,5 @@
 using Lanvitro.Api;
 using Lanvitro.Common;
-using Lanvitro.DomainModels.V2.Settings;
-using LanvitroPayrollApiClient.ApiHeaders;
-using LanvitroPayrollApiClient.ApiModels.V2;
 
 namespace Lanvitro.Transfer.Controllers
 {

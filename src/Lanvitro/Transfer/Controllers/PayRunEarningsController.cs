@@ -8,8 +8,6 @@ using Lanvitro.Common;
 using Lanvitro.DomainModels.V2.Employee;
 using BeltaRa.JobData;
 using BeltaRa.Enums;
-using LanvitroPayrollApiClient.ApiModels.V2;
-using LanvitroPayrollApiClient.DomainModels.V2.Earning;
 using LanvitroPayrollApiClient.DomainModels.V2.PayRun;
 
 namespace Lanvitro.Transfer.Controllers

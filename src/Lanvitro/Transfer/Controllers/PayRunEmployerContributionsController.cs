@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Lanvitro.Common;
-using GaltaNor.Models;
-using C1.Win.C1TrueDBGrid;
 using BeltaRa;
 using BeltaRa;
 using BeltaRa.JobData;
+using BeltaRa.Enums;
 using BeltaRa.Common;
 using GaltaNor.Enums;
 using Lanvitro.Api;
@@ -341,7 +340,7 @@ namespace Lanvitro.Transfer.Controllers
                             SuperTrans.GLac = GLac;
                             SuperTrans.JobNo = JobNo;
                             SuperTrans.Reference = TransRefTypeEnum.Super + iCounter.ToString();
-                            SuperTrans.TType = (int)LanvitroTransTypesEnum.Super;
+                            SuperTrans.TType = (int)TransTypeEnum.Super;
                             SuperTrans.KeyPayPayRunID = pPayRunId;
                             if (SyncedEmployeeContributionTransactions == null)
                             {

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using Lanvitro.Api;
 using Lanvitro.Common;
 using Lanvitro.DomainModels.V2.Employee;
-using LanvitroPayrollApiClient.ApiModels.V2;
-using LanvitroPayrollApiClient.Constants;
 
 namespace Lanvitro.Transfer.Controllers
 {

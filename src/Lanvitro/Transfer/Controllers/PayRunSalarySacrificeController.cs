@@ -29,7 +29,7 @@ namespace Lanvitro.Transfer.Controllers
             DateTime? payRunPaidDate = null;
             try
             {
-                Common.DataHandler objData = new Common.DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, "Select * From PayRuns Where PayRunID = " + pPayRunId, true);
+                DataHandler objData = new DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, "Select * From PayRuns Where PayRunID = " + pPayRunId, true);
                 if (objData.IsValidDataSet())
                 {
                     System.Data.DataRow dr = objData.FirstDataRow;
@@ -274,7 +274,7 @@ namespace Lanvitro.Transfer.Controllers
             DateTime? payRunPaidDate = null;
             try
             {
-                Common.DataHandler objData = new Common.DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, "Select * From PayRuns Where PayRunID = " + pPayRunId, true);
+                DataHandler objData = new DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, "Select * From PayRuns Where PayRunID = " + pPayRunId, true);
                 if (objData.IsValidDataSet())
                 {
                     System.Data.DataRow dr = objData.FirstDataRow;

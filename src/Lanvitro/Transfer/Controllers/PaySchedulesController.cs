@@ -1,5 +1,4 @@
 using Lanvitro.Api;
-using Lanvitro.DomainModels.V2.KeyPay;
 
 namespace Lanvitro.Transfer.Controllers
 {

@@ -830,7 +830,7 @@ namespace Lanvitro.Transfer.Controllers
             objTrans.RetentionDueDate = null;
             objTrans.StageID = 0;
             objTrans.Tag = false;
-            objTrans.TType = (int)TransType.PAYMENT_CREDIT;
+            objTrans.TType = (int)BeltaRa.Enums.TransTypeEnum.PAYMENT_CREDIT;
             objTrans.VO = 0;
             objTrans.AuthorisedDate = null;
             objTrans.BunFilePath = null;
@@ -1165,7 +1165,7 @@ namespace Lanvitro.Transfer.Controllers
             objTrans.RetentionDueDate = null;
             objTrans.StageID = 0;
             objTrans.Tag = false;
-            objTrans.TType = (int)TransType.PAYMENT_CREDIT;
+            objTrans.TType = (int)BeltaRa.Enums.TransTypeEnum.PAYMENT_CREDIT;
             objTrans.VO = 0;
             objTrans.AuthorisedDate = null;
             objTrans.BunFilePath = null;

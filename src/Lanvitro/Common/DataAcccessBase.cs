@@ -1,0 +1,11 @@
+namespace Lanvitro.Common
+{
+    /// <summary>
+    /// The user and company whose databases the data access classes open.
+    /// </summary>
+    public abstract class DataAcccessBase
+    {
+        protected string msUserId;
+        protected int miCompanyNumber;
+    }
+}

@@ -1,0 +1,26 @@
+using System.Windows.Forms;
+
+namespace Lanvitro.Presentation
+{
+    /// <summary>
+    /// Shows a page, the HTML migration log, in a browser filling the window.
+    /// </summary>
+    public class frmBrowser : Form
+    {
+        private WebBrowser mWebBrowser;
+
+        public frmBrowser()
+        {
+            mWebBrowser = new WebBrowser();
+            mWebBrowser.Dock = DockStyle.Fill;
+            this.Controls.Add(mWebBrowser);
+            this.Text = "Migration Log";
+        }
+
+        public string URL
+        {
+            get { return mWebBrowser.Url == null ? null : mWebBrowser.Url.ToString(); }
+            set { mWebBrowser.Navigate(value); }
+        }
+    }
+}
