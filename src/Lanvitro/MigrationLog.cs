@@ -125,6 +125,7 @@ namespace Lanvitro {
             using (XmlWriter writer = XmlWriter.Create(sbXmlStringBuilder, oXmlWriterSettings)) {
                 serializer.Serialize(writer, pMigrationMessages, oXmlSerializerNamespaces);
             }
+            Directory.CreateDirectory(Path.GetDirectoryName(GetMigrationLogFilePath(MessageFormatEnum.Xml)));
             File.WriteAllText(GetMigrationLogFilePath(MessageFormatEnum.Xml), sbXmlStringBuilder.ToString());
         }
 

@@ -59,6 +59,12 @@ namespace LanvitroPayrollApiClient
             return oId == null || oId.Type == JTokenType.Null ? 0 : oId.Value<int>();
         }
 
+        private static string ExternalIdOf(JObject poRecord)
+        {
+            JToken oId = poRecord.GetValue("ExternalId", StringComparison.OrdinalIgnoreCase);
+            return oId == null || oId.Type == JTokenType.Null ? null : oId.ToString();
+        }
+
         private static JObject Find(string psScope, int piId)
         {
             JObject oRecord = Scope(psScope).FirstOrDefault(r => IdOf(r) == piId);
@@ -125,6 +131,11 @@ namespace LanvitroPayrollApiClient
             lock (Sync)
             {
                 JObject oRecord = Valid(poModel);
+                string sExternalId = ExternalIdOf(oRecord);
+                if (!string.IsNullOrEmpty(sExternalId) && Scope(psScope).Any(r => ExternalIdOf(r) == sExternalId))
+                {
+                    throw new ApiClientHttpException(HttpStatusCode.BadRequest, "{\"message\":\"A record with the external id " + sExternalId + " already exists.\"}");
+                }
                 JProperty oId = oRecord.Properties().FirstOrDefault(p => p.Name.Equals("Id", StringComparison.OrdinalIgnoreCase));
                 int iId = NextId++;
                 if (oId != null)

@@ -1,0 +1,137 @@
+using System.Linq;
+using Lanvitro.Transfer.Controllers;
+using LanvitroPayrollApiClient.DomainModels.V2.Business;
+using Xunit;
+
+namespace Lanvitro.Tests
+{
+    /// <summary>
+    /// The dashboard's business-level jobs, each through its controller as the button's handler
+    /// calls it.
+    /// </summary>
+    public class BusinessJobTests : JobTest
+    {
+        [Fact]
+        public void PayCategoriesComeFromTheRateTypesOnceAndANamelessOneIsRefused()
+        {
+            Clear("RateType");
+            Database.Execute("INSERT INTO [RateType] ([RateCode], [RateName], [IsHourly], [IsTaxable], [IsSuper], [Allowance]) VALUES " +
+                "('ORD', 'Ordinary Hours', 1, 1, 1, 0), ('TRAVEL', 'Travel Allowance', 0, 1, 0, 1), ('NONAME', '', 1, 1, 0, 0), ('Manual', 'Manual Rate', 1, 1, 0, 0)");
+            PayCategoriesController oController = new PayCategoriesController(UserId, CompanyNumber, BusinessId);
+
+            oController.PostGlobalPayCategories();
+            oController.PostGlobalPayCategories();
+
+            var lstCategories = Service.PayCategory.List(BusinessId);
+            Assert.Equal(new[] { "LanvitroRate", "LanvitroSpecial", "ORD", "TRAVEL" }, lstCategories.Select(c => c.externalId).OrderBy(c => c));
+            PayCategoryModel oTravel = lstCategories.Single(c => c.externalId == "TRAVEL");
+            Assert.Equal("Fixed", oTravel.RateUnit);
+            Assert.Equal("AmountsCountedAsIncomeTax", oTravel.paymentSummaryClassification);
+            Assert.Equal(9.5, lstCategories.Single(c => c.externalId == "ORD").defaultSuperRate);
+            AssertLogged("NONAME Pay category must have a name");
+            AssertLogged("Successfully migrated = 2. Failed to migrate = 2");
+
+            oController.DeleteGlobalPayCategories();
+            Assert.Empty(Service.PayCategory.List(BusinessId));
+            AssertLogged("Total deleted  = 4");
+        }
+
+        [Fact]
+        public void PaySchedulesAreMadeOncePerFrequency()
+        {
+            PaySchedulesController oController = new PaySchedulesController(UserId, CompanyNumber, BusinessId);
+
+            oController.PostPaySchedules();
+            oController.PostPaySchedules();
+
+            Assert.Equal(new[] { "Fortnightly", "Monthly", "Weekly" }, Service.PaySchedule.List(BusinessId).Select(s => s.Frequency).OrderBy(f => f));
+            AssertLogged("Total Pay Schedules = 0. Successfully created = 0. Failed to create = 0");
+        }
+
+        [Fact]
+        public void LeaveCategoriesComeFromTheLeaveTypesAndAreDeleted()
+        {
+            Clear("LeaveType");
+            Database.Execute("INSERT INTO [LeaveType] ([LeaveCode], [LeaveName], [AccrualPer], [AccrualHours], [HideFromPS]) VALUES " +
+                "('AL', 'Annual Leave', 3, 3.0769, 0), ('SL', 'Sick Leave', 0, 0, 1)");
+            LeaveCategoryController oController = new LeaveCategoryController(UserId, CompanyNumber, BusinessId);
+
+            oController.PostLeaveCategoryData();
+
+            var lstCategories = Service.LeaveCategory.List(BusinessId);
+            Assert.Equal(new[] { "AL", "SL" }, lstCategories.Select(c => c.ExternalId).OrderBy(c => c));
+            Assert.True(lstCategories.Single(c => c.ExternalId == "SL").IsBalanceUntracked);
+            Assert.Empty(Errors());
+
+            oController.DeleteGlobalLeaveCategories();
+            Assert.Empty(Service.LeaveCategory.List(BusinessId));
+        }
+
+        [Fact]
+        public void ExpenseCategoriesAreDeleted()
+        {
+            Service.ExpenseCategory.Create(BusinessId, new ExpenseCategoryModel { Name = "Fuel" });
+            Service.ExpenseCategory.Create(BusinessId, new ExpenseCategoryModel { Name = "Meals" });
+
+            new ExpenseCategoryController(UserId, CompanyNumber, BusinessId).DeleteGlobalExpenseCategories();
+
+            Assert.Empty(Service.ExpenseCategory.List(BusinessId));
+            AssertLogged("Total deleted  = 2");
+        }
+
+        [Fact]
+        public void JobsBecomeLocationsOnce()
+        {
+            Clear("Jobs");
+            Database.Execute("INSERT INTO [Jobs] ([Job_No], [SiteStreet], [SiteSuburb], [SiteState], [JobPostCode]) VALUES " +
+                "('J100', '1 Main St', 'Carlton', 'VIC', '3053'), ('J200', '', '', '', '')");
+            JobCodeController oController = new JobCodeController(UserId, CompanyNumber, BusinessId);
+
+            oController.PostJobCodeData();
+            oController.PostJobCodeData();
+
+            var lstLocations = Service.Location.List(BusinessId);
+            Assert.Equal(new[] { "J100", "J200" }, lstLocations.Select(l => l.ExternalId).OrderBy(l => l));
+            Assert.Equal("J100 1 Main St Carlton VIC 3053", lstLocations.Single(l => l.ExternalId == "J100").FullyQualifiedName);
+            AssertLogged("Successfully created = 0. Already there = 2. Failed to create = 0");
+        }
+
+        [Fact]
+        public void JournalAccountsComeFromTheLedgerByAccountClassAndAreDeleted()
+        {
+            Clear("GLAccounts");
+            Database.Execute("INSERT INTO [GLAccounts] ([Code], [Name], [Archived], [Heading]) VALUES " +
+                "(1.1, 'Cash at Bank', 0, 0), (6.1, 'Super Expense', 0, 0), (9.1, 'Suspense', NULL, NULL), (5, 'Expenses', 0, 1), (2.1, '', 0, 0)");
+            ChartOfAccountsManageAccountsController oController = new ChartOfAccountsManageAccountsController(UserId, CompanyNumber, BusinessId);
+            oController.MigrationTransactionAuditTrailses = new System.Collections.Generic.List<Api.MigrationTransactionAuditTrail>();
+
+            oController.ConnectToJournalServices();
+            oController.PostChartOfAccountsJournalAccountsData();
+
+            var lstAccounts = Service.JournalService.Accounts.List(BusinessId);
+            Assert.Equal(new[] { "1.1:Asset", "6.1:Superannuation", "9.1:Journal" }, lstAccounts.Select(a => a.AccountCode + ":" + a.AccountType).OrderBy(a => a));
+            Assert.Contains(Errors(), m => m.LanvitroItemCode == "2.1");
+            Assert.Equal(2, oController.MigrationTransactionAuditTrailses.Count);
+            Assert.Equal(3, oController.MigrationTransactionAuditTrailses[1].SuccessfullyMigratedCount);
+
+            oController.DeleteChartOfAccountsJournalAccounts();
+            Assert.Empty(Service.JournalService.Accounts.List(BusinessId));
+        }
+
+        [Fact]
+        public void EmployerLiabilityCategoriesComeFromThePortableLongServiceRatesAndAreDeleted()
+        {
+            Clear("RateType");
+            Database.Execute("INSERT INTO [RateType] ([RateCode], [RateName], [IsPLSL]) VALUES ('PLSL', 'Portable LSL', 1), ('ORD', 'Ordinary', 0)");
+            EmployerLiabilityCategoryController oController = new EmployerLiabilityCategoryController(UserId, CompanyNumber, BusinessId);
+
+            oController.CreateEmployerLiabilityCategory();
+            oController.CreateEmployerLiabilityCategory();
+
+            Assert.Equal("Portable LSL", Service.EmployerLiabilityCategory.List(BusinessId).Single().Name);
+
+            oController.DeleteEmployerLiabilityCategory();
+            Assert.Empty(Service.EmployerLiabilityCategory.List(BusinessId));
+        }
+    }
+}
