@@ -133,5 +133,67 @@ namespace Lanvitro.Tests
             oController.DeleteEmployerLiabilityCategory();
             Assert.Empty(Service.EmployerLiabilityCategory.List(BusinessId));
         }
+    
+        [Fact]
+        public void DeductionCategoriesComeFromTheDeductionTypesAndAreDeleted()
+        {
+            Clear("DeductionType", "DeductionEmp", "SuperType", "SuperEmp");
+            Database.Execute("INSERT INTO [DeductionType] ([Code], [Name], [GroupCertType], [IsTaxable]) VALUES " +
+                "('UNION', 'Union Fees', 'F', -1), ('GIFT', 'Workplace Giving', 'G', 0), ('BLANK', '', '', 0)");
+            DeductionCategoryController oController = new DeductionCategoryController(UserId, CompanyNumber, BusinessId);
+
+            oController.PostDeductionCategoryData();
+
+            var lstCategories = Service.DeductionCategory.List(BusinessId);
+            Assert.Equal(new[] { "GIFT:G:True", "UNION:F:False" }, lstCategories.Select(c => c.ExternalId + ":" + c.PaymentSummaryClassification + ":" + c.TaxExempt).OrderBy(c => c));
+            Assert.Contains(Errors(), m => m.LanvitroItemCode == "BLANK" && m.MessageDetails == "Deduction category must have a name");
+
+            oController.DeleteGlobalDeductionCategories();
+            Assert.Empty(Service.DeductionCategory.List(BusinessId));
+        }
+
+        [Fact]
+        public void LeaveAllowanceTemplatesAreMadeForEachEmployeesLeaveAndAreDeleted()
+        {
+            Clear("LeaveEmp", "PayEmployee");
+            Database.Execute("INSERT INTO [PayEmployee] ([Counter], [Name1], [Name3], [PayGroup], [LeaveLoadingPercent], [Taxscale]) VALUES (501, 'Ann', 'Lee', 1, 17.5, 2), (502, 'Bob', 'Ray', 9, 0, 2)");
+            Database.Execute("INSERT INTO [LeaveEmp] ([Employee], [LeaveCode], [OnHold], [CalcLoading], [HoursAccrued]) VALUES (501, 'AL', 0, 1, 10), (501, 'SL', 0, 0, 5), (502, 'AL', 0, 0, 1)");
+            Service.LeaveCategory.Create(BusinessId, new LeaveCategoryModel { Name = "Annual Leave", ExternalId = "AL", Units = 152, UnitType = "Hours" });
+            Service.LeaveCategory.Create(BusinessId, new LeaveCategoryModel { Name = "Sick Leave", ExternalId = "SL", Units = 76, UnitType = "Hours" });
+            LeaveAllowanceTemplateController oController = new LeaveAllowanceTemplateController(UserId, CompanyNumber, BusinessId);
+
+            oController.PostLeaveAllowanceTemplateData();
+
+            LeaveAllowanceTemplateModel oTemplate = Service.LeaveAllowanceTemplate.List(BusinessId).Single();
+            Assert.Equal("501", oTemplate.ExternalId);
+            Assert.Equal("Leave Allowance|Ann Lee|501", oTemplate.Name);
+            Assert.Equal(2, oTemplate.LeaveCategories.Count);
+
+            oController.DeleteGlobalLeaveAllowanceTemplates();
+            Assert.Empty(Service.LeaveAllowanceTemplate.List(BusinessId));
+        }
+
+        [Fact]
+        public void PayRateTemplatesAreMadeFromEachEmployeesRatesAndAreDeleted()
+        {
+            Clear("RateEmp", "PayEmployee", "SuperEmp", "RateType");
+            Database.Execute("INSERT INTO [RateType] ([RateCode], [RateName], [IsHourly], [IsTaxable], [IsSuper]) VALUES ('ORD', 'Ordinary Hours', 1, 1, 1)");
+            Database.Execute("INSERT INTO [PayEmployee] ([Counter], [Name1], [Name3], [PayGroup], [StandardHours]) VALUES (601, 'Cat', 'Ng', 2, 38)");
+            Database.Execute("INSERT INTO [RateEmp] ([Employee], [RateCode], [RateName], [Amount], [IsHourly], [IsTaxable], [IsSuper], [OnHold]) VALUES (601, 'ORD', 'Ordinary Hours', 31.5, 1, 1, 1, 0)");
+            new PayCategoriesController(UserId, CompanyNumber, BusinessId).PostGlobalPayCategories();
+            PayRateTemplateController oController = new PayRateTemplateController(UserId, CompanyNumber, BusinessId);
+
+            oController.CreatePayRateTemplate();
+
+            PayRateTemplateModel oTemplate = Service.PayRateTemplates.List(BusinessId).Single();
+            Assert.Equal("601", oTemplate.ExternalId);
+            Assert.Equal("Pay Rate | Cat Ng | 601", oTemplate.Name);
+            PayRateTemplatePayCategoryModel oRate = oTemplate.PayCategories.Single();
+            Assert.Equal(31.5m, oRate.UserSuppliedRate);
+            Assert.Equal(Service.PayCategory.List(BusinessId).Single(c => c.externalId == "ORD").id, oRate.PayCategoryId);
+
+            oController.DeletePayRateTemplate();
+            Assert.Empty(Service.PayRateTemplates.List(BusinessId));
+        }
     }
 }
