@@ -8,6 +8,7 @@ namespace Lanvitro.Presentation
     public class frmBrowser : Form
     {
         private WebBrowser mWebBrowser;
+        private string msURL;
 
         public frmBrowser()
         {
@@ -19,8 +20,12 @@ namespace Lanvitro.Presentation
 
         public string URL
         {
-            get { return mWebBrowser.Url == null ? null : mWebBrowser.Url.ToString(); }
-            set { mWebBrowser.Navigate(value); }
+            get { return msURL; }
+            set
+            {
+                msURL = value;
+                mWebBrowser.Navigate(value);
+            }
         }
     }
 }
