@@ -87,13 +87,20 @@ namespace LanvitroPayrollApiClient
             return oEmployee;
         }
 
-        /// <summary>Changes only the fields an update model carries, keeping the rest of the employee.</summary>
+        /// <summary>
+        /// Changes only the fields an update model carries, keeping the rest of the employee; an
+        /// employee whose details are then complete (gender and payslip notification) is Active.
+        /// </summary>
         public EmployeeModel Update(int businessId, EmployeeUpdateModel model)
         {
             EmployeeModel oEmployee = Get(businessId, model.Id);
             oEmployee.Gender = model.Gender;
             oEmployee.PaySlipNotificationType = model.PaySlipNotificationType;
             oEmployee.RosteringNotificationChoices = model.RosteringNotificationChoices;
+            if (!string.IsNullOrEmpty(oEmployee.Gender) && !string.IsNullOrEmpty(oEmployee.PaySlipNotificationType))
+            {
+                oEmployee.Status = "Active";
+            }
             return Update(businessId, oEmployee);
         }
     }

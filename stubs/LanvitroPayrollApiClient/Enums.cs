@@ -6,8 +6,6 @@ namespace LanvitroPayrollApiClient.Enums
         All,
         Active,
         Terminated,
-        Incomplete,
-        Complete,
         Inactive
     }
 

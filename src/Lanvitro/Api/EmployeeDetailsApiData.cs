@@ -318,6 +318,11 @@ namespace Lanvitro.Api
                             if (oEmp.Status != EmployeeStatus.Inactive.ToString())
                                 continue;
                         }
+                        if (penumFilter == EmployeeStatus.Active)
+                        {
+                            if (oEmp.Status != EmployeeStatus.Active.ToString())
+                                continue;
+                        }
 
                         try
                         {

@@ -102,21 +102,21 @@ namespace Lanvitro.Transfer.Controllers
         }
 
         /// <summary>
-        /// Deletes only employees whose status is Incomplete.
+        /// Deletes only employees whose status is Incomplete (Inactive until completed).
         /// </summary>
         public void DeleteIncompleteEmployee()
         {
             EmployeeDetailsApiData objEmpDetails = new EmployeeDetailsApiData(msUserId, miCompanyNumber);
-            objEmpDetails.DeleteEmployee(BusinessId, EmployeeStatus.Incomplete);
+            objEmpDetails.DeleteEmployee(BusinessId, EmployeeStatus.Inactive);
         }
 
         /// <summary>
-        /// Deletes only employees whose status is Complete.
+        /// Deletes only employees whose status is Complete (Active).
         /// </summary>
         public void DeletecompleteEmployee()
         {
             EmployeeDetailsApiData objEmpDetails = new EmployeeDetailsApiData(msUserId, miCompanyNumber);
-            objEmpDetails.DeleteEmployee(BusinessId, EmployeeStatus.Complete);
+            objEmpDetails.DeleteEmployee(BusinessId, EmployeeStatus.Active);
         }
         
 

@@ -1,0 +1,83 @@
+using System.Linq;
+using Lanvitro.Transfer.Controllers;
+using LanvitroPayrollApiClient.DomainModels.V2.Business;
+using LanvitroPayrollApiClient.DomainModels.V2.Employee;
+using Xunit;
+
+namespace Lanvitro.Tests
+{
+    /// <summary>
+    /// The dashboard's employee-level jobs, each through its controller as the button's handler
+    /// calls it, on a business that the business-level jobs have set up.
+    /// </summary>
+    public class EmployeeJobTests : JobTest
+    {
+        /// <summary>
+        /// Local employees 701 (complete), 702 (no surname) and 703 (terminated), one ordinary rate
+        /// each, and the business's location, pay categories and pay rate templates on the service.
+        /// </summary>
+        private void SetUpBusiness()
+        {
+            Clear("PayEmployee", "RateEmp", "RateType", "SuperEmp", "PayBank", "LeaveEmp", "DeductionEmp", "DeductionType", "SuperType", "Jobs");
+            Database.Execute("INSERT INTO [RateType] ([RateCode], [RateName], [IsHourly], [IsTaxable], [IsSuper]) VALUES ('ORD', 'Ordinary Hours', 1, 1, 1)");
+            Database.Execute("INSERT INTO [PayEmployee] ([Counter], [Name1], [Name3], [PayGroup], [StandardHours], [Taxscale], [TaxTable], [Address], [City], [Postcode], [DateBirth], [DateStart], [IsMale]) VALUES " +
+                "(701, 'Dan', 'Hill', 1, 38, 2, 'ATO', '2 High St', 'Kew', '3101', '1980-05-01', '2020-01-06', 1), " +
+                "(702, 'Eve', '', 1, 38, 2, 'ATO', '3 High St', 'Kew', '3101', '1985-05-01', '2021-01-06', 0), " +
+                "(703, 'Fay', 'Old', 0, 38, 2, 'ATO', '4 High St', 'Kew', '3101', '1970-05-01', '2010-01-06', 0)");
+            Database.Execute("INSERT INTO [RateEmp] ([Employee], [RateCode], [RateName], [Amount], [IsHourly], [IsTaxable], [IsSuper], [OnHold]) VALUES " +
+                "(701, 'ORD', 'Ordinary Hours', 30, 1, 1, 1, 0), (702, 'ORD', 'Ordinary Hours', 32, 1, 1, 1, 0)");
+            Database.Execute("INSERT INTO [Jobs] ([Job_No], [SiteStreet]) VALUES ('HQ', '1 Main St')");
+            new JobCodeController(UserId, CompanyNumber, BusinessId).PostJobCodeData();
+            new PayCategoriesController(UserId, CompanyNumber, BusinessId).PostGlobalPayCategories();
+            new PayRateTemplateController(UserId, CompanyNumber, BusinessId).CreatePayRateTemplate();
+        }
+
+        private EmployeeModel MigratedEmployee(string psExternalId)
+        {
+            return Service.Employee.List(BusinessId).Single(e => e.ExternalId == psExternalId);
+        }
+
+        [Fact]
+        public void EmployeesAreMigratedOnceAndAnIncompleteOneIsLogged()
+        {
+            SetUpBusiness();
+            EmployeeDetailsController oController = new EmployeeDetailsController(UserId, CompanyNumber, BusinessId);
+
+            oController.PostEmployeeDetails();
+            oController.PostEmployeeDetails();
+
+            EmployeeModel oEmployee = Service.Employee.List(BusinessId).Single();
+            Assert.Equal("701", oEmployee.ExternalId);
+            Assert.Equal("Weekly", oEmployee.PaySchedule);
+            Assert.Equal("Pay Rate | Dan Hill | 701", oEmployee.PayRateTemplate);
+            Assert.Equal("Ordinary Hours", oEmployee.PrimaryPayCategory);
+            Assert.Equal("HQ 1 Main St", oEmployee.PrimaryLocation);
+            Assert.Equal("Inactive", oEmployee.Status);
+            AssertLogged("Missing employee basic details in Source Lanvitro Payroll Database. Surname");
+            AssertLogged("Terminated Employee. Will not migrate.");
+        }
+    
+        [Fact]
+        public void CompletingAnEmployeeMakesItActiveAndTheDeletesTakeTheirStatus()
+        {
+            SetUpBusiness();
+            Database.Execute("UPDATE [PayEmployee] SET [Name3] = 'Ives' WHERE [Counter] = 702");
+            Database.Execute("UPDATE [PayEmployee] SET [PayslipDelivery] = 1 WHERE [Counter] = 701");
+            EmployeeDetailsController oController = new EmployeeDetailsController(UserId, CompanyNumber, BusinessId);
+            oController.PostEmployeeDetails();
+
+            oController.CompleteEmployeeDetails(MigratedEmployee("701").Id);
+
+            EmployeeModel oCompleted = MigratedEmployee("701");
+            Assert.Equal("Active", oCompleted.Status);
+            Assert.Equal("Male", oCompleted.Gender);
+            Assert.Equal("Email", oCompleted.PaySlipNotificationType);
+            Assert.Equal("Inactive", MigratedEmployee("702").Status);
+
+            oController.DeleteIncompleteEmployee();
+            Assert.Equal("701", Service.Employee.List(BusinessId).Single().ExternalId);
+            oController.DeletecompleteEmployee();
+            Assert.Empty(Service.Employee.List(BusinessId));
+        }
+    }
+}
