@@ -32,6 +32,14 @@ namespace Lanvitro.Tests
             new PayRateTemplateController(UserId, CompanyNumber, BusinessId).CreatePayRateTemplate();
         }
 
+        /// <summary>The business set up, with employee 701 on the service.</summary>
+        private EmployeeModel MigrateEmployee()
+        {
+            SetUpBusiness();
+            new EmployeeDetailsController(UserId, CompanyNumber, BusinessId).PostEmployeeDetails();
+            return MigratedEmployee("701");
+        }
+
         private EmployeeModel MigratedEmployee(string psExternalId)
         {
             return Service.Employee.List(BusinessId).Single(e => e.ExternalId == psExternalId);
@@ -78,6 +86,35 @@ namespace Lanvitro.Tests
             Assert.Equal("701", Service.Employee.List(BusinessId).Single().ExternalId);
             oController.DeletecompleteEmployee();
             Assert.Empty(Service.Employee.List(BusinessId));
+        }
+    
+        [Fact]
+        public void BankAccountsAreAttachedToTheMigratedEmployee()
+        {
+            EmployeeModel oEmployee = MigrateEmployee();
+            Database.Execute("UPDATE [PayEmployee] SET [PayMethod] = 1 WHERE [Counter] = 701");
+            Database.Execute("INSERT INTO [PayBank] ([Employee], [AccountName], [BSB], [AccountNo], [Mode], [BankPercent], [Amount]) VALUES " +
+                "(701, 'D Hill', '063-000', '12345678', 0, 0, 0), (701, 'D Hill Savings', '063-000', '87654321', 1, 0, 50)");
+
+            new EmployeeBankAccountController(UserId, CompanyNumber, BusinessId).PostEmployeeEmployeeBankAccount(0);
+
+            var lstAccounts = Service.BankAccount.List(BusinessId, oEmployee.Id);
+            Assert.Equal(new[] { "12345678:True:", "87654321:False:50" }, lstAccounts.Select(a => a.accountNumber + ":" + a.allocateBalance + ":" + a.fixedAmount).OrderBy(a => a));
+        }
+    
+        [Fact]
+        public void SuperFundsAreAttachedToTheMigratedEmployee()
+        {
+            EmployeeModel oEmployee = MigrateEmployee();
+            Database.Execute("INSERT INTO [SuperEmp] ([Employee], [SuperCode], [SuperName], [FundName], [PolicyRef], [FundID], [FundABN], [IsSMSF]) VALUES " +
+                "(701, 'SG', 'Super Guarantee', 'Industry Fund', 'M123', '12345', '', 0), (702, 'SG', 'Super Guarantee', 'Industry Fund', 'M456', '12345', '', 0)");
+
+            new Local.SuperFundLocalData(UserId, BusinessId).SuperFundLocalDataMigration(UserId, CompanyNumber.ToString(), BusinessId.ToString(), "0");
+
+            var oFund = Service.NonSelfManagedSuperFunds.List(BusinessId, oEmployee.Id).Single();
+            Assert.Equal("M123", oFund.MemberNumber);
+            Assert.Equal("Industry Fund", oFund.Name);
+            Assert.Contains(Errors(), m => m.LanvitroEmployee == "702" && m.MessageDetails == "Employee not found in KeyPay");
         }
     }
 }
