@@ -114,9 +114,26 @@ namespace LanvitroPayrollApiClient
             return "OpeningBalances/" + businessId + "/" + employeeId;
         }
 
+        /// <summary>
+        /// An employee's opening balances; until first updated, a zero line for each of the
+        /// business's deduction and leave categories.
+        /// </summary>
         public OpeningBalancesModel Get(int businessId, int employeeId)
         {
-            return ServiceStore.Single<OpeningBalancesModel>(ScopeOf(businessId, employeeId));
+            string sScope = ScopeOf(businessId, employeeId);
+            if (ServiceStore.List<OpeningBalancesModel>(sScope).Count > 0)
+            {
+                return ServiceStore.Single<OpeningBalancesModel>(sScope);
+            }
+            return new OpeningBalancesModel
+            {
+                EarningsLines = new List<OpeningBalancesEarningsModel>(),
+                Deductions = ServiceStore.List<DeductionCategoryModel>("DeductionCategory/" + businessId)
+                    .Select(c => new OpeningBalancesDeductionModel { DeductionCategoryId = c.Id }).ToList(),
+                LeaveBalances = ServiceStore.List<LeaveCategoryModel>("LeaveCategory/" + businessId)
+                    .Select(c => new OpeningBalancesLeaveBalanceModel { LeaveCategoryId = c.Id, Name = c.Name }).ToList(),
+                EmployerLiabilities = new List<OpeningBalancesEmployerLiabilityModel>()
+            };
         }
 
         public void Update(int businessId, int employeeId, OpeningBalancesModel model)

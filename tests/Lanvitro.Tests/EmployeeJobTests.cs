@@ -116,5 +116,39 @@ namespace Lanvitro.Tests
             Assert.Equal("Industry Fund", oFund.Name);
             Assert.Contains(Errors(), m => m.LanvitroEmployee == "702" && m.MessageDetails == "Employee not found in KeyPay");
         }
+    
+        [Fact]
+        public void DeductionsPaidBecomeTheEmployeesDeductionOpeningBalances()
+        {
+            EmployeeModel oEmployee = MigrateEmployee();
+            Clear("DeductionPaid", "PayDays", "SuperPaid");
+            Database.Execute("INSERT INTO [DeductionType] ([Code], [Name], [IsTaxable]) VALUES ('UNION', 'Union Fees', 0)");
+            new DeductionCategoryController(UserId, CompanyNumber, BusinessId).PostDeductionCategoryData();
+            Database.Execute("INSERT INTO [PayDays] ([Counter], [Employee], [PaymentDate]) VALUES (9001, 701, '2026-08-07'), (9002, 701, '2026-08-14')");
+            Database.Execute("INSERT INTO [DeductionPaid] ([Employee], [PayDaysCounter], [DedCode], [Name], [Amount], [IsTaxable]) VALUES " +
+                "(701, 9001, 'UNION', 'Union Fees', 12.5, 0), (701, 9002, 'UNION', 'Union Fees', 12.5, 0)");
+
+            new EmployeeOpeningBalancesController(UserId, CompanyNumber, BusinessId, 0).PostEmployeesOBDeductionsData();
+
+            int iUnion = Service.DeductionCategory.List(BusinessId).Single(c => c.ExternalId == "UNION").Id;
+            Assert.Equal(25, Service.Employee.OpeningBalances.Get(BusinessId, oEmployee.Id).Deductions.Single(d => d.DeductionCategoryId == iUnion).Amount);
+            AssertLogged("Successfully migrated = 1. Failed to migrate = 0");
+        }
+
+        [Fact]
+        public void LeaveAccruedBecomesTheEmployeesLeaveOpeningBalances()
+        {
+            EmployeeModel oEmployee = MigrateEmployee();
+            Clear("LeaveType");
+            Database.Execute("INSERT INTO [LeaveType] ([LeaveCode], [LeaveName], [AccrualPer], [AccrualHours]) VALUES ('AL', 'Annual Leave', 3, 3.0769)");
+            new LeaveCategoryController(UserId, CompanyNumber, BusinessId).PostLeaveCategoryData();
+            Database.Execute("INSERT INTO [LeaveEmp] ([Employee], [LeaveCode], [HoursAccrued], [HoursTaken], [OnHold]) VALUES (701, 'AL', 40, 12, 0)");
+
+            new EmployeeLeaveBalancesController(UserId, CompanyNumber, BusinessId, 0).PostEmployeesOBLeaveBalancesData();
+
+            var oBalance = Service.Employee.OpeningBalances.Get(BusinessId, oEmployee.Id).LeaveBalances.Single();
+            Assert.Equal("Annual Leave", oBalance.Name);
+            Assert.Equal(28, oBalance.Amount);
+        }
     }
 }
