@@ -116,7 +116,7 @@ namespace LanvitroPayrollApiClient
 
         /// <summary>
         /// An employee's opening balances; until first updated, a zero line for each of the
-        /// business's deduction and leave categories.
+        /// business's pay, deduction and leave categories.
         /// </summary>
         public OpeningBalancesModel Get(int businessId, int employeeId)
         {
@@ -127,7 +127,8 @@ namespace LanvitroPayrollApiClient
             }
             return new OpeningBalancesModel
             {
-                EarningsLines = new List<OpeningBalancesEarningsModel>(),
+                EarningsLines = ServiceStore.List<PayCategoryModel>("PayCategory/" + businessId)
+                    .Select(c => new OpeningBalancesEarningsModel { PayCategoryId = c.id }).ToList(),
                 Deductions = ServiceStore.List<DeductionCategoryModel>("DeductionCategory/" + businessId)
                     .Select(c => new OpeningBalancesDeductionModel { DeductionCategoryId = c.Id }).ToList(),
                 LeaveBalances = ServiceStore.List<LeaveCategoryModel>("LeaveCategory/" + businessId)

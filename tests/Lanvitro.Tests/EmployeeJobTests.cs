@@ -150,5 +150,34 @@ namespace Lanvitro.Tests
             Assert.Equal("Annual Leave", oBalance.Name);
             Assert.Equal(28, oBalance.Amount);
         }
+    
+        [Fact]
+        public void TaxPaidBecomesTheEmployeesPaygOpeningBalance()
+        {
+            EmployeeModel oEmployee = MigrateEmployee();
+            Clear("TaxPaid", "PayDays");
+            Database.Execute("INSERT INTO [PayDays] ([Counter], [Employee], [PaymentDate]) VALUES (9101, 701, '2026-08-07'), (9102, 701, '2026-08-14')");
+            Database.Execute("INSERT INTO [TaxPaid] ([Employee], [PayDaysCounter], [Amount]) VALUES (701, 9101, 210), (701, 9102, 190.5)");
+
+            new EmployeePAYGTaxWithheldController(UserId, CompanyNumber, BusinessId, 0).PostEmployeesOBPAYGTaxWithheldData();
+
+            Assert.Equal(400.5, Service.Employee.OpeningBalances.Get(BusinessId, oEmployee.Id).PaygWithholdingAmount);
+        }
+
+        [Fact]
+        public void RatesPaidBecomeTheEmployeesEarningsOpeningBalances()
+        {
+            EmployeeModel oEmployee = MigrateEmployee();
+            Clear("RatePaid", "PayDays");
+            Database.Execute("INSERT INTO [PayDays] ([Counter], [Employee], [PaymentDate]) VALUES (9201, 701, '2026-08-07')");
+            Database.Execute("INSERT INTO [RatePaid] ([Employee], [PayDaysCounter], [RateCode], [RateName], [TotalAmount]) VALUES (701, 9201, 'ORD', 'Ordinary Hours', 1140), (701, 9201, 'XMAS', 'Christmas Bonus', 200)");
+
+            new EmployeeYTDEarningsController(UserId, CompanyNumber, BusinessId).PostEmployeeYTDEarnings(0);
+
+            var lstCategories = Service.PayCategory.List(BusinessId);
+            var lstLines = Service.Employee.OpeningBalances.Get(BusinessId, oEmployee.Id).EarningsLines;
+            Assert.Equal(1140, lstLines.Single(l => l.PayCategoryId == lstCategories.Single(c => c.externalId == "ORD").id).Amount);
+            Assert.Equal(200, lstLines.Single(l => l.PayCategoryId == lstCategories.Single(c => c.externalId == "LanvitroRate").id).Amount);
+        }
     }
 }

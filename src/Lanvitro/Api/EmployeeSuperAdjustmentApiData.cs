@@ -64,7 +64,7 @@ namespace Lanvitro.Api
                                      $" and SuperMethod = 3 and " +
                                      $" SuperEmp.Employee = {employee.ExternalId}";
 
-                        DataHandler objSql = new DataHandler(DatabaseTypeEnum.Payroll, msUserId, miCompanyNumber, sqlCommandString);
+                        DataHandler objSql = new DataHandler(DatabaseTypeEnum.Payroll, msUserId, miCompanyNumber, sqlCommandString, false);
                         if (objSql != null && objSql.DataRows.Count > 0)
                         {
                             foreach (DataRow row in objSql.DataRows)
@@ -216,7 +216,7 @@ namespace Lanvitro.Api
                             " WHERE SuperPaid.SuperMethod = 0 AND " + lSqlCriteria +
                             $" and SuperPaid.Employee = {employee.ExternalId}";
 
-                            objSql = new DataHandler(DatabaseTypeEnum.Payroll, msUserId, miCompanyNumber, sqlCommandString);
+                            objSql = new DataHandler(DatabaseTypeEnum.Payroll, msUserId, miCompanyNumber, sqlCommandString, false);
                             if (objSql != null && objSql.DataRows.Count > 0)
                             {
                                 var dRow = objSql.FirstDataRow;
@@ -236,7 +236,7 @@ namespace Lanvitro.Api
                                 lSqlCriteria +
                                 $" AND SuperPaid.Employee = {employee.ExternalId}";
 
-                            objSql = new DataHandler(DatabaseTypeEnum.Payroll, msUserId, miCompanyNumber, sqlCommandString);
+                            objSql = new DataHandler(DatabaseTypeEnum.Payroll, msUserId, miCompanyNumber, sqlCommandString, false);
                             if (objSql != null && objSql.DataRows.Count > 0)
                             {
                                 var dRow = objSql.FirstDataRow;

@@ -292,7 +292,7 @@ namespace Lanvitro.Api
                  " AND RatePaid.Employee = " + objEmp.ExternalId +
                  " Group By RateCode";
 
-            objSql = new DataHandler(DatabaseTypeEnum.Payroll, msUserId, miCompanyNumber, sqlCommandString);
+            objSql = new DataHandler(DatabaseTypeEnum.Payroll, msUserId, miCompanyNumber, sqlCommandString, false);
             if (objSql != null && objSql.DataRows.Count > 0)
             {
                 foreach (DataRow dRow in objSql.DataRows)
@@ -309,7 +309,7 @@ namespace Lanvitro.Api
                         " AND RatePaid.Employee = " + objEmp.ExternalId +
                         $" AND RateCode = '{(lRateCode ?? string.Empty).Replace("'", "''")}'";
 
-                    DataHandler objSql1 = new DataHandler(DatabaseTypeEnum.Payroll, msUserId, miCompanyNumber, sqlCommandString);
+                    DataHandler objSql1 = new DataHandler(DatabaseTypeEnum.Payroll, msUserId, miCompanyNumber, sqlCommandString, false);
                     if (objSql1 != null && objSql1.DataRows.Count > 0)
                     {
                         var objRow1 = objSql1.FirstDataRow;
@@ -432,7 +432,7 @@ namespace Lanvitro.Api
                  " AND RatePaid.Employee = " + objEmp.ExternalId +
                  " Group By RateCode, RateName, Amount ";
 
-            objSql = new DataHandler(DatabaseTypeEnum.Payroll, msUserId, miCompanyNumber, sqlCommandString);
+            objSql = new DataHandler(DatabaseTypeEnum.Payroll, msUserId, miCompanyNumber, sqlCommandString, false);
             if (objSql != null && objSql.DataRows.Count > 0)
             {
                 foreach (DataRow dRow in objSql.DataRows)
@@ -452,7 +452,7 @@ namespace Lanvitro.Api
                         $" AND RateName = '{lRateName.Replace("'", "''")}' " + //added logic to replace single quote with two single quotes to fix migration/internal error when rate name contains apostroph 
                         $" AND Amount = {lRateAmount}";
 
-                    DataHandler objSql1 = new DataHandler(DatabaseTypeEnum.Payroll, msUserId, miCompanyNumber, sqlCommandString);
+                    DataHandler objSql1 = new DataHandler(DatabaseTypeEnum.Payroll, msUserId, miCompanyNumber, sqlCommandString, false);
                     if (objSql1 != null && objSql1.DataRows.Count > 0)
                     {
                         var objRow1 = objSql1.FirstDataRow;
@@ -532,7 +532,7 @@ namespace Lanvitro.Api
                                      $" RateCode = 'Manual' " +
                                      $" AND RateName = '{psRateName.Replace("'", "''")}'" +
                                      $" AND Employee = {psEmployeeId}";
-            DataHandler objSql = new DataHandler(DatabaseTypeEnum.Payroll, msUserId, miCompanyNumber, lSqlCommandString);
+            DataHandler objSql = new DataHandler(DatabaseTypeEnum.Payroll, msUserId, miCompanyNumber, lSqlCommandString, false);
             if (objSql.IsValidDataSet() && objSql.DataRowCount == 1)
             {
                 int lRecordCounter = DataMethods.GetInteger(objSql.FirstDataRow, "Counter");

@@ -137,11 +137,11 @@ namespace Lanvitro.Common
     }
 
     /// <summary>
-    /// GetSQLDates mode for a single day.
+    /// GetSQLDates mode for a time frame starting on a day (on or after it).
     /// </summary>
     public enum SQLTimeFrameEnum
     {
-        On = 3
+        On = 2
     }
 
     /// <summary>
