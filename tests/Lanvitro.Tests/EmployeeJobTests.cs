@@ -179,5 +179,33 @@ namespace Lanvitro.Tests
             Assert.Equal(1140, lstLines.Single(l => l.PayCategoryId == lstCategories.Single(c => c.externalId == "ORD").id).Amount);
             Assert.Equal(200, lstLines.Single(l => l.PayCategoryId == lstCategories.Single(c => c.externalId == "LanvitroRate").id).Amount);
         }
+    
+        [Fact]
+        public void ExtraEmployerSuperBecomesARecurringSuperAdjustment()
+        {
+            EmployeeModel oEmployee = MigrateEmployee();
+            Database.Execute("INSERT INTO [SuperEmp] ([Employee], [SuperCode], [SuperMethod], [Spercent], [Amount], [OnHold]) VALUES (701, 'EXTRA', 3, 2.5, 0, 0), (701, 'NEG', 3, -1, 0, 0)");
+
+            new EmployeeSuperAdjustmentController(UserId, CompanyNumber, BusinessId).PostEmployeeSuperAdjustmentDetails();
+
+            EmployeeRecurringSuperAdjustmentModel oAdjustment = Service.EmployeeSuperAdjustmentFunction.List(BusinessId, oEmployee.Id).Single();
+            Assert.Equal("PercentageOTE:2.5:EmployerContribution", oAdjustment.adjustmentType + ":" + oAdjustment.amount + ":" + oAdjustment.contributionType);
+            AssertLogged("Super Adjustment Not Migrated. Negative percent value");
+        }
+
+        [Fact]
+        public void SuperPaidBecomesTheEmployeesSuperOpeningBalances()
+        {
+            EmployeeModel oEmployee = MigrateEmployee();
+            Clear("SuperPaid", "PayDays");
+            Database.Execute("INSERT INTO [PayDays] ([Counter], [Employee], [PaymentDate]) VALUES (9301, 701, '2026-08-07')");
+            Database.Execute("INSERT INTO [SuperPaid] ([Employee], [PayDaysCounter], [SuperMethod], [Amount]) VALUES (701, 9301, 0, 120), (701, 9301, 0, 30), (701, 9301, 3, 40)");
+
+            new EmployeeSuperAdjustmentController(UserId, CompanyNumber, BusinessId).PostEmployeeSuperAdjustmentOpenBalances();
+
+            OpeningBalancesModel oOpening = Service.Employee.OpeningBalances.Get(BusinessId, oEmployee.Id);
+            Assert.Equal(150m, oOpening.SuperContribution);
+            Assert.Equal(40m, oOpening.EmployerContribution);
+        }
     }
 }
