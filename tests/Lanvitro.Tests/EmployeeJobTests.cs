@@ -207,5 +207,21 @@ namespace Lanvitro.Tests
             Assert.Equal(150m, oOpening.SuperContribution);
             Assert.Equal(40m, oOpening.EmployerContribution);
         }
+    
+        [Fact]
+        public void EmployeeDeductionsBecomeRecurringDeductions()
+        {
+            EmployeeModel oEmployee = MigrateEmployee();
+            Database.Execute("INSERT INTO [DeductionType] ([Code], [Name], [IsTaxable]) VALUES ('UNION', 'Union Fees', 0)");
+            new DeductionCategoryController(UserId, CompanyNumber, BusinessId).PostDeductionCategoryData();
+            Database.Execute("INSERT INTO [DeductionEmp] ([Employee], [DedCode], [Name], [Amount], [DPercent], [OnHold]) VALUES (701, 'UNION', 'Union Fees', 10, 0, 0), (701, 'UNION', 'Union Fees', 0, 150, 0)");
+
+            new EmployeeRecurringDeductionController(UserId, CompanyNumber, BusinessId, -1).PostEmployeesRecurringDeductionsData();
+
+            EmployeeRecurringDeductionModel oDeduction = Service.EmployeeRecurringDeduction.List(BusinessId, oEmployee.Id).Single();
+            Assert.Equal("Amount:10:ToEmployee", oDeduction.deductionType + ":" + oDeduction.amount + ":" + oDeduction.paidTo);
+            Assert.Equal(Service.DeductionCategory.List(BusinessId).Single().Id, oDeduction.deductionCategoryId);
+            AssertLogged("Either deduction percentage or amount must have a valid value.");
+        }
     }
 }

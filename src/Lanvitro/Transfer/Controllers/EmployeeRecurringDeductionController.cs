@@ -83,9 +83,10 @@ namespace Lanvitro.Transfer.Controllers
             }
             finally
             {
-                // Runs on every path. It adds objAudit even if it is null, and assumes
-                // MigrationTransactionAuditTrailses is not null.
-                MigrationTransactionAuditTrailses.Add(objAudit);
+                // Runs on every path. It adds objAudit even if it is null, when the caller has
+                // supplied an audit list.
+                if (MigrationTransactionAuditTrailses != null)
+                    MigrationTransactionAuditTrailses.Add(objAudit);
                 MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, processName, "Migration Finished");
             }
         }
