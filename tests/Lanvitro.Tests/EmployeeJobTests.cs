@@ -223,5 +223,57 @@ namespace Lanvitro.Tests
             Assert.Equal(Service.DeductionCategory.List(BusinessId).Single().Id, oDeduction.deductionCategoryId);
             AssertLogged("Either deduction percentage or amount must have a valid value.");
         }
+    
+        [Fact]
+        public void VoluntaryTaxBecomesRecurringTaxAdjustments()
+        {
+            EmployeeModel oEmployee = MigrateEmployee();
+            Database.Execute("UPDATE [PayEmployee] SET [VoluntaryTaxAmt] = 25, [VoluntaryTaxPerc] = 3 WHERE [Counter] = 701");
+            Database.Execute("UPDATE [PayEmployee] SET [VoluntaryTaxAmt] = 10 WHERE [Counter] = 702");
+
+            new Local.PayRunInclusionLocalData(UserId, BusinessId).PayRunInclusionLocalDataMigration(UserId, CompanyNumber.ToString(), BusinessId.ToString());
+
+            var lstAdjustments = Service.PayRunInclusions.ListEmployeeTaxAdjustments(BusinessId, oEmployee.Id);
+            Assert.Equal(new[] { "Fixed:25", "PercentageGross:3" }, lstAdjustments.Select(a => a.AdjustmentType + ":" + a.Amount).OrderBy(a => a));
+            Assert.Contains(Errors(), m => m.LanvitroEmployee == "702");
+        }
+
+        [Fact]
+        public void PortableLongServiceRatesBecomeEmployerLiabilitiesWithOpeningBalancesAndAreDeleted()
+        {
+            EmployeeModel oEmployee = MigrateEmployee();
+            Clear("PaidSummary");
+            Database.Execute("INSERT INTO [RateType] ([RateCode], [RateName], [IsPLSL]) VALUES ('PLSL', 'Portable LSL', 1)");
+            Database.Execute("INSERT INTO [RateEmp] ([Employee], [RateCode], [RateName], [Amount], [IsPLSL]) VALUES (701, 'PLSL', 'Portable LSL', 2.7, 1)");
+            Database.Execute("UPDATE [PayEmployee] SET [HasLSLFund] = 1 WHERE [Counter] = 701");
+            Database.Execute("INSERT INTO [PaidSummary] ([Employee], [PortableLSL]) VALUES (701, 100), (701, 55.5)");
+            new EmployerLiabilityCategoryController(UserId, CompanyNumber, BusinessId).CreateEmployerLiabilityCategory();
+            EmployerRecurringLiabilityController oController = new EmployerRecurringLiabilityController(UserId, CompanyNumber, BusinessId);
+
+            oController.PostEmployerRecurringLiability(0);
+            oController.PostEmployerRecurringLiability(701);
+            oController.PostEmployerRecurringLiabilityOpeningBalances(0);
+
+            var oLiability = Service.EmployerRecurringLiability.List(BusinessId, oEmployee.Id).Single();
+            Assert.Equal(2.7, oLiability.amount);
+            Assert.Equal(155.5, Service.Employee.OpeningBalances.Get(BusinessId, oEmployee.Id).EmployerLiabilities.Single().Amount);
+
+            oController.DeleteEmployerRecurringLiability(0);
+            Assert.Empty(Service.EmployerRecurringLiability.List(BusinessId, oEmployee.Id));
+        }
+
+        [Fact]
+        public void BonusesPaidBecomeTheLumpSumOpeningBalance()
+        {
+            EmployeeModel oEmployee = MigrateEmployee();
+            Clear("RatePaid", "PayDays");
+            Database.Execute("INSERT INTO [PayDays] ([Counter], [Employee], [PaymentDate]) VALUES (9401, 701, '2026-08-07')");
+            Database.Execute("INSERT INTO [RatePaid] ([Employee], [PayDaysCounter], [RateCode], [SpecialType], [TotalAmount]) VALUES (701, 9401, 'Special', 'B', 500), (701, 9401, 'Special', 'C', 70)");
+
+            new CalculateYearToDateLumpSumPaymentsController(UserId, CompanyNumber, BusinessId).PostCalculateYearToDateLumpSumPaymentsController(0);
+
+            int iSpecial = Service.PayCategory.List(BusinessId).Single(c => c.externalId == "LanvitroSpecial").id;
+            Assert.Equal(500, Service.Employee.OpeningBalances.Get(BusinessId, oEmployee.Id).EarningsLines.Single(l => l.PayCategoryId == iSpecial).Amount);
+        }
     }
 }
