@@ -195,5 +195,20 @@ namespace Lanvitro.Tests
             oController.DeletePayRateTemplate();
             Assert.Empty(Service.PayRateTemplates.List(BusinessId));
         }
+    
+        [Fact]
+        public void EachEmployeesManualRateBecomesItsOwnPayCategory()
+        {
+            Clear("RateEmp", "PayEmployee");
+            Database.Execute("INSERT INTO [PayEmployee] ([Counter], [Name1], [Name3], [PayGroup]) VALUES (801, 'Gil', 'Moe', 1), (802, 'Hal', 'Poe', 2)");
+            Database.Execute("INSERT INTO [RateEmp] ([Counter], [Employee], [RateCode], [RateName], [Amount], [IsHourly], [IsTaxable], [Allowance]) VALUES " +
+                "(8101, 801, 'Manual', 'Site Allowance', 20, 0, 1, 1), (8102, 802, 'Manual', 'Site Allowance', 25, 0, 1, 1), (8103, 802, 'ORD', 'Ordinary', 30, 1, 1, 0)");
+
+            new PayCategoriesController(UserId, CompanyNumber, BusinessId).PostEmployeeManualPayCategories();
+
+            var lstCategories = Service.PayCategory.List(BusinessId);
+            Assert.Equal(new[] { "Manual|801|8101", "Manual|802|8102" }, lstCategories.Select(c => c.externalId).OrderBy(c => c));
+            Assert.All(lstCategories, c => Assert.Equal("AmountsCountedAsIncomeTax", c.paymentSummaryClassification));
+        }
     }
 }
