@@ -122,7 +122,7 @@ namespace LanvitroPayrollApiClient.DomainModels.V2.Business
         public bool isSystemPayCategory { get; set; }
         public bool isTaxExempt { get; set; }
         public int numberOfDecimalPlaces { get; set; }
-        public string payCategoryType { get; set; }
+        public string payCategoryType { get; set; } = "Standard";
         public string paymentSummaryClassification { get; set; }
         public double penaltyLoadingPercent { get; set; }
         public double rateLoadingPercent { get; set; }

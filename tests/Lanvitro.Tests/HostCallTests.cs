@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Lanvitro.Presentation;
+using LanvitroPayrollApiClient;
+using LanvitroPayrollApiClient.DomainModels.V2.Business;
+using LanvitroPayrollApiClient.DomainModels.V2.Employee;
 using Lanvitro.Transfer.Controllers;
 using Xunit;
 
@@ -79,6 +82,61 @@ namespace Lanvitro.Tests
 
             Assert.Equal("J300 9 Bay Rd Sandringham", Service.Location.List(BusinessId).Single().FullyQualifiedName);
             Assert.Equal(new[] { 1, 0, 1 }, arrCounts);
+        }
+    
+        private static string PayListsOf(int piTypeId)
+        {
+            DataHandler oDh = new DataHandler(DatabaseTypeEnum.Job, UserId, CompanyNumber, "SELECT * FROM [PayLists] WHERE [TypeID] = " + piTypeId + " ORDER BY [ItemID]", false);
+            string sRows = string.Join(",", oDh.DataRows.Cast<System.Data.DataRow>().Select(r => DataMethods.GetInteger(r, "EmpID") + ":" + DataMethods.GetString(r, "Description")));
+            oDh.CloseDataHandler();
+            return sRows;
+        }
+
+        [Fact]
+        public void DeductionAndEmployerLiabilityCategoriesAreSyncedIntoThePayLists()
+        {
+            Clear("PayLists", "PaySetup");
+            Database.Execute("INSERT INTO [PayLists] ([EmpID], [TypeID], [ItemID], [Description]) VALUES (0, 5, 1, 'Gone')");
+            Service.DeductionCategory.Create(BusinessId, new DeductionCategoryModel { Name = "Union Fees", ExternalId = "UNION" });
+            Service.EmployerLiabilityCategory.Create(BusinessId, new EmployerLiabilityCategoryModel { Name = "Portable LSL", ExternalId = "PLSL" });
+
+            new DeductionCategoryController(UserId, CompanyNumber, BusinessId).SyncDeductionCategory();
+            new EmployerLiabilityCategoryController(UserId, CompanyNumber, BusinessId).SyncEmployerLiabilityCategory();
+
+            Assert.Equal("0:Union Fees", PayListsOf(5));
+            Assert.Equal("0:Portable LSL", PayListsOf(6));
+        }
+
+        [Fact]
+        public void EmployeesAreSyncedIntoThePaySetup()
+        {
+            Clear("PaySetup");
+            EmployeeModel oEmployee = Service.Employee.Create(BusinessId, new EmployeeModel { FirstName = "Ivy", Surname = "Lam", ExternalId = "901" });
+            Database.Execute("INSERT INTO [PaySetup] ([EmpID], [TypeID]) VALUES (-5, 2)");
+
+            new EmployeeDetailsController(UserId, CompanyNumber, BusinessId).SyncEmployeeDetails();
+
+            DataHandler oDh = new DataHandler(DatabaseTypeEnum.Job, UserId, CompanyNumber, "SELECT * FROM [PaySetup] WHERE [TypeID] = 2", false);
+            Assert.Equal(oEmployee.Id + ":Ivy:Lam:True", string.Join(",", oDh.DataRows.Cast<System.Data.DataRow>().Select(r =>
+                DataMethods.GetInteger(r, "EmpID") + ":" + DataMethods.GetString(r, "EmpFirstName") + ":" + DataMethods.GetString(r, "EmpLastName") + ":" + DataMethods.GetBoolean(r, "UseDefaultSettings"))));
+            oDh.CloseDataHandler();
+        }
+
+        [Fact]
+        public void AnEmployeesLeaveAllowancesAreSyncedIntoThePayLists()
+        {
+            Clear("PayLists", "PaySetup");
+            string sData = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(sData, "{ \"Employee/" + BusinessId + "\": [ { \"Id\": " + BusinessId + ", \"FirstName\": \"Jo\", \"ExternalId\": \"902\" } ]," +
+                " \"LeaveAllowance/" + BusinessId + "/" + BusinessId + "\": [ { \"LeaveCategoryId\": \"55\", \"LeaveCategoryName\": \"Annual Leave\" } ] }");
+            Environment.SetEnvironmentVariable(ServiceStore.DataFileVariable, sData);
+            ServiceStore.Reset();
+
+            new EmployeeLeaveAllowancesController(UserId, CompanyNumber, BusinessId, BusinessId).SyncEmployeeLeaveAllowances();
+
+            Environment.SetEnvironmentVariable(ServiceStore.DataFileVariable, null);
+            ServiceStore.Reset();
+            Assert.Equal(BusinessId + ":Annual Leave", PayListsOf(7));
         }
     }
 }
