@@ -307,6 +307,7 @@ CREATE TABLE [RateEmp] (
 );
 
 CREATE TABLE [PayOptions] (
+    [BankNumber] INT,
     [Counter] INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     [CoyBranch] INT,
     [PayslipFolder] VARCHAR(255),

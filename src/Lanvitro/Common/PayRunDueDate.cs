@@ -26,7 +26,7 @@ namespace Lanvitro.Common
         {
             DateTime? dtRtnVal = null;
             string sSql = "SELECT PaidDate from PayRuns where PayRunId = " + this.miPayRunId;
-            DataHandler dhPayRun = new DataHandler(DatabaseTypeEnum.Job, this.msUserId, this.miCompanyNumber, sSql);
+            DataHandler dhPayRun = new DataHandler(DatabaseTypeEnum.Job, this.msUserId, this.miCompanyNumber, sSql, false);
             if (dhPayRun.IsValidDataSet() && dhPayRun.DataRowCount == 1)
             {
                 DateTime? dtPaid = DataMethods.GetNullableDate(dhPayRun.FirstDataRow, "PaidDate");

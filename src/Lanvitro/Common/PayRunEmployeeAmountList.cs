@@ -54,7 +54,7 @@ namespace Lanvitro.Common
                 // fail validation later.
                 sSql = "Select WagesSupplier, WagesJob, WagesCostCentre, WagesGL, TaxGL, EmpID from PaySetup Where EmpID = 0 AND TypeID = " + iDefaultTypeId.ToString();
                 DataHandler dhprepaysetup =
-                    new DataHandler(DatabaseTypeEnum.Job, this.msUserId, this.miCompanyNumber, sSql);
+                    new DataHandler(DatabaseTypeEnum.Job, this.msUserId, this.miCompanyNumber, sSql, false);
                 if (dhprepaysetup.IsValidDataSet() && dhprepaysetup.DataRowCount == 1)
                 {
                     DataRow drpaysetup = dhprepaysetup.FirstDataRow;
@@ -89,7 +89,7 @@ namespace Lanvitro.Common
                         "Where (EmpID = " + iEmpId.ToString() + " AND TypeID = " + iEmployeeTypeId.ToString() + ") OR " +
                         "(EmpID = 0 AND TypeID = " + iDefaultTypeId.ToString() + ") Order by  EmpID";
 
-                    DataHandler dhemppaysetup = new DataHandler(DatabaseTypeEnum.Job, this.msUserId, this.miCompanyNumber, sSql);
+                    DataHandler dhemppaysetup = new DataHandler(DatabaseTypeEnum.Job, this.msUserId, this.miCompanyNumber, sSql, false);
                     if (dhemppaysetup.IsValidDataSet() && dhemppaysetup.DataRowCount > 0)
                     {
                         foreach (DataRow dr in dhemppaysetup.DataRows)
@@ -170,7 +170,7 @@ namespace Lanvitro.Common
                 PayRunPaySetupTaxDataModel defaultTaxPaySetup = new PayRunPaySetupTaxDataModel();
                 sSql = "Select TaxSupplier, TaxJob, TaxCostCentre, TaxGL, EmpID from PaySetup Where EmpID = 0 AND TypeID = " + iDefaultTypeId.ToString();
                 DataHandler dhprepaysetup =
-                    new DataHandler(DatabaseTypeEnum.Job, this.msUserId, this.miCompanyNumber, sSql);
+                    new DataHandler(DatabaseTypeEnum.Job, this.msUserId, this.miCompanyNumber, sSql, false);
                 if (dhprepaysetup.IsValidDataSet() && dhprepaysetup.DataRowCount == 1)
                 {
                     DataRow drpaysetup = dhprepaysetup.FirstDataRow;
@@ -196,7 +196,7 @@ namespace Lanvitro.Common
                         " Group By TaxSupplier,TaxJob, TaxCostCentre, TaxGL, EmpID, UseDefaultSettings Order By TaxSupplier";
 
                     DataHandler dhemppaysetup =
-                        new DataHandler(DatabaseTypeEnum.Job, this.msUserId, this.miCompanyNumber, sSql);
+                        new DataHandler(DatabaseTypeEnum.Job, this.msUserId, this.miCompanyNumber, sSql, false);
                     if (dhemppaysetup.IsValidDataSet() && dhemppaysetup.DataRowCount > 0)
                     {
                         foreach (DataRow dr in dhemppaysetup.DataRows)

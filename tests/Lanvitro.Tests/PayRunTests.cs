@@ -1,0 +1,63 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using BeltaRa.JobData;
+using Lanvitro.Transfer.Controllers;
+using LanvitroPayrollApiClient;
+using Xunit;
+
+namespace Lanvitro.Tests
+{
+    /// <summary>
+    /// Pay runs on the service (given through the stand-in's data file) turned into job-costing
+    /// transactions with the local pay setup, as the host asks for them.
+    /// </summary>
+    public class PayRunTests : JobTest, IDisposable
+    {
+        private const int PayRunId = 4242;
+        private const int EmployeeId = 5151;
+        private Label mStatus = new Label();
+
+        /// <summary>The pay run, its paid date and bank, the default pay setup and the given service records.</summary>
+        private void SetUpPayRun(string psServiceRecords)
+        {
+            Clear("PayRuns", "PayOptions", "PaySetup", "PayLists");
+            Database.Execute("INSERT INTO [PayRuns] ([Counter], [PayRunID], [PaidDate], [EndDate]) VALUES (77, " + PayRunId + ", '2026-09-03', '2026-09-01')");
+            Database.Execute("INSERT INTO [PayOptions] ([BankNumber]) VALUES (3)");
+            Database.Execute("INSERT INTO [PaySetup] ([EmpID], [TypeID], [WagesSupplier], [WagesJob], [WagesCostCentre], [WagesGL], [TaxGL], [TaxSupplier], [TaxJob], [TaxCostCentre]) VALUES " +
+                "(0, 1, 'WAGES', 'OH', 'ADMIN', 6.1, 2.2, 'ATO', 'OH', 'ADMIN')");
+            string sData = Path.GetTempFileName();
+            File.WriteAllText(sData, "{ \"PayRun/" + BusinessId + "\": [ { \"Id\": " + PayRunId + " } ], " + psServiceRecords + " }");
+            Environment.SetEnvironmentVariable(ServiceStore.DataFileVariable, sData);
+            ServiceStore.Reset();
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable(ServiceStore.DataFileVariable, null);
+            ServiceStore.Reset();
+        }
+
+        private string Details(string psTotals)
+        {
+            return "\"PayRunDetails/" + BusinessId + "/" + PayRunId + "\": [ { \"PayRunTotals\": [ " + psTotals + " ] } ]";
+        }
+
+        [Fact]
+        public void EarningsBecomeNetWagesPaidAndGrossWagesOwed()
+        {
+            SetUpPayRun(Details("{ \"EmployeeId\": " + EmployeeId + ", \"GrossEarnings\": 1000, \"NetEarnings\": 800, \"PaygWithholdingAmount\": 200 }"));
+            PayRunEarningsController oController = new PayRunEarningsController(UserId, CompanyNumber, BusinessId);
+
+            IList<Transactions> lstTransactions = oController.SyncPayRunEarningsByPayRunID(PayRunId, ref mStatus);
+            Assert.True(lstTransactions != null, oController.Error);
+
+            Assert.Equal(new[] { "800:4:3:WAGES:OH:ADMIN", "1000:3:0:WAGES:OH:ADMIN" },
+                lstTransactions.Select(t => t.Amount + ":" + t.TType + ":" + t.Bank + ":" + t.Contact + ":" + t.JobNo + ":" + t.CostCentre));
+            Assert.All(lstTransactions, t => Assert.Equal(new DateTime(2026, 9, 3), t.Date));
+            Assert.Equal(6.1, lstTransactions[1].GLac);
+        }
+    }
+}
