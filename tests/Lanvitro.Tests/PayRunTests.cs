@@ -59,5 +59,37 @@ namespace Lanvitro.Tests
             Assert.All(lstTransactions, t => Assert.Equal(new DateTime(2026, 9, 3), t.Date));
             Assert.Equal(6.1, lstTransactions[1].GLac);
         }
+    
+        private static string Describe(IList<Transactions> plstTransactions)
+        {
+            return string.Join(", ", plstTransactions.Select(t => t.Amount + ":" + t.TType + ":" + t.Contact + ":" + t.GLac + ":" + t.Reference));
+        }
+
+        [Fact]
+        public void PaygWithheldIsOwedToTheTaxSupplier()
+        {
+            SetUpPayRun(Details("{ \"EmployeeId\": " + EmployeeId + ", \"GrossEarnings\": 1000, \"NetEarnings\": 780, \"PaygWithholdingAmount\": 200, \"HelpAmount\": 20 }"));
+            PayRunPAYGController oController = new PayRunPAYGController(UserId, CompanyNumber, BusinessId);
+
+            IList<Transactions> lstTransactions = oController.SyncPayRunPAYGByPayRunID(PayRunId, ref mStatus);
+
+            Assert.True(lstTransactions != null, oController.Error);
+            Assert.Equal("220:3:ATO:2.2:TAX KP77", Describe(lstTransactions).Split(',')[0]);
+        }
+
+        [Fact]
+        public void DeductionsAreOwedToTheirPaySetupSupplier()
+        {
+            SetUpPayRun("\"Deductions/" + BusinessId + "/" + PayRunId + "\": [ { \"Deductions\": { \"" + EmployeeId + "\": [ " +
+                "{ \"EmployeeId\": \"" + EmployeeId + "\", \"DeductionCategoryId\": \"61\", \"DeductionCategoryName\": \"Union Fees\", \"PayTo\": \"Employee\", \"Amount\": 12.5 }, " +
+                "{ \"EmployeeId\": \"" + EmployeeId + "\", \"DeductionCategoryId\": \"62\", \"DeductionCategoryName\": \"Salary Sacrifice\", \"PayTo\": \"SuperFund\", \"Amount\": 50 } ] } } ]");
+            Database.Execute("INSERT INTO [PaySetup] ([EmpID], [TypeID], [ItemID], [Supplier], [JobNo], [CostCentre], [GL]) VALUES (0, 5, 61, 'UNION', 'OH', 'ADMIN', 2.3)");
+            PayRunDeductionsController oController = new PayRunDeductionsController(UserId, CompanyNumber, BusinessId);
+
+            IList<Transactions> lstTransactions = oController.SyncPayRunDeductionsByPayRunID(PayRunId, ref mStatus);
+
+            Assert.True(lstTransactions != null, oController.Error);
+            Assert.Contains("12.5:3:UNION:2.3:DED KP77", Describe(lstTransactions));
+        }
     }
 }
