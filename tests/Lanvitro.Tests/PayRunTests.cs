@@ -91,5 +91,21 @@ namespace Lanvitro.Tests
             Assert.True(lstTransactions != null, oController.Error);
             Assert.Contains("12.5:3:UNION:2.3:DED KP77", Describe(lstTransactions));
         }
+    
+        [Fact]
+        public void LeaveAccruedIsProvidedForAtTheEmployeesRate()
+        {
+            SetUpPayRun("\"LeaveAccrued/" + BusinessId + "/" + PayRunId + "\": [ { \"Leave\": { \"" + EmployeeId + "\": [ { \"LeaveCategoryId\": \"71\", \"Amount\": 2.5 } ] } } ], " +
+                "\"EarningsLines/" + BusinessId + "/" + PayRunId + "\": [ { \"EarningsLines\": { \"" + EmployeeId + "\": [ " +
+                "{ \"EmployeeId\": \"" + EmployeeId + "\", \"PayCategoryId\": \"81\", \"PayCategoryName\": \"Ordinary Hours\", \"Rate\": 30, \"Units\": 38, \"Earnings\": 1140 } ] } } ]");
+            Database.Execute("INSERT INTO [PaySetup] ([EmpID], [TypeID], [ItemID], [LPRateID], [LeaveExpGL], [LeaveProvGL], [JobNo], [CostCentre]) VALUES (" + EmployeeId + ", 3, 71, 81, 6.2, 2.4, 'OH', 'ADMIN')");
+            PayRunLeaveProvisionsController oController = new PayRunLeaveProvisionsController(UserId, CompanyNumber, BusinessId);
+
+            IList<Transactions> lstTransactions = oController.SyncPayRunLeaveProvisionsByPayRunID(PayRunId, ref mStatus);
+
+            Assert.True(lstTransactions != null, oController.Error);
+            Assert.Equal(new[] { 2.4, 6.2 }, lstTransactions.Select(t => t.GLac.Value).OrderBy(g => g));
+            Assert.All(lstTransactions, t => Assert.Equal(75, Math.Abs(t.Amount.Value)));
+        }
     }
 }
