@@ -107,5 +107,25 @@ namespace Lanvitro.Tests
             Assert.Equal(new[] { 2.4, 6.2 }, lstTransactions.Select(t => t.GLac.Value).OrderBy(g => g));
             Assert.All(lstTransactions, t => Assert.Equal(75, Math.Abs(t.Amount.Value)));
         }
+    
+        [Fact]
+        public void EmployerSuperIsOwedToTheFundSupplierByTheQuarterlyDueDate()
+        {
+            SetUpPayRun("\"PaySlip/" + BusinessId + "/" + PayRunId + "\": [ { \"" + EmployeeId + "\": { \"EmployeeName\": \"Dan Hill\", " +
+                "\"EarningsLines\": [ { \"SuperContribution\": 95 } ], \"SuperPayments\": [ { \"FundName\": \"Industry Fund\", \"Amount\": 95 }, { \"FundName\": \"Industry Fund\", \"Amount\": 20 } ] } } ], " +
+                "\"SuperAdjustments/" + BusinessId + "/" + PayRunId + "\": [ { \"SuperAdjustments\": { \"" + EmployeeId + "\": [ " +
+                "{ \"ContributionType\": \"Employer Contribution\", \"Amount\": 20 }, { \"ContributionType\": \"Salary Sacrifice\", \"Amount\": 50 } ] } } ]");
+            Database.Execute("INSERT INTO [PayLists] ([EmpID], [TypeID], [ItemID], [Description]) VALUES (0, 4, 91, 'Industry Fund')");
+            Database.Execute("INSERT INTO [PaySetup] ([EmpID], [TypeID], [ItemID], [SuperType], [Supplier], [JobNo], [CostCentre], [GL]) VALUES " +
+                "(0, 4, 91, 0, 'SUPER', 'OH', 'ADMIN', 2.5), (0, 4, 91, 3, 'SUPER', 'OH', 'ADMIN', 2.5)");
+            PayRunEmployerContributionsController oController = new PayRunEmployerContributionsController(UserId, CompanyNumber, BusinessId);
+
+            IList<Transactions> lstTransactions = oController.SyncEmployerContributions(PayRunId, ref mStatus);
+
+            Assert.True(lstTransactions != null, oController.Error);
+            Transactions oTransaction = lstTransactions.Single();
+            Assert.Equal("115:3:SUPER:2.5:SUP KP77", Describe(lstTransactions));
+            Assert.Equal(new DateTime(2026, 10, 28), oTransaction.DueDate);
+        }
     }
 }
