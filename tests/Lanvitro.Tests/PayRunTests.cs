@@ -127,5 +127,39 @@ namespace Lanvitro.Tests
             Assert.Equal("115:3:SUPER:2.5:SUP KP77", Describe(lstTransactions));
             Assert.Equal(new DateTime(2026, 10, 28), oTransaction.DueDate);
         }
+    
+        /// <summary>A 50 salary sacrifice to the employee's fund, with the fund's pay setup.</summary>
+        private void SetUpSalarySacrifice()
+        {
+            SetUpPayRun("\"DeductionCategory/" + BusinessId + "\": [ { \"Id\": 62, \"Name\": \"Salary Sacrifice\", \"TaxExempt\": true } ], " +
+                "\"Deductions/" + BusinessId + "/" + PayRunId + "\": [ { \"Deductions\": { \"" + EmployeeId + "\": [ " +
+                "{ \"EmployeeId\": \"" + EmployeeId + "\", \"DeductionCategoryId\": \"62\", \"DeductionCategoryName\": \"Salary Sacrifice\", \"PayTo\": \"SuperFund\", \"PayToSuperFundName\": \"Industry Fund\", \"Amount\": 50 } ] } } ]");
+            Database.Execute("INSERT INTO [PayLists] ([EmpID], [TypeID], [ItemID], [Description]) VALUES (0, 4, 91, 'Industry Fund')");
+            Database.Execute("INSERT INTO [PaySetup] ([EmpID], [TypeID], [ItemID], [SuperType], [Supplier], [JobNo], [CostCentre], [GL]) VALUES (0, 4, 91, 1, 'SUPER', 'OH', 'ADMIN', 2.5)");
+        }
+
+        [Fact]
+        public void SalarySacrificeIsOwedToTheFund()
+        {
+            SetUpSalarySacrifice();
+            PayRunSalarySacrificeController oController = new PayRunSalarySacrificeController(UserId, CompanyNumber, BusinessId);
+
+            IList<Transactions> lstTransactions = oController.SyncSalSacMemVolContributions(PayRunId, ref mStatus);
+
+            Assert.True(lstTransactions != null, oController.Error);
+            Assert.Equal("50:3:SUPER:2.5:SUP KP77", Describe(lstTransactions));
+        }
+
+        [Fact]
+        public void SalarySacrificeReversesTheWagesCost()
+        {
+            SetUpSalarySacrifice();
+            PayRunSalarySacrificeController oController = new PayRunSalarySacrificeController(UserId, CompanyNumber, BusinessId);
+
+            IList<Transactions> lstTransactions = oController.SyncSalSacMemVolAdjustments(PayRunId, ref mStatus);
+
+            Assert.True(lstTransactions != null, oController.Error);
+            Assert.Equal("-50:3:WAGES:6.1:SUP KP77", Describe(lstTransactions));
+        }
     }
 }
