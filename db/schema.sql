@@ -308,6 +308,7 @@ CREATE TABLE [RateEmp] (
 
 CREATE TABLE [PayOptions] (
     [BankNumber] INT,
+    [ConsolidateTimesheets] BIT,
     [Counter] INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     [CoyBranch] INT,
     [PayslipFolder] VARCHAR(255),

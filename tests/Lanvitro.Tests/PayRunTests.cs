@@ -161,5 +161,27 @@ namespace Lanvitro.Tests
             Assert.True(lstTransactions != null, oController.Error);
             Assert.Equal("-50:3:WAGES:6.1:SUP KP77", Describe(lstTransactions));
         }
+    
+        [Fact]
+        public void TimesheetHoursAreChargedToTheJobAndRecoveredFromWages()
+        {
+            SetUpPayRun("\"EarningsLines/" + BusinessId + "/" + PayRunId + "\": [ { \"EarningsLines\": { \"" + EmployeeId + "\": [ " +
+                "{ \"EmployeeId\": \"" + EmployeeId + "\", \"PayCategoryId\": \"81\", \"PayCategoryName\": \"Ordinary\", \"Units\": 8, \"TimesheetLineId\": \"T1\", \"Notes\": \"site\" } ] } } ], " +
+                "\"Timesheet/" + BusinessId + "\": [ { \"Id\": \"T1\", \"LocationId\": \"501\", \"ShiftConditionIds\": [ \"601\" ], \"StartTime\": \"2026-09-01T08:00:00\" } ], " +
+                "\"Location/" + BusinessId + "\": [ { \"Id\": 501, \"Name\": \"J100\", \"ExternalId\": \"J100\" } ], " +
+                "\"WorkType/" + BusinessId + "\": [ { \"Id\": 601, \"Name\": \"Labour\", \"ExternalId\": \"LAB\" } ]");
+            Clear("Jobs", "CostCentres");
+            Database.Execute("INSERT INTO [Jobs] ([Job_No], [CCBank]) VALUES ('J100', 'BANK1')");
+            Database.Execute("INSERT INTO [CostCentres] ([Code], [Name], [Tier], [GLAccount]) VALUES ('LAB', 'Labour', 'BANK1', 5.1)");
+            Database.Execute("UPDATE [PaySetup] SET [WagesRecovJob] = 'OH', [WagesRecovCostCentre] = 'RECOV', [WagesRecovGL] = 4.1");
+            Database.Execute("INSERT INTO [PaySetup] ([EmpID], [TypeID], [ItemID], [ChargeOut], [EmpFirstName], [EmpLastName], [UseDefaultSettings]) VALUES " +
+                "(" + EmployeeId + ", 10, 81, '" + new Common.PayRateEncryption().Base64Encode("50") + "', NULL, NULL, NULL), (" + EmployeeId + ", 2, 0, NULL, 'Dan', 'Hill', 1)");
+            TimesheetsController oController = new TimesheetsController(UserId, CompanyNumber, BusinessId);
+
+            IList<Transactions> lstTransactions = oController.SyncTimesheetByPayRunID(77, PayRunId, new DateTime(2026, 9, 3), ref mStatus, false);
+
+            Assert.True(lstTransactions != null, oController.Error);
+            Assert.Equal(new[] { "-400:4:OH:4.1", "400:4:J100:5.1" }, lstTransactions.Select(t => t.Amount + ":" + t.TType + ":" + t.JobNo + ":" + t.GLac).OrderBy(t => t, StringComparer.Ordinal));
+        }
     }
 }

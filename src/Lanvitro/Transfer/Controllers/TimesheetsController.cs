@@ -1018,7 +1018,7 @@ namespace Lanvitro.Transfer.Controllers
             double dGLAccount = 0;
 
             string sSQL = "Select Code, GLAccount, Tier From CostCentres Where Code ='" + sCostCentre.Replace("'", "''") + "' And Tier = '" + sCCBank.Replace("'", "''") + "'";
-            DataHandler objCCDataHandler = new DataHandler(DatabaseTypeEnum.System, msUserId, miCompanyNumber, sSQL, true);
+            DataHandler objCCDataHandler = new DataHandler(DatabaseTypeEnum.System, msUserId, miCompanyNumber, sSQL, false);
 
             if (objCCDataHandler.IsValidDataSet() && objCCDataHandler.DataRowCount > 0)
             {
@@ -1040,7 +1040,7 @@ namespace Lanvitro.Transfer.Controllers
                 {
                     //Another check for a valid GL account for the sCCBank
                     sSQL = "Select CCBankCode, GLExpense From CCBanks Where CCBankCode ='" + sCCBank.Replace("'", "''") + "'";
-                    DataHandler objDataHandler = new DataHandler(DatabaseTypeEnum.System, msUserId, miCompanyNumber, sSQL, true);
+                    DataHandler objDataHandler = new DataHandler(DatabaseTypeEnum.System, msUserId, miCompanyNumber, sSQL, false);
 
                     if (objDataHandler.IsValidDataSet() && objDataHandler.DataRowCount > 0)
                     {
@@ -1064,7 +1064,7 @@ namespace Lanvitro.Transfer.Controllers
                     if (!string.IsNullOrEmpty(sParentCCBank))
                     {
                         sSQL = "Select CCBankCode, GLExpense From CCBanks Where CCBankCode ='" + sParentCCBank.Replace("'", "''") + "'";
-                        DataHandler objDataHandler = new DataHandler(DatabaseTypeEnum.System, msUserId, miCompanyNumber, sSQL, true);
+                        DataHandler objDataHandler = new DataHandler(DatabaseTypeEnum.System, msUserId, miCompanyNumber, sSQL, false);
 
                         if (objDataHandler.IsValidDataSet())
                         {
