@@ -180,7 +180,7 @@ namespace LanvitroPayrollApiClient
             {
                 Name = model.FundName,
                 MemberNumber = model.MemberNumber,
-                SuperProduct = new SuperProductModel { BusinessName = model.FundName, Id = ProductId(model.ProductCode) }
+                SuperProduct = new SuperProductModel { BusinessName = model.FundName, DisplayName = model.FundName, ProductName = model.FundName, Id = ProductId(model.ProductCode) }
             };
             return Create(businessId, employeeId, oFund);
         }

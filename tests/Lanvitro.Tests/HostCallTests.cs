@@ -6,6 +6,7 @@ using Lanvitro.Presentation;
 using LanvitroPayrollApiClient;
 using LanvitroPayrollApiClient.DomainModels.V2.Business;
 using LanvitroPayrollApiClient.DomainModels.V2.Employee;
+using Lanvitro.DomainModels.V2.Employee;
 using Lanvitro.Transfer.Controllers;
 using Xunit;
 
@@ -137,6 +138,42 @@ namespace Lanvitro.Tests
             Environment.SetEnvironmentVariable(ServiceStore.DataFileVariable, null);
             ServiceStore.Reset();
             Assert.Equal(BusinessId + ":Annual Leave", PayListsOf(7));
+        }
+    
+        [Fact]
+        public void EmployeeSuperFundsAreSyncedIntoThePayLists()
+        {
+            Clear("PayLists", "PaySetup");
+            EmployeeModel oEmployee = Service.Employee.Create(BusinessId, new EmployeeModel { FirstName = "Kim", Surname = "Orr", ExternalId = "903" });
+            Service.NonSelfManagedSuperFunds.CreateSuperFund(BusinessId, oEmployee.Id, new SaveSuperFundModel { FundName = "Industry Fund", MemberNumber = "M9", ProductCode = "4321" });
+
+            new EmployeeDetailsController(UserId, CompanyNumber, BusinessId).SyncSuperSystemSettings();
+
+            Assert.Equal("0:Industry Fund", PayListsOf(4));
+        }
+
+        [Fact]
+        public void TheHostLooksUpEmployeesAndTheirSuperFunds()
+        {
+            EmployeeModel oEmployee = Service.Employee.Create(BusinessId, new EmployeeModel { FirstName = "Lee", Surname = "Pitt", ExternalId = "904" });
+            Service.NonSelfManagedSuperFunds.CreateSuperFund(BusinessId, oEmployee.Id, new SaveSuperFundModel { FundName = "Industry Fund", MemberNumber = "M10", ProductCode = "4321" });
+
+            Assert.Equal(oEmployee.Id, new EmployeeDetailsController(UserId, CompanyNumber, BusinessId).GetEmployeeByExternalId(BusinessId, 904).Id);
+            Assert.Equal(oEmployee.Id, new EmployeeOpeningBalancesController(UserId, CompanyNumber, BusinessId, 0).GetEmployeeByLanviTroID(BusinessId, 904).Id);
+            Assert.Equal("M10", new EmployeeDetailsController(UserId, CompanyNumber, BusinessId).GetEmployeeSuperList(BusinessId, oEmployee.Id).Single().MemberNumber);
+            var oNotFound = Assert.Throws<LanvitroPayrollApiClient.Exceptions.ApiClientHttpException>(() => new EmployeeDetailsController(UserId, CompanyNumber, BusinessId).GetEmployeeByExternalId(BusinessId, 999));
+            Assert.Equal(System.Net.HttpStatusCode.NotFound, oNotFound.StatusCode);
+        }
+
+        [Fact]
+        public void TheHostPostsAndReadsAnEmployeesTaxAdjustments()
+        {
+            EmployeeModel oEmployee = Service.Employee.Create(BusinessId, new EmployeeModel { FirstName = "Max", Surname = "Quin", ExternalId = "905" });
+            PayRunInclusionsController oController = new PayRunInclusionsController(UserId, CompanyNumber, BusinessId, oEmployee.Id);
+
+            oController.PostCreateEmployeeTaxAdjustmentData(BusinessId, oEmployee.Id, new EmployeeRecurringTaxAdjustmentModel { AdjustmentType = "Fixed", Amount = 15, IsActive = true });
+
+            Assert.Equal("Fixed:15", oController.GetEmployeeRecurringTaxAdjustment(BusinessId, oEmployee.Id).Select(a => a.AdjustmentType + ":" + a.Amount).Single());
         }
     }
 }
