@@ -57,15 +57,8 @@ namespace LanvitroPayrollApiClient.DomainModels.V2.PayRun
         public string CostCentre { get; set; }
     }
 
-    public class SuperEmployerContributionsTransModel
+    public class SuperEmployerContributionsTransModel : DeductionTransModel
     {
-        public double Amount { get; set; }
-        public string FundName { get; set; }
-        public int SuperType { get; set; }
-        public double GL { get; set; }
-        public string Supplier { get; set; }
-        public string JobNo { get; set; }
-        public string CostCentre { get; set; }
     }
 
     public class TimesheetPaySetupWageRecoveryDataModel
