@@ -81,5 +81,21 @@ namespace Lanvitro.Tests
             Assert.EndsWith(Path.GetFileName(MigrationLog.GetMigrationLogFilePath(MessageFormatEnum.Html)), msBrowserUrl);
             Assert.Contains("<td>Invalid TFN (Tax File Number).</td>", File.ReadAllText(MigrationLog.GetMigrationLogFilePath(MessageFormatEnum.Html)));
         }
+    
+        [Fact]
+        public void AButtonRunsItsJobForTheTypedIdsAndShowsTheLog()
+        {
+            Clear("RateType");
+            RunDashboard(oForm =>
+            {
+                Box(oForm, "txtUserID").Text = UserId;
+                Box(oForm, "txtCompanyName").Text = CompanyNumber.ToString();
+                Box(oForm, "txtBusinessID").Text = BusinessId.ToString();
+                ((Button)oForm.Controls.Find("btnMigPayCategories", true).Single()).PerformClick();
+            });
+
+            Assert.Equal(new[] { "LanvitroRate", "LanvitroSpecial" }, Service.PayCategory.List(BusinessId).Select(c => c.externalId).OrderBy(c => c));
+            Assert.EndsWith(".html", msBrowserUrl);
+        }
     }
 }
