@@ -18,14 +18,10 @@ namespace LanvitroPayrollApiClient
 {
     public class ApiClient
     {
+        /// <summary>The address and key are not used: nothing is contacted and any key is accepted.</summary>
         public ApiClient(string baseUrl, ApiKeyAuthenticationDetails authenticationDetails)
         {
-            BaseUrl = baseUrl;
-            AuthenticationDetails = authenticationDetails;
         }
-
-        public string BaseUrl { get; }
-        public ApiKeyAuthenticationDetails AuthenticationDetails { get; }
 
         public EmployeeResource Employee { get; } = new EmployeeResource();
         public BusinessDetailsResource Business { get; } = new BusinessDetailsResource();
@@ -364,9 +360,6 @@ namespace LanvitroPayrollApiClient.Auth
     {
         public ApiKeyAuthenticationDetails(string apiKey)
         {
-            ApiKey = apiKey;
         }
-
-        public string ApiKey { get; }
     }
 }
