@@ -241,25 +241,31 @@ namespace Lanvitro.Tests
         [Fact]
         public void PortableLongServiceRatesBecomeEmployerLiabilitiesWithOpeningBalancesAndAreDeleted()
         {
-            EmployeeModel oEmployee = MigrateEmployee();
+            SetUpBusiness();
+            Database.Execute("UPDATE [PayEmployee] SET [Name3] = 'Ives', [HasLSLFund] = 1 WHERE [Counter] IN (701, 702)");
+            new EmployeeDetailsController(UserId, CompanyNumber, BusinessId).PostEmployeeDetails();
+            int iDan = MigratedEmployee("701").Id;
+            int iEve = MigratedEmployee("702").Id;
             Clear("PaidSummary");
             Database.Execute("INSERT INTO [RateType] ([RateCode], [RateName], [IsPLSL]) VALUES ('PLSL', 'Portable LSL', 1)");
-            Database.Execute("INSERT INTO [RateEmp] ([Employee], [RateCode], [RateName], [Amount], [IsPLSL]) VALUES (701, 'PLSL', 'Portable LSL', 2.7, 1)");
-            Database.Execute("UPDATE [PayEmployee] SET [HasLSLFund] = 1 WHERE [Counter] = 701");
-            Database.Execute("INSERT INTO [PaidSummary] ([Employee], [PortableLSL]) VALUES (701, 100), (701, 55.5)");
+            Database.Execute("INSERT INTO [RateEmp] ([Employee], [RateCode], [RateName], [Amount], [IsPLSL]) VALUES (701, 'PLSL', 'Portable LSL', 2.7, 1), (702, 'PLSL', 'Portable LSL', 3.1, 1)");
+            Database.Execute("INSERT INTO [PaidSummary] ([Employee], [PortableLSL]) VALUES (701, 100), (701, 55.5), (702, 40)");
             new EmployerLiabilityCategoryController(UserId, CompanyNumber, BusinessId).CreateEmployerLiabilityCategory();
             EmployerRecurringLiabilityController oController = new EmployerRecurringLiabilityController(UserId, CompanyNumber, BusinessId);
 
+            oController.PostEmployerRecurringLiability(iEve);
+            Assert.Empty(Service.EmployerRecurringLiability.List(BusinessId, iDan));
             oController.PostEmployerRecurringLiability(0);
-            oController.PostEmployerRecurringLiability(701);
-            oController.PostEmployerRecurringLiabilityOpeningBalances(0);
+            oController.PostEmployerRecurringLiabilityOpeningBalances(iDan);
 
-            var oLiability = Service.EmployerRecurringLiability.List(BusinessId, oEmployee.Id).Single();
-            Assert.Equal(2.7, oLiability.amount);
-            Assert.Equal(155.5, Service.Employee.OpeningBalances.Get(BusinessId, oEmployee.Id).EmployerLiabilities.Single().Amount);
+            Assert.Equal(2.7, Service.EmployerRecurringLiability.List(BusinessId, iDan).Single().amount);
+            Assert.Equal(3.1, Service.EmployerRecurringLiability.List(BusinessId, iEve).Single().amount);
+            Assert.Equal(155.5, Service.Employee.OpeningBalances.Get(BusinessId, iDan).EmployerLiabilities.Single().Amount);
+            Assert.Equal(0, Service.Employee.OpeningBalances.Get(BusinessId, iEve).EmployerLiabilities.Sum(l => l.Amount));
 
-            oController.DeleteEmployerRecurringLiability(0);
-            Assert.Empty(Service.EmployerRecurringLiability.List(BusinessId, oEmployee.Id));
+            oController.DeleteEmployerRecurringLiability(iEve);
+            Assert.Empty(Service.EmployerRecurringLiability.List(BusinessId, iEve));
+            Assert.Single(Service.EmployerRecurringLiability.List(BusinessId, iDan));
         }
 
         [Fact]

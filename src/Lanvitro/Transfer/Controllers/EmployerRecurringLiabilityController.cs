@@ -14,7 +14,8 @@ namespace Lanvitro.Transfer.Controllers
     /// Portable long service leave as employer liabilities of the employees with a LSL fund: each
     /// of the employee's PLSL rates becomes a recurring employer liability (pay run inclusion) in
     /// the category whose external id is the rate code, and the PLSL paid so far becomes its
-    /// opening balance. An employee id of 0 means every such employee.
+    /// opening balance. The employee id is the employee's id on the payroll service, whose
+    /// ExternalId is the local Counter; 0 means every such employee.
     /// </summary>
     public class EmployerRecurringLiabilityController : ControllerBase
     {
@@ -26,8 +27,9 @@ namespace Lanvitro.Transfer.Controllers
 
         private IList<PayEmployee> LoadLSLEmployees(int piEmployeeId)
         {
+            EmployeeModel objApiEmp = piEmployeeId == 0 ? null : new EmployeeDetailsApiData(UserId, CompanyNumber).LoadEmployeeFromKeyPayEmployeeID(BusinessId, piEmployeeId);
             return new PayEmployeeLocalData(UserId, CompanyNumber).LoadPayEmployeeList()
-                .Where(e => e.HasLSLFund == true && (piEmployeeId == 0 || e.Counter == piEmployeeId)).ToList();
+                .Where(e => e.HasLSLFund == true && (piEmployeeId == 0 || (objApiEmp != null && e.Counter.ToString() == objApiEmp.ExternalId))).ToList();
         }
 
         /// <summary>
