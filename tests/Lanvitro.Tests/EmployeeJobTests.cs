@@ -124,9 +124,9 @@ namespace Lanvitro.Tests
             Clear("DeductionPaid", "PayDays", "SuperPaid");
             Database.Execute("INSERT INTO [DeductionType] ([Code], [Name], [IsTaxable]) VALUES ('UNION', 'Union Fees', 0)");
             new DeductionCategoryController(UserId, CompanyNumber, BusinessId).PostDeductionCategoryData();
-            Database.Execute("INSERT INTO [PayDays] ([Counter], [Employee], [PaymentDate]) VALUES (9001, 701, '2026-08-07'), (9002, 701, '2026-08-14')");
+            Database.Execute("INSERT INTO [PayDays] ([Counter], [Employee], [PaymentDate]) VALUES (9001, 701, '2018-07-01'), (9002, 701, '2018-06-30'), (9003, 701, '2018-07-02')");
             Database.Execute("INSERT INTO [DeductionPaid] ([Employee], [PayDaysCounter], [DedCode], [Name], [Amount], [IsTaxable]) VALUES " +
-                "(701, 9001, 'UNION', 'Union Fees', 12.5, 0), (701, 9002, 'UNION', 'Union Fees', 12.5, 0)");
+                "(701, 9001, 'UNION', 'Union Fees', 12.5, 0), (701, 9001, 'UNION', 'Union Fees', 12.5, 0), (701, 9002, 'UNION', 'Union Fees', 100, 0), (701, 9003, 'UNION', 'Union Fees', 100, 0)");
 
             new EmployeeOpeningBalancesController(UserId, CompanyNumber, BusinessId, 0).PostEmployeesOBDeductionsData();
 
@@ -156,8 +156,8 @@ namespace Lanvitro.Tests
         {
             EmployeeModel oEmployee = MigrateEmployee();
             Clear("TaxPaid", "PayDays");
-            Database.Execute("INSERT INTO [PayDays] ([Counter], [Employee], [PaymentDate]) VALUES (9101, 701, '2026-08-07'), (9102, 701, '2026-08-14')");
-            Database.Execute("INSERT INTO [TaxPaid] ([Employee], [PayDaysCounter], [Amount]) VALUES (701, 9101, 210), (701, 9102, 190.5)");
+            Database.Execute("INSERT INTO [PayDays] ([Counter], [Employee], [PaymentDate]) VALUES (9101, 701, '2018-07-01'), (9102, 701, '2018-06-30'), (9103, 701, '2018-07-02')");
+            Database.Execute("INSERT INTO [TaxPaid] ([Employee], [PayDaysCounter], [Amount]) VALUES (701, 9101, 210), (701, 9101, 190.5), (701, 9102, 1000), (701, 9103, 1000)");
 
             new EmployeePAYGTaxWithheldController(UserId, CompanyNumber, BusinessId, 0).PostEmployeesOBPAYGTaxWithheldData();
 
@@ -169,8 +169,8 @@ namespace Lanvitro.Tests
         {
             EmployeeModel oEmployee = MigrateEmployee();
             Clear("RatePaid", "PayDays");
-            Database.Execute("INSERT INTO [PayDays] ([Counter], [Employee], [PaymentDate]) VALUES (9201, 701, '2026-08-07')");
-            Database.Execute("INSERT INTO [RatePaid] ([Employee], [PayDaysCounter], [RateCode], [RateName], [TotalAmount]) VALUES (701, 9201, 'ORD', 'Ordinary Hours', 1140), (701, 9201, 'XMAS', 'Christmas Bonus', 200)");
+            Database.Execute("INSERT INTO [PayDays] ([Counter], [Employee], [PaymentDate]) VALUES (9201, 701, '2026-08-07'), (9202, 701, '2018-06-30')");
+            Database.Execute("INSERT INTO [RatePaid] ([Employee], [PayDaysCounter], [RateCode], [RateName], [TotalAmount]) VALUES (701, 9201, 'ORD', 'Ordinary Hours', 1140), (701, 9201, 'XMAS', 'Christmas Bonus', 200), (701, 9202, 'ORD', 'Ordinary Hours', 500)");
 
             new EmployeeYTDEarningsController(UserId, CompanyNumber, BusinessId).PostEmployeeYTDEarnings(0);
 
@@ -198,8 +198,9 @@ namespace Lanvitro.Tests
         {
             EmployeeModel oEmployee = MigrateEmployee();
             Clear("SuperPaid", "PayDays");
-            Database.Execute("INSERT INTO [PayDays] ([Counter], [Employee], [PaymentDate]) VALUES (9301, 701, '2026-08-07')");
-            Database.Execute("INSERT INTO [SuperPaid] ([Employee], [PayDaysCounter], [SuperMethod], [Amount]) VALUES (701, 9301, 0, 120), (701, 9301, 0, 30), (701, 9301, 3, 40)");
+            int iYear = System.DateTime.Now.Year;
+            Database.Execute($"INSERT INTO [PayDays] ([Counter], [Employee], [PaymentDate]) VALUES (9301, 701, '{iYear}-07-01'), (9302, 701, '{iYear}-06-30')");
+            Database.Execute("INSERT INTO [SuperPaid] ([Employee], [PayDaysCounter], [SuperMethod], [Amount]) VALUES (701, 9301, 0, 120), (701, 9301, 0, 30), (701, 9301, 3, 40), (701, 9302, 0, 1000), (701, 9302, 3, 1000)");
 
             new EmployeeSuperAdjustmentController(UserId, CompanyNumber, BusinessId).PostEmployeeSuperAdjustmentOpenBalances();
 
@@ -273,8 +274,8 @@ namespace Lanvitro.Tests
         {
             EmployeeModel oEmployee = MigrateEmployee();
             Clear("RatePaid", "PayDays");
-            Database.Execute("INSERT INTO [PayDays] ([Counter], [Employee], [PaymentDate]) VALUES (9401, 701, '2026-08-07')");
-            Database.Execute("INSERT INTO [RatePaid] ([Employee], [PayDaysCounter], [RateCode], [SpecialType], [TotalAmount]) VALUES (701, 9401, 'Special', 'B', 500), (701, 9401, 'Special', 'C', 70)");
+            Database.Execute("INSERT INTO [PayDays] ([Counter], [Employee], [PaymentDate]) VALUES (9401, 701, '2026-08-07'), (9402, 701, '2018-06-30')");
+            Database.Execute("INSERT INTO [RatePaid] ([Employee], [PayDaysCounter], [RateCode], [SpecialType], [TotalAmount]) VALUES (701, 9401, 'Special', 'B', 500), (701, 9401, 'Special', 'C', 70), (701, 9402, 'Special', 'B', 900)");
 
             new CalculateYearToDateLumpSumPaymentsController(UserId, CompanyNumber, BusinessId).PostCalculateYearToDateLumpSumPaymentsController(0);
 

@@ -137,18 +137,18 @@ namespace Lanvitro.Common
     }
 
     /// <summary>
-    /// GetSQLDates mode for a time frame starting on a day (on or after it).
+    /// GetSQLDates mode for a time frame on one day (the day itself).
     /// </summary>
     public enum SQLTimeFrameEnum
     {
-        On = 2
+        On = 3
     }
 
     /// <summary>
-    /// GetSQLDates mode for everything from the beginning of a day on.
+    /// GetSQLDates mode for the one day given: a date equal to its beginning of day.
     /// </summary>
     public static class SqlHelperFormatEnum
     {
-        public const int BeginningOfDay = 2;
+        public const int BeginningOfDay = 3;
     }
 }
