@@ -9,10 +9,10 @@
  * query, and the process crashes. A NULL target unbinds the indicator too.
  *
  * SQLExecDirectW, SQLPrepareW: the code's SQL is written for SQL Server. The statement (UTF-16)
- * is passed on with the three SQL Server forms it uses turned into MariaDB's, outside quoted names
- * and other strings: a quoted 'd MMM yyyy' date literal (SqlHelper.FmtDateSQL; Mono's en-AU month
- * is written "Jul.") as 'yyyy-MM-dd', "SELECT TOP n ..." as "SELECT ... LIMIT n", and a number
- * run into a keyword ("5AND") as "5 AND". Nothing else is rewritten.
+ * is passed on with the three SQL Server forms it uses turned into MariaDB's: a quoted
+ * 'd MMM yyyy' date literal (SqlHelper.FmtDateSQL; Mono's en-AU month is written "Jul.") as
+ * 'yyyy-MM-dd', a leading "SELECT TOP n ..." as "SELECT ... LIMIT n", and, outside quoted names
+ * and strings, a number run into a keyword ("5AND") as "5 AND". Nothing else is rewritten.
  */
 #include <dlfcn.h>
 #include <stddef.h>

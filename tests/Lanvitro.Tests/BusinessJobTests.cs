@@ -174,12 +174,16 @@ namespace Lanvitro.Tests
         }
 
         [Fact]
-        public void PayRateTemplatesAreMadeFromEachEmployeesRatesAndAreDeleted()
+        public void PayRateTemplatesAreMadeFromEachEmployeesRatesWithTheMostPaidTiedRatePrimaryAndAreDeleted()
         {
-            Clear("RateEmp", "PayEmployee", "SuperEmp", "RateType");
-            Database.Execute("INSERT INTO [RateType] ([RateCode], [RateName], [IsHourly], [IsTaxable], [IsSuper]) VALUES ('ORD', 'Ordinary Hours', 1, 1, 1)");
+            Clear("RateEmp", "PayEmployee", "SuperEmp", "RateType", "RatePaid");
+            Database.Execute("INSERT INTO [RateType] ([RateCode], [RateName], [IsHourly], [IsTaxable], [IsSuper]) VALUES ('ORD', 'Ordinary Hours', 1, 1, 1), ('SAT', 'Saturday', 1, 1, 1)");
             Database.Execute("INSERT INTO [PayEmployee] ([Counter], [Name1], [Name3], [PayGroup], [StandardHours]) VALUES (601, 'Cat', 'Ng', 2, 38)");
-            Database.Execute("INSERT INTO [RateEmp] ([Employee], [RateCode], [RateName], [Amount], [IsHourly], [IsTaxable], [IsSuper], [OnHold]) VALUES (601, 'ORD', 'Ordinary Hours', 31.5, 1, 1, 1, 0)");
+            Database.Execute("INSERT INTO [RateEmp] ([Employee], [RateCode], [RateName], [Amount], [IsHourly], [IsTaxable], [IsSuper], [OnHold]) VALUES " +
+                "(601, 'ORD', 'Ordinary Hours', 40, 1, 1, 1, 0), (601, 'SAT', 'Saturday', 35, 1, 1, 1, 0)");
+            string sSixYearsAgo = System.DateTime.Now.AddYears(-6).AddDays(-1).ToString("yyyy-MM-dd");
+            Database.Execute("INSERT INTO [RatePaid] ([Employee], [RateCode], [RateName], [TotalAmount], [DateEnding]) VALUES " +
+                $"(601, 'ORD', 'Ordinary Hours', 3000, CURDATE()), (601, 'SAT', 'Saturday', 1000, CURDATE()), (601, 'SAT', 'Saturday', 9000, '{sSixYearsAgo}')");
             new PayCategoriesController(UserId, CompanyNumber, BusinessId).PostGlobalPayCategories();
             PayRateTemplateController oController = new PayRateTemplateController(UserId, CompanyNumber, BusinessId);
 
@@ -188,9 +192,8 @@ namespace Lanvitro.Tests
             PayRateTemplateModel oTemplate = Service.PayRateTemplates.List(BusinessId).Single();
             Assert.Equal("601", oTemplate.ExternalId);
             Assert.Equal("Pay Rate | Cat Ng | 601", oTemplate.Name);
-            PayRateTemplatePayCategoryModel oRate = oTemplate.PayCategories.Single();
-            Assert.Equal(31.5m, oRate.UserSuppliedRate);
-            Assert.Equal(Service.PayCategory.List(BusinessId).Single(c => c.externalId == "ORD").id, oRate.PayCategoryId);
+            Assert.Equal(new[] { 35m, 40m }, oTemplate.PayCategories.Select(r => r.UserSuppliedRate).OrderBy(r => r));
+            Assert.Equal(Service.PayCategory.List(BusinessId).Single(c => c.externalId == "ORD").id, oTemplate.PrimaryPayCategoryId);
 
             oController.DeletePayRateTemplate();
             Assert.Empty(Service.PayRateTemplates.List(BusinessId));

@@ -141,6 +141,38 @@ namespace Lanvitro.Tests
         }
     
         [Fact]
+        public void AnEmployeesPayRatesAreSyncedIntoThePayListsAndForTimesheetsIntoThePaySetup()
+        {
+            Clear("PayLists", "PaySetup");
+            Database.Execute("INSERT INTO [PayLists] ([EmpID], [TypeID], [ItemID], [Description]) VALUES (77, 8, 11, 'Old'), (77, 8, 14, 'Stale'), (78, 8, 11, 'Other')");
+            Database.Execute("INSERT INTO [PaySetup] ([EmpID], [TypeID], [ItemID], [PayRate]) VALUES (77, 8, 11, 'MjU='), (77, 8, 14, 'MjU=')");
+            string sData = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(sData, "{ \"PayRate/" + BusinessId + "/77\": [ { \"payCategoryId\": 11, \"payCategoryName\": \"Ordinary\", \"rate\": 30 }," +
+                " { \"payCategoryId\": 12, \"payCategoryName\": \"Overtime\", \"calculatedRate\": 45 }, { \"payCategoryId\": 13, \"payCategoryName\": \"Unpaid\" } ] }");
+            Environment.SetEnvironmentVariable(ServiceStore.DataFileVariable, sData);
+            ServiceStore.Reset();
+            int iLeaveLoading = Service.PayCategory.Create(BusinessId, new PayCategoryModel { name = "Leave Loading", payCategoryType = "LeaveLoading", isSystemPayCategory = true }).id;
+            EmployeePayRatesController oController = new EmployeePayRatesController(UserId, CompanyNumber, BusinessId, 77);
+            Func<string, string, string> Rows = (sTable, sColumn) =>
+            {
+                DataHandler oDh = new DataHandler(DatabaseTypeEnum.Job, UserId, CompanyNumber, "SELECT * FROM [" + sTable + "] WHERE [TypeID] = 8 ORDER BY [EmpID], [ItemID]", false);
+                string sRows = string.Join(",", oDh.DataRows.Cast<System.Data.DataRow>().Select(r => DataMethods.GetInteger(r, "EmpID") + ":" + DataMethods.GetInteger(r, "ItemID") + ":" + DataMethods.GetString(r, sColumn)));
+                oDh.CloseDataHandler();
+                return sRows;
+            };
+
+            oController.SyncEmployeePayRatesAndCategories(GaltaNor.Enums.EmployeeRefreshType.LeaveProvisions);
+            Assert.Equal("77:11:Ordinary,77:12:Overtime,77:14:Stale,78:11:Other", Rows("PayLists", "Description"));
+            Assert.Equal("77:11:MjU=,77:14:MjU=", Rows("PaySetup", "PayRate"));
+
+            oController.SyncEmployeePayRatesAndCategories(GaltaNor.Enums.EmployeeRefreshType.Timesheet);
+            Environment.SetEnvironmentVariable(ServiceStore.DataFileVariable, null);
+            ServiceStore.Reset();
+            Assert.Equal("77:11:Ordinary,77:12:Overtime,77:" + iLeaveLoading + ":Leave Loading,78:11:Other", Rows("PayLists", "Description"));
+            Assert.Equal("77:11:MzA=,77:12:NDU=,77:" + iLeaveLoading + ":MA==", Rows("PaySetup", "PayRate"));
+        }
+
+        [Fact]
         public void EmployeeSuperFundsAreSyncedIntoThePayLists()
         {
             Clear("PayLists", "PaySetup");
