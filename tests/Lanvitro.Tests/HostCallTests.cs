@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Lanvitro.Presentation;
-using LanvitroPayrollApiClient;
 using LanvitroPayrollApiClient.DomainModels.V2.Business;
 using LanvitroPayrollApiClient.DomainModels.V2.Employee;
 using Lanvitro.DomainModels.V2.Employee;
@@ -85,10 +84,11 @@ namespace Lanvitro.Tests
             Assert.Equal(new[] { 1, 0, 1 }, arrCounts);
         }
     
-        private static string PayListsOf(int piTypeId)
+        /// <summary>The table's rows of a type, by employee and item, each as the columns' values joined by ":".</summary>
+        private static string RowsOf(string psTable, int piTypeId, params string[] psColumns)
         {
-            DataHandler oDh = new DataHandler(DatabaseTypeEnum.Job, UserId, CompanyNumber, "SELECT * FROM [PayLists] WHERE [TypeID] = " + piTypeId + " ORDER BY [ItemID]", false);
-            string sRows = string.Join(",", oDh.DataRows.Cast<System.Data.DataRow>().Select(r => DataMethods.GetInteger(r, "EmpID") + ":" + DataMethods.GetString(r, "Description")));
+            DataHandler oDh = new DataHandler(DatabaseTypeEnum.Job, UserId, CompanyNumber, "SELECT * FROM [" + psTable + "] WHERE [TypeID] = " + piTypeId + " ORDER BY [EmpID], [ItemID]", false);
+            string sRows = string.Join(",", oDh.DataRows.Cast<System.Data.DataRow>().Select(r => string.Join(":", psColumns.Select(c => r[c]))));
             oDh.CloseDataHandler();
             return sRows;
         }
@@ -104,8 +104,8 @@ namespace Lanvitro.Tests
             new DeductionCategoryController(UserId, CompanyNumber, BusinessId).SyncDeductionCategory();
             new EmployerLiabilityCategoryController(UserId, CompanyNumber, BusinessId).SyncEmployerLiabilityCategory();
 
-            Assert.Equal("0:Union Fees", PayListsOf(5));
-            Assert.Equal("0:Portable LSL", PayListsOf(6));
+            Assert.Equal("0:Union Fees", RowsOf("PayLists", 5, "EmpID", "Description"));
+            Assert.Equal("0:Portable LSL", RowsOf("PayLists", 6, "EmpID", "Description"));
         }
 
         [Fact]
@@ -117,27 +117,19 @@ namespace Lanvitro.Tests
 
             new EmployeeDetailsController(UserId, CompanyNumber, BusinessId).SyncEmployeeDetails();
 
-            DataHandler oDh = new DataHandler(DatabaseTypeEnum.Job, UserId, CompanyNumber, "SELECT * FROM [PaySetup] WHERE [TypeID] = 2", false);
-            Assert.Equal(oEmployee.Id + ":Ivy:Lam:True", string.Join(",", oDh.DataRows.Cast<System.Data.DataRow>().Select(r =>
-                DataMethods.GetInteger(r, "EmpID") + ":" + DataMethods.GetString(r, "EmpFirstName") + ":" + DataMethods.GetString(r, "EmpLastName") + ":" + DataMethods.GetBoolean(r, "UseDefaultSettings"))));
-            oDh.CloseDataHandler();
+            Assert.Equal(oEmployee.Id + ":Ivy:Lam:True", RowsOf("PaySetup", 2, "EmpID", "EmpFirstName", "EmpLastName", "UseDefaultSettings"));
         }
 
         [Fact]
         public void AnEmployeesLeaveAllowancesAreSyncedIntoThePayLists()
         {
             Clear("PayLists", "PaySetup");
-            string sData = System.IO.Path.GetTempFileName();
-            System.IO.File.WriteAllText(sData, "{ \"Employee/" + BusinessId + "\": [ { \"Id\": " + BusinessId + ", \"FirstName\": \"Jo\", \"ExternalId\": \"902\" } ]," +
+            UseServiceRecords("{ \"Employee/" + BusinessId + "\": [ { \"Id\": " + BusinessId + ", \"FirstName\": \"Jo\", \"ExternalId\": \"902\" } ]," +
                 " \"LeaveAllowance/" + BusinessId + "/" + BusinessId + "\": [ { \"LeaveCategoryId\": \"55\", \"LeaveCategoryName\": \"Annual Leave\" } ] }");
-            Environment.SetEnvironmentVariable(ServiceStore.DataFileVariable, sData);
-            ServiceStore.Reset();
 
             new EmployeeLeaveAllowancesController(UserId, CompanyNumber, BusinessId, BusinessId).SyncEmployeeLeaveAllowances();
 
-            Environment.SetEnvironmentVariable(ServiceStore.DataFileVariable, null);
-            ServiceStore.Reset();
-            Assert.Equal(BusinessId + ":Annual Leave", PayListsOf(7));
+            Assert.Equal(BusinessId + ":Annual Leave", RowsOf("PayLists", 7, "EmpID", "Description"));
         }
     
         [Fact]
@@ -146,30 +138,18 @@ namespace Lanvitro.Tests
             Clear("PayLists", "PaySetup");
             Database.Execute("INSERT INTO [PayLists] ([EmpID], [TypeID], [ItemID], [Description]) VALUES (77, 8, 11, 'Old'), (77, 8, 14, 'Stale'), (78, 8, 11, 'Other')");
             Database.Execute("INSERT INTO [PaySetup] ([EmpID], [TypeID], [ItemID], [PayRate]) VALUES (77, 8, 11, 'MjU='), (77, 8, 14, 'MjU=')");
-            string sData = System.IO.Path.GetTempFileName();
-            System.IO.File.WriteAllText(sData, "{ \"PayRate/" + BusinessId + "/77\": [ { \"payCategoryId\": 11, \"payCategoryName\": \"Ordinary\", \"rate\": 30 }," +
+            UseServiceRecords("{ \"PayRate/" + BusinessId + "/77\": [ { \"payCategoryId\": 11, \"payCategoryName\": \"Ordinary\", \"rate\": 30 }," +
                 " { \"payCategoryId\": 12, \"payCategoryName\": \"Overtime\", \"calculatedRate\": 45 }, { \"payCategoryId\": 13, \"payCategoryName\": \"Unpaid\" } ] }");
-            Environment.SetEnvironmentVariable(ServiceStore.DataFileVariable, sData);
-            ServiceStore.Reset();
             int iLeaveLoading = Service.PayCategory.Create(BusinessId, new PayCategoryModel { name = "Leave Loading", payCategoryType = "LeaveLoading", isSystemPayCategory = true }).id;
             EmployeePayRatesController oController = new EmployeePayRatesController(UserId, CompanyNumber, BusinessId, 77);
-            Func<string, string, string> Rows = (sTable, sColumn) =>
-            {
-                DataHandler oDh = new DataHandler(DatabaseTypeEnum.Job, UserId, CompanyNumber, "SELECT * FROM [" + sTable + "] WHERE [TypeID] = 8 ORDER BY [EmpID], [ItemID]", false);
-                string sRows = string.Join(",", oDh.DataRows.Cast<System.Data.DataRow>().Select(r => DataMethods.GetInteger(r, "EmpID") + ":" + DataMethods.GetInteger(r, "ItemID") + ":" + DataMethods.GetString(r, sColumn)));
-                oDh.CloseDataHandler();
-                return sRows;
-            };
 
             oController.SyncEmployeePayRatesAndCategories(GaltaNor.Enums.EmployeeRefreshType.LeaveProvisions);
-            Assert.Equal("77:11:Ordinary,77:12:Overtime,77:14:Stale,78:11:Other", Rows("PayLists", "Description"));
-            Assert.Equal("77:11:MjU=,77:14:MjU=", Rows("PaySetup", "PayRate"));
+            Assert.Equal("77:11:Ordinary,77:12:Overtime,77:14:Stale,78:11:Other", RowsOf("PayLists", 8, "EmpID", "ItemID", "Description"));
+            Assert.Equal("77:11:MjU=,77:14:MjU=", RowsOf("PaySetup", 8, "EmpID", "ItemID", "PayRate"));
 
             oController.SyncEmployeePayRatesAndCategories(GaltaNor.Enums.EmployeeRefreshType.Timesheet);
-            Environment.SetEnvironmentVariable(ServiceStore.DataFileVariable, null);
-            ServiceStore.Reset();
-            Assert.Equal("77:11:Ordinary,77:12:Overtime,77:" + iLeaveLoading + ":Leave Loading,78:11:Other", Rows("PayLists", "Description"));
-            Assert.Equal("77:11:MzA=,77:12:NDU=,77:" + iLeaveLoading + ":MA==", Rows("PaySetup", "PayRate"));
+            Assert.Equal("77:11:Ordinary,77:12:Overtime,77:" + iLeaveLoading + ":Leave Loading,78:11:Other", RowsOf("PayLists", 8, "EmpID", "ItemID", "Description"));
+            Assert.Equal("77:11:MzA=,77:12:NDU=,77:" + iLeaveLoading + ":MA==", RowsOf("PaySetup", 8, "EmpID", "ItemID", "PayRate"));
         }
 
         [Fact]
@@ -181,7 +161,7 @@ namespace Lanvitro.Tests
 
             new EmployeeDetailsController(UserId, CompanyNumber, BusinessId).SyncSuperSystemSettings();
 
-            Assert.Equal("0:Industry Fund", PayListsOf(4));
+            Assert.Equal("0:Industry Fund", RowsOf("PayLists", 4, "EmpID", "Description"));
         }
 
         [Fact]

@@ -17,7 +17,7 @@ namespace Lanvitro.Tests
     /// A job test runs on a business id of its own, against the service stand-in (read back through
     /// its client) and the migration log, which it starts empty.
     /// </summary>
-    public abstract class JobTest
+    public abstract class JobTest : IDisposable
     {
         private static int miLastBusinessId = (int)(DateTime.Now.Ticks % 100000) * 100;
 
@@ -32,6 +32,27 @@ namespace Lanvitro.Tests
             foreach (MessageFormatEnum eFormat in new[] { MessageFormatEnum.Xml, MessageFormatEnum.Html })
             {
                 File.Delete(MigrationLog.GetMigrationLogFilePath(eFormat));
+            }
+        }
+
+        /// <summary>
+        /// Gives the service the records only it makes (the stand-in's data file: a JSON object of
+        /// scopes and their records) until the test ends.
+        /// </summary>
+        protected static void UseServiceRecords(string psJson)
+        {
+            string sData = Path.GetTempFileName();
+            File.WriteAllText(sData, psJson);
+            Environment.SetEnvironmentVariable(ServiceStore.DataFileVariable, sData);
+            ServiceStore.Reset();
+        }
+
+        public void Dispose()
+        {
+            if (Environment.GetEnvironmentVariable(ServiceStore.DataFileVariable) != null)
+            {
+                Environment.SetEnvironmentVariable(ServiceStore.DataFileVariable, null);
+                ServiceStore.Reset();
             }
         }
 

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using BeltaRa.JobData;
 using Lanvitro.Transfer.Controllers;
-using LanvitroPayrollApiClient;
 using Xunit;
 
 namespace Lanvitro.Tests
@@ -14,7 +12,7 @@ namespace Lanvitro.Tests
     /// Pay runs on the service (given through the stand-in's data file) turned into job-costing
     /// transactions with the local pay setup, as the host asks for them.
     /// </summary>
-    public class PayRunTests : JobTest, IDisposable
+    public class PayRunTests : JobTest
     {
         private const int PayRunId = 4242;
         private const int EmployeeId = 5151;
@@ -28,16 +26,7 @@ namespace Lanvitro.Tests
             Database.Execute("INSERT INTO [PayOptions] ([BankNumber]) VALUES (3)");
             Database.Execute("INSERT INTO [PaySetup] ([EmpID], [TypeID], [WagesSupplier], [WagesJob], [WagesCostCentre], [WagesGL], [TaxGL], [TaxSupplier], [TaxJob], [TaxCostCentre]) VALUES " +
                 "(0, 1, 'WAGES', 'OH', 'ADMIN', 6.1, 2.2, 'ATO', 'OH', 'ADMIN')");
-            string sData = Path.GetTempFileName();
-            File.WriteAllText(sData, "{ \"PayRun/" + BusinessId + "\": [ { \"Id\": " + PayRunId + " } ], " + psServiceRecords + " }");
-            Environment.SetEnvironmentVariable(ServiceStore.DataFileVariable, sData);
-            ServiceStore.Reset();
-        }
-
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable(ServiceStore.DataFileVariable, null);
-            ServiceStore.Reset();
+            UseServiceRecords("{ \"PayRun/" + BusinessId + "\": [ { \"Id\": " + PayRunId + " } ], " + psServiceRecords + " }");
         }
 
         private string Details(string psTotals)
