@@ -134,16 +134,16 @@ static long QuotedEnd(const SqlWChar *p, long i, long n, SqlWChar close)
 static SqlWChar *Translate(const SqlWChar *in, long n)
 {
     SqlWChar *out;
-    long i = 0, o = 0, lTop = 0, lTopLength = 0, lEnd, lDate;
+    long i = 0, o = 0, lTop = 0, lTopLength = 0, lSelect, lEnd, lDate;
     if (n < 0) {
         for (n = 0; in[n] != 0; n++) {
         }
     }
     out = malloc((2 * n + 16) * sizeof(SqlWChar));
-    /* SELECT TOP n: the n is kept for the LIMIT at the end. */
-    i = SkipSpaces(in, 0, n);
-    if (IsWord(in + i, n - i, "select")) {
-        long t = SkipSpaces(in, i + 6, n);
+    /* A leading SELECT TOP n: "TOP n" is left out and n kept for the LIMIT at the end. */
+    lSelect = SkipSpaces(in, 0, n);
+    if (IsWord(in + lSelect, n - lSelect, "select")) {
+        long t = SkipSpaces(in, lSelect + 6, n);
         if (IsWord(in + t, n - t, "top")) {
             long d = SkipSpaces(in, t + 3, n);
             lEnd = d;
@@ -159,11 +159,6 @@ static SqlWChar *Translate(const SqlWChar *in, long n)
                 i = SkipSpaces(in, lEnd, n);
             }
         }
-        if (lTopLength == 0) {
-            i = 0;
-        }
-    } else {
-        i = 0;
     }
     while (i < n) {
         SqlWChar c = in[i];
