@@ -287,9 +287,12 @@ public class DataHandler
         {
             iReturn += this.mDataProvider.DataAdapter.Update(added);
             // Added rows are accepted right away so that they are not picked up again as modified
-            // in the next pass.
+            // in the next pass; only they are, so pending edits and deletes are still written below.
             this.mDataSet.Merge(added);
-            this.mDataSet.AcceptChanges();
+            foreach (DataRow oAddedRow in added)
+            {
+                oAddedRow.AcceptChanges();
+            }
         }
 
         DataRow[] modified = this.mDataSet.Tables[0].Select(null, null, DataViewRowState.ModifiedCurrent);
@@ -397,8 +400,14 @@ public class DataHandler
 	/// </summary>
 	public void CloseDataHandler()
 	{
-		this.UpdateDatabase();
-		this.CloseConnection();
+		try
+		{
+			this.UpdateDatabase();
+		}
+		finally
+		{
+			this.CloseConnection();
+		}
 	}
 
 	/// <summary>

@@ -67,13 +67,15 @@ public abstract class DataProviderBase
 
             long lPrimaryKeyValue = -1;
 
-            // A null result throws on ToString before this check. The parsed value is not written
-            // back to the row.
+            // A null result throws on ToString before this check. The parsed value is written back
+            // to the row, which is then accepted, so the row keeps its key and is not inserted again.
             if (long.TryParse(newPrimaryKeyValue.ToString(), out lPrimaryKeyValue) == false)
             {
                 throw new Exception("An invalid type of auto-number primary key has been specified in OnRowUpdated.");
             }
 
+            pRowUpdatedEventArgs.Row[msAutoNumberPrimaryKeyColumnName] = lPrimaryKeyValue;
+            pRowUpdatedEventArgs.Row.AcceptChanges();
             pRowUpdatedEventArgs.Status = UpdateStatus.SkipCurrentRow;
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace Lanvitro.Tests
@@ -29,6 +30,25 @@ namespace Lanvitro.Tests
             Assert.Equal(7, DataMethods.GetInteger(oRead.FirstDataRow, "Action_"));
             Assert.Equal(new DateTime(2026, 1, 2), DataMethods.GetDate(oRead.FirstDataRow, "Date"));
             Assert.True(DataMethods.GetInteger(oRead.FirstDataRow, "Counter") > 0);
+            oRead.CloseDataHandler();
+        }
+
+        [Fact]
+        public void AddingARowKeepsPendingEditsAndGivesTheRowItsNewKey()
+        {
+            Database.Execute("DELETE FROM [UserLog] WHERE [Comments] LIKE 'data layer edit%'");
+            Database.Execute("INSERT INTO [UserLog] ([Action_], [Comments]) VALUES (1, 'data layer edit old'), (1, 'other'), (1, 'other')");
+            DataHandler oDh = new DataHandler(DatabaseTypeEnum.Payroll, Database.UserId, Database.CompanyNumber, "SELECT * FROM [UserLog] WHERE [Comments] LIKE 'data layer edit%'");
+            DataRow oRow = oDh.GetNewDataRow();
+            oRow["Action_"] = 2;
+            oRow["Comments"] = "data layer edit new";
+            oDh.FirstDataRow["Action_"] = 3;
+            oDh.AddDataRow(oRow);
+            oRow["Action_"] = 4;
+            oDh.CloseDataHandler();
+
+            DataHandler oRead = new DataHandler(DatabaseTypeEnum.Payroll, Database.UserId, Database.CompanyNumber, "SELECT * FROM [UserLog] WHERE [Comments] LIKE 'data layer edit%' ORDER BY [Counter]", false);
+            Assert.Equal("3:data layer edit old,4:data layer edit new", string.Join(",", oRead.DataRows.Cast<DataRow>().Select(r => r["Action_"] + ":" + r["Comments"])));
             oRead.CloseDataHandler();
         }
 
