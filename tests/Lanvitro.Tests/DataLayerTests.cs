@@ -53,6 +53,15 @@ namespace Lanvitro.Tests
         }
 
         [Fact]
+        public void EncryptedTextWithAccentsDecryptsToTheSameText()
+        {
+            Common.AesEncryption oAes = new Common.AesEncryption();
+            string sKey = new string('k', 32);
+
+            Assert.Equal("Zoë Müller", oAes.Decrypt(oAes.Encrypt("Zoë Müller", sKey), sKey));
+        }
+
+        [Fact]
         public void IniFileReadsAMissingKeyAsNullAndReadsBackWhatItWrites()
         {
             string sFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".ini");

@@ -26,8 +26,8 @@ namespace Lanvitro.Common
                 return cipherText;
             }
 
-            // Turn our string into a byte array.
-            var plainTextBytes = Encoding.ASCII.GetBytes(sPlainText);
+            // Turn our string into a byte array (UTF-8, which gives ASCII text the same bytes).
+            var plainTextBytes = Encoding.UTF8.GetBytes(sPlainText);
 
             // Create our crypto _instance to do the heavy lifting
             using (var cryptoProvider = new AesCryptoServiceProvider())
@@ -49,14 +49,13 @@ namespace Lanvitro.Common
                 // set our cyhper block mode for the crypto transform
                 cryptoProvider.Mode = CipherMode.CBC;
 
-                // create crypto transform to work with our key and IV
-                var transform = cryptoProvider.CreateEncryptor(cryptoProvider.Key, cryptoProvider.IV);
-
-                // encrypt our data within our ceypto transform
-                var encryptedData = transform.TransformFinalBlock(plainTextBytes, 0, plainTextBytes.Length);
-
-                // dispose our transform now we have used it for what we need it
-                transform.Dispose();
+                // create crypto transform to work with our key and IV; it is disposed once used
+                byte[] encryptedData;
+                using (var transform = cryptoProvider.CreateEncryptor(cryptoProvider.Key, cryptoProvider.IV))
+                {
+                    // encrypt our data within our ceypto transform
+                    encryptedData = transform.TransformFinalBlock(plainTextBytes, 0, plainTextBytes.Length);
+                }
 
                 // we have done our encryption, lets turn it back in to string ready to transport
                 cipherText = Convert.ToBase64String(encryptedData);
@@ -99,17 +98,17 @@ namespace Lanvitro.Common
                 // set our cipher block mode for the crypto transform
                 cryptoProvider.Mode = CipherMode.CBC;
 
-                // create crypto transform to work with our key and IV
-                var transform = cryptoProvider.CreateDecryptor(cryptoProvider.Key, cryptoProvider.IV);
-
-                // decrypt our data within our ceypto transform
-                var decryptedData = transform.TransformFinalBlock(cypherTextBytes, 0, cypherTextBytes.Length);
-
-                // dispose our transform now we have used it for what we need it
-                transform.Dispose();
+                // create crypto transform to work with our key and IV; it is disposed once used,
+                // also when a wrong key or damaged text fails the padding check
+                byte[] decryptedData;
+                using (var transform = cryptoProvider.CreateDecryptor(cryptoProvider.Key, cryptoProvider.IV))
+                {
+                    // decrypt our data within our ceypto transform
+                    decryptedData = transform.TransformFinalBlock(cypherTextBytes, 0, cypherTextBytes.Length);
+                }
 
                 // we have done our decryption, lets turn it back in to string ready to transport
-                plainText = Encoding.ASCII.GetString(decryptedData);
+                plainText = Encoding.UTF8.GetString(decryptedData);
             }
 
             // return the decrypted text
