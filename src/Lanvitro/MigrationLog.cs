@@ -93,11 +93,12 @@ namespace Lanvitro {
             MigrationMessages oMigrationMessages = null;
             if (MigrationLogExists(MessageFormatEnum.Xml)) {
                 XmlSerializer migrationMessageSerializer = new XmlSerializer(typeof(MigrationMessages));
-                // The stream is not closed if deserializing throws.
-                FileStream reader = new FileStream(GetMigrationLogFilePath(MessageFormatEnum.Xml), FileMode.Open);
-                XmlReader migrationMessageReader = XmlReader.Create(reader);
-                oMigrationMessages = (MigrationMessages)migrationMessageSerializer.Deserialize(migrationMessageReader);
-                reader.Close();
+                // The stream is closed also when deserializing throws.
+                using (FileStream reader = new FileStream(GetMigrationLogFilePath(MessageFormatEnum.Xml), FileMode.Open))
+                {
+                    XmlReader migrationMessageReader = XmlReader.Create(reader);
+                    oMigrationMessages = (MigrationMessages)migrationMessageSerializer.Deserialize(migrationMessageReader);
+                }
             } else {
                 oMigrationMessages = new MigrationMessages();
             }

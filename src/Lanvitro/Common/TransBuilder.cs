@@ -114,6 +114,7 @@ namespace Lanvitro.Common
             {
                 LastTransNokey = DataMethods.GetInteger(muTransWiz.FirstDataRow, "LastTransNo");
             }
+            muTransWiz.CloseDataHandler();
 
             return LastTransNokey;
         }
@@ -123,7 +124,7 @@ namespace Lanvitro.Common
             int LiRecsAffected = 0;
             string strSQL = "SELECT TranNo, ClosingTran FROM  Transactions WHERE TranNo >= " + piTranNoFirst.ToString() + "  and  TranNo <= " + piTranNoLast.ToString();
 
-            DataHandler muTransWiz = new DataHandler(DatabaseTypeEnum.Transaction, msUserId, miCompanyNumber, strSQL, false);
+            DataHandler muTransWiz = new DataHandler(DatabaseTypeEnum.Transaction, msUserId, miCompanyNumber, strSQL, true);
 
             if (muTransWiz != null)
             {
@@ -137,6 +138,7 @@ namespace Lanvitro.Common
                     }
                 }
             }
+            muTransWiz.CloseDataHandler();
 
             return LiRecsAffected;
         }
