@@ -97,15 +97,19 @@ namespace Lanvitro.Tests
         public void DeductionAndEmployerLiabilityCategoriesAreSyncedIntoThePayLists()
         {
             Clear("PayLists", "PaySetup");
-            Database.Execute("INSERT INTO [PayLists] ([EmpID], [TypeID], [ItemID], [Description]) VALUES (0, 5, 1, 'Gone')");
+            Database.Execute("INSERT INTO [PayLists] ([EmpID], [TypeID], [ItemID], [Description]) VALUES (7, 5, 1, 'Mine'), (0, 5, 1, 'Gone')");
             Service.DeductionCategory.Create(BusinessId, new DeductionCategoryModel { Name = "Union Fees", ExternalId = "UNION" });
             Service.EmployerLiabilityCategory.Create(BusinessId, new EmployerLiabilityCategoryModel { Name = "Portable LSL", ExternalId = "PLSL" });
 
             new DeductionCategoryController(UserId, CompanyNumber, BusinessId).SyncDeductionCategory();
             new EmployerLiabilityCategoryController(UserId, CompanyNumber, BusinessId).SyncEmployerLiabilityCategory();
 
-            Assert.Equal("0:Union Fees", RowsOf("PayLists", 5, "EmpID", "Description"));
+            Assert.Equal("0:Union Fees,7:Mine", RowsOf("PayLists", 5, "EmpID", "Description"));
             Assert.Equal("0:Portable LSL", RowsOf("PayLists", 6, "EmpID", "Description"));
+
+            UseServiceRecords("{ \"DeductionCategory/" + BusinessId + "\": [ { \"Id\": \"unreadable\" } ] }");
+            Assert.Contains("Failed to load", AnsweringMessageBoxes(() => new DeductionCategoryController(UserId, CompanyNumber, BusinessId).SyncDeductionCategory()).Single());
+            Assert.Equal("0:Union Fees,7:Mine", RowsOf("PayLists", 5, "EmpID", "Description"));
         }
 
         [Fact]

@@ -210,13 +210,13 @@ namespace Lanvitro.Api
         {
             int miTypeIdForEarnups = 5;
 
-            // Reset first so a 401 left from an earlier call does not stop this run.
+            // Reset first so HttpStatusKeyPayApi tells of this run, not of an earlier call.
             mHttpStatusKeyPayApi = HttpStatusCode.OK;
             // all the deduction categories in keyPay
             var aDeductionCategoryList = GetDeductionCategoryList(piBusinessId);
             // Stops before any local change, so the local tables are not wiped because the service
-            // list could not be read.
-            if (mHttpStatusKeyPayApi == HttpStatusCode.Unauthorized)
+            // list could not be read (refused or failed, both give null).
+            if (aDeductionCategoryList == null)
             {
                 return;
             }
@@ -269,28 +269,28 @@ namespace Lanvitro.Api
             // delete unmatched Payliste and PaySetup records
             foreach (int iItemId in aPayListsDeductionCategoryIds)
             {
-                lsSelRecords = "Select * From PayLists Where TypeID = " + miTypeIdForEarnups + " And ItemId = " + iItemId;
+                lsSelRecords = "Select * From PayLists Where EmpID = 0 And TypeID = " + miTypeIdForEarnups + " And ItemId = " + iItemId;
                 DataHandler dhDeductionCategoryInPayLists = new DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, lsSelRecords, true);
-                // Only the first matching row is deleted per ItemID, and these queries do not
-                // filter on EmpID.
+                // Only the first matching row is deleted per ItemID, and only the company-level
+                // (EmpID 0) rows that the candidates came from.
                 if (dhDeductionCategoryInPayLists.IsValidDataSet())
                 {
                     DataRow dataRow = dhDeductionCategoryInPayLists.FirstDataRow;
                     dhDeductionCategoryInPayLists.DeleteDataRow(dataRow);
-                    dhDeductionCategoryInPayLists.CloseDataHandler();
                 }
+                dhDeductionCategoryInPayLists.CloseDataHandler();
             }
 
             foreach (int iItemId in aPayListsDeductionCategoryIds)
             {
-                lsSelRecords = "Select * From PaySetup Where TypeID = " + miTypeIdForEarnups + " And ItemId = " + iItemId;
+                lsSelRecords = "Select * From PaySetup Where EmpID = 0 And TypeID = " + miTypeIdForEarnups + " And ItemId = " + iItemId;
                 DataHandler dhDeductionCategoryInPayList = new DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, lsSelRecords, true);
                 if (dhDeductionCategoryInPayList.IsValidDataSet())
                 {
                     DataRow dataRow = dhDeductionCategoryInPayList.FirstDataRow;
                     dhDeductionCategoryInPayList.DeleteDataRow(dataRow);
-                    dhDeductionCategoryInPayList.CloseDataHandler();
                 }
+                dhDeductionCategoryInPayList.CloseDataHandler();
             }
         }
 
