@@ -198,6 +198,22 @@ namespace Lanvitro.Tests
             oController.DeletePayRateTemplate();
             Assert.Empty(Service.PayRateTemplates.List(BusinessId));
         }
+
+        [Fact]
+        public void WithoutTheDefaultPayCategoryEmployeesWithNoPrimaryRateGetNoTemplateAndTheRunGoesOn()
+        {
+            Clear("RateEmp", "PayEmployee", "SuperEmp", "RateType", "RatePaid");
+            Database.Execute("INSERT INTO [RateType] ([RateCode], [RateName], [IsHourly], [IsTaxable], [IsSuper]) VALUES ('ORD', 'Ordinary Hours', 1, 1, 1)");
+            Database.Execute("INSERT INTO [PayEmployee] ([Counter], [Name1], [Name3], [PayGroup]) VALUES (598, 'No', 'Rates', 1), (599, 'Not', 'Hourly', 1), (601, 'Cat', 'Ng', 2)");
+            Database.Execute("INSERT INTO [RateEmp] ([Employee], [RateCode], [RateName], [Amount], [IsHourly], [IsTaxable], [IsSuper], [OnHold]) VALUES " +
+                "(599, 'ORD', 'Ordinary Hours', 900, 0, 1, 1, 0), (601, 'ORD', 'Ordinary Hours', 40, 1, 1, 1, 0)");
+            new PayCategoriesController(UserId, CompanyNumber, BusinessId).PostGlobalPayCategories();
+            Service.PayCategory.Delete(BusinessId, Service.PayCategory.List(BusinessId).Single(c => c.externalId == "LanvitroRate").id);
+
+            new PayRateTemplateController(UserId, CompanyNumber, BusinessId).CreatePayRateTemplate();
+
+            Assert.Equal("601", Service.PayRateTemplates.List(BusinessId).Single().ExternalId);
+        }
     
         [Fact]
         public void EachEmployeesManualRateBecomesItsOwnPayCategory()

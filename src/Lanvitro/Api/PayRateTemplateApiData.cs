@@ -129,6 +129,7 @@ namespace Lanvitro.Api
             {
                 MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, "Pay Rate Templates", "Not Created", "No Employee Found to create Pay Rate Templates for");
             }
+            ldataHandler.CloseDataHandler();
 
             MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, "Pay Rate Templates", "Finished Creating", "Total count of Pay Rate Templates created : " + liCount.ToString());
         }
@@ -157,6 +158,7 @@ namespace Lanvitro.Api
                 sPayRateTempName = "Pay Rate | " + DataMethods.GetString(PayEmployeeRow, "Name1") + " " + DataMethods.GetString(PayEmployeeRow, "Name3") +
                  " | " + piEmployeeLanvitroId.ToString();
             }
+            ldataHandlerResult.CloseDataHandler();
 
             lsFielsList = " Allowance, Amount, ChargeOut, RateEmp.Counter, Employee, Hours, IsAllocLeave, IsHourly, IsLeave, IsLeaveLoad, IsPLSL, IsSuper, " +
                 "         IsTaxable, RateEmp.OnHold as isOnHold, RateCode, RateName, TotalAmount, " +
@@ -237,6 +239,7 @@ namespace Lanvitro.Api
                                         payRateTemplatePayCategoryModel.SuperRate = 9.5;
                                     }
                                 }
+                                ldataHandlerSuper.CloseDataHandler();
                             }
 
                             oPayRateTempModel.PayCategories.Add(payRateTemplatePayCategoryModel);
@@ -344,13 +347,16 @@ namespace Lanvitro.Api
                 // primary, and the review warning is set.
                 if (liPayCategoryId == 0)
                 {
-                    // If the default external id is not in the list, this returns null; a null is
-                    // then added to the template, and the primary id read from it fails.
+                    // If the default external id is not in the list, or its fetch failed, this
+                    // returns null; no primary is then set and no template is created.
                     PayRateTemplatePayCategoryModel payRateTemplatePayCategoryModel = GetDefaultPayCategory(piBusinessId, plstPayCategoriesList, sPayRateTempName);
 
-                    oPayRateTempModel.PayCategories.Add(payRateTemplatePayCategoryModel);
-                    liPayCategoryId = payRateTemplatePayCategoryModel.PayCategoryId;
-                    lbReviewWarning = true;
+                    if (payRateTemplatePayCategoryModel != null)
+                    {
+                        oPayRateTempModel.PayCategories.Add(payRateTemplatePayCategoryModel);
+                        liPayCategoryId = payRateTemplatePayCategoryModel.PayCategoryId;
+                        lbReviewWarning = true;
+                    }
                 }
 
                 // The template is created only when a primary category has been set.
@@ -375,16 +381,21 @@ namespace Lanvitro.Api
 
                 PayRateTemplatePayCategoryModel payRateTemplatePayCategoryModel = GetDefaultPayCategory(piBusinessId, plstPayCategoriesList, sPayRateTempName);
 
-                oPayRateTempModel.PayCategories.Add(payRateTemplatePayCategoryModel);
-                oPayRateTempModel.PrimaryPayCategoryId = payRateTemplatePayCategoryModel.PayCategoryId; ;
-                ExecutePayrollApiPayRateTemplatesCreate(piBusinessId, oPayRateTempModel, piEmployeeLanvitroId, true);
+                // Without a default category there is no primary, so no template is created.
+                if (payRateTemplatePayCategoryModel != null)
+                {
+                    oPayRateTempModel.PayCategories.Add(payRateTemplatePayCategoryModel);
+                    oPayRateTempModel.PrimaryPayCategoryId = payRateTemplatePayCategoryModel.PayCategoryId; ;
+                    ExecutePayrollApiPayRateTemplatesCreate(piBusinessId, oPayRateTempModel, piEmployeeLanvitroId, true);
+                }
+                ldataHandler.CloseDataHandler();
             }
 
         }
 
         /// <summary>
         /// The default category is found by the fixed external id LanvitroRate, with zero rate and
-        /// hours. Null is returned if that id is not in the list.
+        /// hours. Null is returned if that id is not in the list or its fetch fails.
         /// </summary>
         private PayRateTemplatePayCategoryModel GetDefaultPayCategory(int piBusinessId, IList<PayCategoryModel> plstPayCategoriesList, string psPayRateTempName)
         {
@@ -395,11 +406,14 @@ namespace Lanvitro.Api
             if (liKeyPayPayCategoryId > 0)
             {
                 PayCategoryModel payCategoryModel = ExecutePayrollApiPayCategoryGet(piBusinessId, liKeyPayPayCategoryId, sExtId, psPayRateTempName);
-                payRateTemplatePayCategoryModel = new PayRateTemplatePayCategoryModel();
                 // If the fetch failed and was logged, payCategoryModel is null here.
-                payRateTemplatePayCategoryModel.PayCategoryId = payCategoryModel.id;
-                payRateTemplatePayCategoryModel.UserSuppliedRate = Decimal.Zero;
-                payRateTemplatePayCategoryModel.StandardWeeklyHours = Decimal.Zero;
+                if (payCategoryModel != null)
+                {
+                    payRateTemplatePayCategoryModel = new PayRateTemplatePayCategoryModel();
+                    payRateTemplatePayCategoryModel.PayCategoryId = payCategoryModel.id;
+                    payRateTemplatePayCategoryModel.UserSuppliedRate = Decimal.Zero;
+                    payRateTemplatePayCategoryModel.StandardWeeklyHours = Decimal.Zero;
+                }
             }
 
             return payRateTemplatePayCategoryModel;
