@@ -79,6 +79,14 @@ namespace Lanvitro.Tests
 
             Assert.True(lstTransactions != null, oController.Error);
             Assert.Contains("12.5:3:UNION:2.3:DED KP77", Describe(lstTransactions));
+
+            Api.PayRunDeductionsApiData oData = new Api.PayRunDeductionsApiData(UserId, CompanyNumber);
+            string sError = string.Empty;
+            oData.GetCombinedAmountsDeductions(BusinessId, PayRunId);
+            Assert.Single(oData.GenerateDeductionsTrnRecordList(ref sError));
+            UseServiceRecords("{ \"PayRun/" + BusinessId + "\": [ { \"Id\": " + (PayRunId + 1) + " } ] }");
+            oData.GetCombinedAmountsDeductions(BusinessId, PayRunId + 1);
+            Assert.Null(oData.GenerateDeductionsTrnRecordList(ref sError));
         }
     
         [Fact]

@@ -76,11 +76,12 @@ namespace Lanvitro.Api
             // The response is keyed by employee, and each key holds that employee's deduction
             // lines.
             Dictionary<string, List<DeductionModel>> lDictionaryDeductions = payrunDeductionsResponse?.Deductions;
+            // The totals start empty for each pay run, so one without deductions totals nothing.
+            mDictionaryDedCategoryIdAmount = new Dictionary<string, double>();
+            mDictionaryDedCategoryIdName = new Dictionary<string, string>();
+            mDictionaryEmployeeTotalDedAmount = new Dictionary<string, double>();
             if (lDictionaryDeductions != null && lDictionaryDeductions.Count > 0)
             {
-                mDictionaryDedCategoryIdAmount = new Dictionary<string, double>();
-                mDictionaryDedCategoryIdName = new Dictionary<string, string>();
-                mDictionaryEmployeeTotalDedAmount = new Dictionary<string, double>();
                 double ldAmount = 0;
                 double ldEmpTotal = 0;
                 string sDedCatid = string.Empty;
@@ -157,10 +158,10 @@ namespace Lanvitro.Api
                     if (mPaySetupDataHandler.IsValidDataSet() && mPaySetupDataHandler.DataRowCount == 1)
                     {
                         DataRow PaySetupRow = mPaySetupDataHandler.FirstDataRow;
-                        // The combined key is the four values joined with no separator, so for
-                        // example supplier "A1" with job "2" gives the same key as "A" with "12".
-                        payRunPaySetupDataModel.CombinedPaySetupData = DataMethods.GetString(PaySetupRow, "Supplier") +
-                            DataMethods.GetString(PaySetupRow, "JobNo") + DataMethods.GetString(PaySetupRow, "CostCentre") + DataMethods.GetDouble(PaySetupRow, "GL").ToString();
+                        // The combined key is the four values joined with "|", so for example
+                        // supplier "A1" with job "2" and "A" with "12" stay apart.
+                        payRunPaySetupDataModel.CombinedPaySetupData = DataMethods.GetString(PaySetupRow, "Supplier") + "|" +
+                            DataMethods.GetString(PaySetupRow, "JobNo") + "|" + DataMethods.GetString(PaySetupRow, "CostCentre") + "|" + DataMethods.GetDouble(PaySetupRow, "GL").ToString();
                         payRunPaySetupDataModel.CostCentre = DataMethods.GetString(PaySetupRow, "CostCentre");
                         payRunPaySetupDataModel.Supplier = DataMethods.GetString(PaySetupRow, "Supplier");
                         payRunPaySetupDataModel.JobNo = DataMethods.GetString(PaySetupRow, "JobNo");
