@@ -122,6 +122,10 @@ namespace Lanvitro.Tests
             new EmployeeDetailsController(UserId, CompanyNumber, BusinessId).SyncEmployeeDetails();
 
             Assert.Equal(oEmployee.Id + ":Ivy:Lam:True", RowsOf("PaySetup", 2, "EmpID", "EmpFirstName", "EmpLastName", "UseDefaultSettings"));
+
+            UseServiceRecords("{ \"Employee/" + BusinessId + "\": [ { \"Id\": \"unreadable\" } ] }");
+            Assert.Single(AnsweringMessageBoxes(() => new EmployeeDetailsController(UserId, CompanyNumber, BusinessId).SyncEmployeeDetails()));
+            Assert.Equal(oEmployee.Id + ":Ivy:Lam:True", RowsOf("PaySetup", 2, "EmpID", "EmpFirstName", "EmpLastName", "UseDefaultSettings"));
         }
 
         [Fact]
@@ -166,6 +170,11 @@ namespace Lanvitro.Tests
             new EmployeeDetailsController(UserId, CompanyNumber, BusinessId).SyncSuperSystemSettings();
 
             Assert.Equal("0:Industry Fund", RowsOf("PayLists", 4, "EmpID", "Description"));
+
+            UseServiceRecords("{ \"Employee/" + BusinessId + "\": [ { \"Id\": \"unreadable\" } ] }");
+            Assert.Single(AnsweringMessageBoxes(() => new EmployeeDetailsController(UserId, CompanyNumber, BusinessId).SyncSuperSystemSettings()));
+            Assert.Equal("0:Industry Fund", RowsOf("PayLists", 4, "EmpID", "Description"));
+            Assert.Equal("0:4", RowsOf("PaySetup", 4, "EmpID", "TypeID"));
         }
 
         [Fact]

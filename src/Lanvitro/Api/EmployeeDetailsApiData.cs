@@ -778,9 +778,13 @@ namespace Lanvitro.Api
         public void SyncEmployeeRefDetails(int piBusinessId)
         {
 
-            // A null list from a failed lookup leaves every stored id in the removal list, so the
-            // cleanup at the end deletes all of them.
+            // A null list from a failed lookup stops the sync before any local change, so the
+            // cleanup at the end does not delete every stored id.
             IList<EmployeeShortModel> lstList = GetEmployeeRefList(piBusinessId);
+            if (lstList == null)
+            {
+                return;
+            }
 
             // Get employee ids off PaySetup table.  Used later to remove employees no longer listed.
 
@@ -844,12 +848,12 @@ namespace Lanvitro.Api
                     if (blUpdated)
                     {
                         lobj.UpdateDatabase();
-                        lobj.CloseDataHandler();
                     }
                     else
                     {
                         lobjPaySetup.AddDataRow(dr);
                     }
+                    lobj.CloseDataHandler();
 
                 }
 
@@ -884,6 +888,11 @@ namespace Lanvitro.Api
             int li = 4;
 
             IList<EmployeeShortModel> lstList = GetEmployeeRefList(piBusinessId);
+            // A failed lookup stops here, so the funds are not all deleted as unused.
+            if (lstList == null)
+            {
+                return;
+            }
 
             List<int> lstPaySetup = new List<int>();
             // Item ids from both tables are gathered without duplicates; any still listed after
