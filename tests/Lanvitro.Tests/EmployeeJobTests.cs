@@ -126,13 +126,14 @@ namespace Lanvitro.Tests
             new DeductionCategoryController(UserId, CompanyNumber, BusinessId).PostDeductionCategoryData();
             Database.Execute("INSERT INTO [PayDays] ([Counter], [Employee], [PaymentDate]) VALUES (9001, 701, '2018-07-01'), (9002, 701, '2018-06-30'), (9003, 701, '2018-07-02')");
             Database.Execute("INSERT INTO [DeductionPaid] ([Employee], [PayDaysCounter], [DedCode], [Name], [Amount], [IsTaxable]) VALUES " +
-                "(701, 9001, 'UNION', 'Union Fees', 12.5, 0), (701, 9001, 'UNION', 'Union Fees', 12.5, 0), (701, 9002, 'UNION', 'Union Fees', 100, 0), (701, 9003, 'UNION', 'Union Fees', 100, 0)");
+                "(701, 9001, 'UNION', 'Union Fees', 12.5, 0), (701, 9001, 'UNION', 'Union Fees', 12.5, 0), (701, 9002, 'UNION', 'Union Fees', 100, 0), (701, 9003, 'UNION', 'Union Fees', 100, 0), (701, 9001, 'ZOO', 'Zoo Levy', 5, 0)");
 
             new EmployeeOpeningBalancesController(UserId, CompanyNumber, BusinessId, 0).PostEmployeesOBDeductionsData();
 
             int iUnion = Service.DeductionCategory.List(BusinessId).Single(c => c.ExternalId == "UNION").Id;
             Assert.Equal(25, Service.Employee.OpeningBalances.Get(BusinessId, oEmployee.Id).Deductions.Single(d => d.DeductionCategoryId == iUnion).Amount);
             AssertLogged("Successfully migrated = 1. Failed to migrate = 0");
+            AssertLogged(" UNION Deduction Amount updated");
         }
 
         [Fact]

@@ -128,9 +128,11 @@ namespace Lanvitro.Api
                 // flag stays false.
                 if (existingOBmodel != null && existingOBmodel.Deductions != null && existingOBmodel.Deductions.Count() > 0)
                 {
-                    bool bSavemigratedAmtsToapi = false;
                     foreach (var empOBdedrow in pEmpOBDedList)
                     {
+                        // Set only by this row's match, so a row that matches nothing is not saved
+                        // or added to the combined code.
+                        bool bSavemigratedAmtsToapi = false;
                         if (empOBdedrow.Amount.HasValue)
                         {
                             // Null and zero amounts are skipped without a log entry.
