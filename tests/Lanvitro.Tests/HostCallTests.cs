@@ -138,6 +138,11 @@ namespace Lanvitro.Tests
             new EmployeeLeaveAllowancesController(UserId, CompanyNumber, BusinessId, BusinessId).SyncEmployeeLeaveAllowances();
 
             Assert.Equal(BusinessId + ":Annual Leave", RowsOf("PayLists", 7, "EmpID", "Description"));
+
+            UseServiceRecords("{ \"Employee/" + BusinessId + "\": [ { \"Id\": " + BusinessId + ", \"ExternalId\": \"902\" } ]," +
+                " \"LeaveAllowance/" + BusinessId + "/" + BusinessId + "\": [ { \"LeaveCategoryId\": [ \"unreadable\" ] } ] }");
+            Assert.Single(AnsweringMessageBoxes(() => new EmployeeLeaveAllowancesController(UserId, CompanyNumber, BusinessId, BusinessId).SyncEmployeeLeaveAllowances()));
+            Assert.Equal(BusinessId + ":Annual Leave", RowsOf("PayLists", 7, "EmpID", "Description"));
         }
     
         [Fact]

@@ -90,9 +90,9 @@ namespace Lanvitro.Api
             const int kiTypeId = 7;
             IList<LeaveAllowanceModel> employeeLeaveAllowanceList = GetEmployeeLeaveAllowancesList(piBusinessId, piEmployeeId);
 
-            // Stop before touching local data when the service refused the credentials, so nothing
-            // is deleted just because the list could not be read.
-            if (mHttpStatusKeyPayApi == HttpStatusCode.Unauthorized)
+            // Stop before touching local data when the list could not be read (refused or failed),
+            // so nothing is deleted just because of that.
+            if (employeeLeaveAllowanceList == null)
             {
                 return;
             }
@@ -178,8 +178,7 @@ namespace Lanvitro.Api
                         }
                         else
                         {
-                            // The row is not found, so a new row comes from the shared handler,
-                            // and dhPayListLoop is left open without being closed on this path.
+                            // The row is not found, so a new row comes from the shared handler.
                             payListRow = dhLoop.GetNewDataRow();
                         }
                         payListRow["Description"] = leaveAllow.LeaveCategoryName;
@@ -190,12 +189,12 @@ namespace Lanvitro.Api
                         if (bPayListExist)
                         {
                             dhPayListLoop.UpdateDatabase();
-                            dhPayListLoop.CloseDataHandler();
                         }
                         else
                         {                            
                             dhLoop.AddDataRow(payListRow);
                         }                        
+                        dhPayListLoop.CloseDataHandler();
                     }
 
                 }
