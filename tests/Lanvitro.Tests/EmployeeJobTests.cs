@@ -163,6 +163,10 @@ namespace Lanvitro.Tests
             new EmployeePAYGTaxWithheldController(UserId, CompanyNumber, BusinessId, 0).PostEmployeesOBPAYGTaxWithheldData();
 
             Assert.Equal(400.5, Service.Employee.OpeningBalances.Get(BusinessId, oEmployee.Id).PaygWithholdingAmount);
+
+            UseServiceRecords("{ \"Employee/" + BusinessId + "\": [ { \"Id\": 5, \"ExternalId\": \"701\" } ], \"OpeningBalances/" + BusinessId + "/5\": [ { \"SuperContribution\": \"unreadable\" } ] }");
+            new EmployeePAYGTaxWithheldController(UserId, CompanyNumber, BusinessId, 0).PostEmployeesOBPAYGTaxWithheldData();
+            Assert.Single(Log(), m => m.MessageDetails == "PAYG Tax Withheld Amount Updated");
         }
 
         [Fact]

@@ -38,9 +38,9 @@ namespace Lanvitro.Api
         public void SaveEmployeeOBPAYGTaxWithheldAmount(int piBusinessId, int piEmployeeID, int piEmpCounter, ref Boolean bMigrated)
         {
             bMigrated = false;
-            // If Get throws, this empty model is still updated and sent, which would overwrite the
-            // employee's other opening balances.
-            OpeningBalancesModel objOB = new OpeningBalancesModel();
+            // If Get throws, the model stays null and nothing is sent, so the employee's other
+            // opening balances are not overwritten.
+            OpeningBalancesModel objOB = null;
             try
             {
                 objOB = PayrollApi.Employee.OpeningBalances.Get(piBusinessId, piEmployeeID);
