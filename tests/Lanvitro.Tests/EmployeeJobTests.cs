@@ -96,10 +96,16 @@ namespace Lanvitro.Tests
             Database.Execute("INSERT INTO [PayBank] ([Employee], [AccountName], [BSB], [AccountNo], [Mode], [BankPercent], [Amount]) VALUES " +
                 "(701, 'D Hill', '063-000', '12345678', 0, 0, 0), (701, 'D Hill Savings', '063-000', '87654321', 1, 0, 50)");
 
-            new EmployeeBankAccountController(UserId, CompanyNumber, BusinessId).PostEmployeeEmployeeBankAccount(0);
+            Service.Employee.Create(BusinessId, new EmployeeModel { FirstName = "No", Surname = "Link" });
+            EmployeeBankAccountController oController = new EmployeeBankAccountController(UserId, CompanyNumber, BusinessId);
+            oController.MigrationTransactionAuditTrailses = new System.Collections.Generic.List<Api.MigrationTransactionAuditTrail>();
+
+            oController.PostEmployeeEmployeeBankAccount(0);
 
             var lstAccounts = Service.BankAccount.List(BusinessId, oEmployee.Id);
             Assert.Equal(new[] { "12345678:True:", "87654321:False:50" }, lstAccounts.Select(a => a.accountNumber + ":" + a.allocateBalance + ":" + a.fixedAmount).OrderBy(a => a));
+            Api.MigrationTransactionAuditTrail oAudit = oController.MigrationTransactionAuditTrailses.Single();
+            Assert.Equal("3:2:1", oAudit.TotalTransactions + ":" + oAudit.SuccessfullyMigratedCount + ":" + oAudit.UnSuccessfullyMigratedCount);
         }
     
         [Fact]

@@ -50,6 +50,7 @@ namespace Lanvitro.Api
             if (!int.TryParse(objEmp.ExternalId, out iEmpId))
             {
                 MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Employee", objEmp.FirstName + " " + objEmp.Surname, "Not migrated. Does not have External ID set");
+                objAudit.TotalTransactions += 1;
                 objAudit.UnSuccessfullyMigratedCount += 1;
                 return null;
             }
@@ -93,8 +94,10 @@ namespace Lanvitro.Api
                     lsMessage.Append(DataMethods.GetString(drBankAccount, "AccountNo") + " ");
 
                     MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, "Employee", objEmp.ExternalId, "Not migrated. " + lsMessage.ToString());
+                    objAudit.TotalTransactions += 1;
                     objAudit.UnSuccessfullyMigratedCount += 1;
                 }
+                oDHTaskPayEmployee.CloseDataHandler();
                 return objEmployeeBankAccounts;
             }
 
@@ -254,6 +257,7 @@ namespace Lanvitro.Api
                 {
                     lsBuilder.Append("Only one Bank Account can be set to balance");
                     MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Employee", lsTitle, empIdOut, lsBuilder.ToString());
+                    dHBankAccount.CloseDataHandler();
                     return lsBuilder.ToString();
                 }
                 else
@@ -350,7 +354,7 @@ namespace Lanvitro.Api
                     foreach (BankAccountModel objBankAccountItem in objEmployeeBankAccounts)
                     {
                         // Each account posted counts as one transaction; unposted bank rows are
-                        // also counted as unsuccessful elsewhere.
+                        // counted, as total and unsuccessful, elsewhere.
                         objAudit.TotalTransactions += 1;
                         try
                         {
@@ -374,9 +378,8 @@ namespace Lanvitro.Api
                     }
                 }
             }
-            // The success count is recomputed from totals and failures, which also include
-            // validation failures counted outside the transaction total, so it can come out lower
-            // than the accounts actually created.
+            // The success count is recomputed from totals and failures; failures found before
+            // posting are counted in the total too, so it equals the accounts actually created.
             objAudit.SuccessfullyMigratedCount = objAudit.TotalTransactions - objAudit.UnSuccessfullyMigratedCount;
             MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, "Employees Bank Accounts ", "Migration Finished");
         }
