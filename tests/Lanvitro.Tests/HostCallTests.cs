@@ -163,6 +163,11 @@ namespace Lanvitro.Tests
             oController.SyncEmployeePayRatesAndCategories(GaltaNor.Enums.EmployeeRefreshType.Timesheet);
             Assert.Equal("77:11:Ordinary,77:12:Overtime,77:" + iLeaveLoading + ":Leave Loading,78:11:Other", RowsOf("PayLists", 8, "EmpID", "ItemID", "Description"));
             Assert.Equal("77:11:MzA=,77:12:NDU=,77:" + iLeaveLoading + ":MA==", RowsOf("PaySetup", 8, "EmpID", "ItemID", "PayRate"));
+
+            UseServiceRecords("{ \"PayRate/" + BusinessId + "/77\": [ { \"payCategoryId\": \"unreadable\" } ]," +
+                " \"PayCategory/" + BusinessId + "\": [ { \"id\": " + iLeaveLoading + ", \"name\": \"Leave Loading\", \"payCategoryType\": \"LeaveLoading\", \"isSystemPayCategory\": true } ] }");
+            Assert.Single(AnsweringMessageBoxes(() => oController.SyncEmployeePayRatesAndCategories(GaltaNor.Enums.EmployeeRefreshType.Timesheet)));
+            Assert.Equal("77:11:MzA=,77:12:NDU=,77:" + iLeaveLoading + ":MA==", RowsOf("PaySetup", 8, "EmpID", "ItemID", "PayRate"));
         }
 
         [Fact]

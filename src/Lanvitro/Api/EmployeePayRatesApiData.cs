@@ -274,12 +274,12 @@ namespace Lanvitro.Api
                             if (isEmpPaySetup)
                             {
                                 dhEmpPaySetup.UpdateDatabase();
-                                dhEmpPaySetup.CloseDataHandler();
                             }
                             else
                             {
                                 dhPaySetupNew.AddDataRow(drEmpPaySetup);
                             }
+                            dhEmpPaySetup.CloseDataHandler();
 
                         }
 
@@ -290,13 +290,13 @@ namespace Lanvitro.Api
                             if (isPayRateAdded)
                             {
                                 dhPayCat.UpdateDatabase();
-                                dhPayCat.CloseDataHandler();
                             }
                             else
                             {
                                 dhPayListsNew.AddDataRow(drPayForCategory);
                             }
                         }
+                        dhPayCat.CloseDataHandler();
                     }
                 }
 
@@ -386,7 +386,9 @@ namespace Lanvitro.Api
                     dhPaySetupNew.CloseDataHandler();
                 }
 
-                if (enmEmpRefreshType == EmployeeRefreshType.Timesheet)
+                // Without the service's rates (the load failed) nothing is known to be stale, so
+                // nothing is deleted.
+                if (enmEmpRefreshType == EmployeeRefreshType.Timesheet && lstPayRates != null)
                 {
                     // Each key left here belonged to a local row whose category the service no
                     // longer gave a positive rate. Both of its rows are deleted, except the leave
