@@ -157,6 +157,7 @@ namespace Lanvitro.Api
                 }
                 else
                 {
+                    objAudit.TotalTransactions++;
                     objAudit.UnSuccessfullyMigratedCount++;
                     MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Employee", employee.FirstName + " " + employee.Surname, "Super Adjustment not migrated. External ID is invalid or missing. Match in Lanvitro Payroll source database cannot be found.");
                 }

@@ -91,6 +91,11 @@ namespace Lanvitro.Api
             {
                 MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, psLogEntity, "", "Cannot Load Global Pay Category List " + ex.Message);
             }
+            // Without the categories no earnings line can be matched, so nothing is migrated.
+            if (payCategoriesList == null)
+            {
+                return;
+            }
 
             MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, psLogEntity, "Migration Started");
 
@@ -450,7 +455,7 @@ namespace Lanvitro.Api
                         " AND RatePaid.Employee = " + objEmp.ExternalId +
                         $" AND RateCode = '{(lRateCode ?? string.Empty).Replace("'", "''")}'" +
                         $" AND RateName = '{lRateName.Replace("'", "''")}' " + //added logic to replace single quote with two single quotes to fix migration/internal error when rate name contains apostroph 
-                        $" AND Amount = {lRateAmount}";
+                        $" AND Amount = {lRateAmount.ToString(CultureInfo.InvariantCulture)}";
 
                     DataHandler objSql1 = new DataHandler(DatabaseTypeEnum.Payroll, msUserId, miCompanyNumber, sqlCommandString, false);
                     if (objSql1 != null && objSql1.DataRows.Count > 0)
@@ -538,6 +543,7 @@ namespace Lanvitro.Api
                 int lRecordCounter = DataMethods.GetInteger(objSql.FirstDataRow, "Counter");
                 lOutputEncoded = ExternalIdHelper.EncodeId(psRateCode, psEmployeeId, lRecordCounter.ToString());
             }
+            objSql.CloseDataHandler();
             return lOutputEncoded;
         }
     }
