@@ -94,6 +94,7 @@ namespace Lanvitro.Tests
             Assert.Equal(new[] { "J100", "J200" }, lstLocations.Select(l => l.ExternalId).OrderBy(l => l));
             Assert.Equal("J100 1 Main St Carlton VIC 3053", lstLocations.Single(l => l.ExternalId == "J100").FullyQualifiedName);
             AssertLogged("Successfully created = 0. Already there = 2. Failed to create = 0");
+            Assert.Equal(new[] { "VIC", "" }, new Local.JobCodeLocalData(UserId, CompanyNumber).LoadJobCodeList().Select(j => j.State));
         }
 
         [Fact]
@@ -150,6 +151,21 @@ namespace Lanvitro.Tests
 
             oController.DeleteGlobalDeductionCategories();
             Assert.Empty(Service.DeductionCategory.List(BusinessId));
+        }
+
+        [Fact]
+        public void AfterTheManualRowsAreTakenAsCategoriesTheEmployeeListsStillHoldEveryRow()
+        {
+            Clear("DeductionEmp", "SuperEmp");
+            Database.Execute("INSERT INTO [DeductionEmp] ([Employee], [DedCode], [Name], [Amount]) VALUES (701, 'Manual', 'Tools', 5), (701, 'UNION', 'Union Fees', 10)");
+            Database.Execute("INSERT INTO [SuperEmp] ([Employee], [SuperCode], [SuperName], [SuperMethod]) VALUES (701, 'Manual', 'Extra Super', 1), (701, 'SG', 'Super Guarantee', 0)");
+            Local.DeductionEmpLocalData oDeductions = new Local.DeductionEmpLocalData(UserId, CompanyNumber);
+            Local.SuperEmpLocalData oSuper = new Local.SuperEmpLocalData(UserId, CompanyNumber);
+
+            Assert.Equal("Tools", oDeductions.LoadDeductionEmpManualCategoryList().Single().Name);
+            Assert.Equal("Extra Super", oSuper.LoadSuperEmpManualDeductionCategoryList().Single().Name);
+            Assert.Equal(2, oDeductions.DeductionEmpList.Count);
+            Assert.Equal(2, oSuper.SuperEmpList.Count);
         }
 
         [Fact]

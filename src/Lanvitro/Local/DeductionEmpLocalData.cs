@@ -105,10 +105,12 @@ namespace Lanvitro.Local
             IList<DeductionTypeModel> oList = new List<DeductionTypeModel>();
 
             //Fetch all rows from local data base into Deductions where DedCode = 'Manual' ...
+            string sAllRowsSQL = this.msStrSQL;
             this.msStrSQL = "SELECT * FROM [DeductionEmp] WHERE [DedCode] = 'Manual' ";
-            // This reuses the field query, so the SQL set just above stays in place for later
-            // calls on this instance, including the DeductionEmpList property.
+            // This reuses the field query, so the SQL is put back afterwards for later calls on
+            // this instance, including the DeductionEmpList property.
             IList<DeductionEmp> oDeductionEmpList = LoadDeductionEmpList();
+            this.msStrSQL = sAllRowsSQL;
 
             // The loader never returns null, so this check only guards against an empty result.
             if (oDeductionEmpList != null && oDeductionEmpList.Count > 0)

@@ -91,8 +91,8 @@ namespace Lanvitro.Local
             {
                 JobCodeModel oJobCodeModel = null;
                 string csDesc = null;
-                // Declared outside the loop, so a job with a blank state keeps the last non-blank
-                // state seen before it, or empty text if there was none.
+                // Set for every job, so a job with a blank state gets empty text, not the state of
+                // the job before it.
                 string csState = string.Empty;
 
                 foreach (Jobs oJobCode in oJobCodeList)
@@ -104,8 +104,8 @@ namespace Lanvitro.Local
                     csDesc = csDesc.Trim();
                     //Remove doublicated space
                     while (csDesc.Contains("  ")) { csDesc = csDesc.Replace("  ", " "); }
-                    // The state carried over is only replaced when this job has one of its own.
-                    if (!string.IsNullOrWhiteSpace(oJobCode.SiteState)) csState = oJobCode.SiteState;
+                    // Only this job's own state is used.
+                    csState = string.IsNullOrWhiteSpace(oJobCode.SiteState) ? string.Empty : oJobCode.SiteState;
 
                     oJobCodeModel = new JobCodeModel();
                     oJobCodeModel.ApiId = null;

@@ -28,7 +28,7 @@ namespace Lanvitro.Local
         /// </summary>
         public IList<SuperEmp> SuperEmpList
         {
-           // Uses whatever query msStrSQL currently holds, not always the whole table.
+           // Uses the query msStrSQL holds, which is the whole table between calls.
            get { return LoadSuperEmpList(); }
         }
 
@@ -36,8 +36,7 @@ namespace Lanvitro.Local
         {
             IList<SuperEmp> lstFund = new List<SuperEmp>();
 
-            // The query text comes from the field, so its result depends on earlier calls on this
-            // instance.
+            // The query text comes from the field; a call that changes it puts it back.
             var loDataHandler = new DataHandler(DatabaseType, UserId, CompanyNumber, msStrSQL, true);
 
             if (loDataHandler.IsValidDataSet())
@@ -94,11 +93,14 @@ namespace Lanvitro.Local
         public IList<DeductionTypeModel> LoadSuperEmpManualDeductionCategoryList()
         {
             IList<DeductionTypeModel> lstDed = new List<DeductionTypeModel>();
-            // Changes the shared query, so this instance's later loads see only these rows.
+            // Changes the shared query for this load only; it is put back so later loads see the
+            // whole table.
+            string lsAllRowsSQL = msStrSQL;
             msStrSQL = "SELECT * FROM [SuperEmp] WHERE [SuperCode] = 'Manual' AND ([SuperMethod] = 1 OR [SuperMethod] = 2 ) ";
             
 
             IList<SuperEmp> lstSuper = LoadSuperEmpList();
+            msStrSQL = lsAllRowsSQL;
             if (lstSuper != null && lstSuper.Count > 0)
             {
                 DeductionTypeModel objDedFlatValue;
