@@ -112,8 +112,9 @@ namespace Lanvitro.Tests
         public void SuperFundsAreAttachedToTheMigratedEmployee()
         {
             EmployeeModel oEmployee = MigrateEmployee();
-            Database.Execute("INSERT INTO [SuperEmp] ([Employee], [SuperCode], [SuperName], [FundName], [PolicyRef], [FundID], [FundABN], [IsSMSF]) VALUES " +
-                "(701, 'SG', 'Super Guarantee', 'Industry Fund', 'M123', '12345', '', 0), (702, 'SG', 'Super Guarantee', 'Industry Fund', 'M456', '12345', '', 0)");
+            Database.Execute("INSERT INTO [SuperEmp] ([Employee], [SuperCode], [SuperName], [FundName], [PolicyRef], [FundID], [FundABN], [IsSMSF], [FundESAAlias]) VALUES " +
+                "(701, 'SG', 'Super Guarantee', 'Industry Fund', 'M123', '12345', '', 0, NULL), (702, 'SG', 'Super Guarantee', 'Industry Fund', 'M456', '12345', '', 0, NULL), " +
+                "(701, 'SG', 'Super Guarantee', 'Our Own Fund', 'M789', '', '', 1, 'BGL')");
 
             new Local.SuperFundLocalData(UserId, BusinessId).SuperFundLocalDataMigration(UserId, CompanyNumber.ToString(), BusinessId.ToString(), "0");
 
@@ -121,6 +122,7 @@ namespace Lanvitro.Tests
             Assert.Equal("M123", oFund.MemberNumber);
             Assert.Equal("Industry Fund", oFund.Name);
             Assert.Contains(Errors(), m => m.LanvitroEmployee == "702" && m.MessageDetails == "Employee not found in KeyPay");
+            Assert.Contains(Errors(), m => m.LanvitroEmployee == "701" && m.MessageDetails.StartsWith("The ABN is required."));
         }
     
         [Fact]

@@ -68,8 +68,8 @@ namespace Lanvitro.Local
 
                 var loValidateErrors = objSelfManagedFund.ValidateModel();
 
-                // On validation errors the fund is not posted, but the employee link below is
-                // still attempted.
+                // On validation errors the fund is not posted, and the employee is not linked to it
+                // below.
                 if (loValidateErrors.Count == 0)
                 {
                     //Post the Fund
@@ -98,11 +98,10 @@ namespace Lanvitro.Local
                 objEmpFund.MemberNumber = Emp.PolicyRef;
 
                 var loValidateErrors2 = objEmpFund.ValidateModel();
-                if (loValidateErrors2.Count == 0)
+                if (loValidateErrors.Count == 0 && loValidateErrors2.Count == 0)
                 {
                     objEmpSuperFundController.PostEmployeeSuperFundsData(objEmpFund);
-                    // Success depends only on the employee link posting; a fund that failed
-                    // validation does not change the result.
+                    // Success needs both the fund and the employee link to validate and post.
                     boolFlag = true;
 
                 }
@@ -298,17 +297,17 @@ namespace Lanvitro.Local
                                     MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Employee", "Employee Error in KeyPay", Emp.Employee.Value, "Employee not found in KeyPay");
                                 }
                                 else if ((int)ex.StatusCode >= 400) {
-                                    MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Super Fund MigrationSuperFunds Failed eKeyPay", "Employee ID:" + msEmployeeID, "Super Fund Not Migrated: "+ ex.ResponseContent);
+                                    MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Super Fund MigrationSuperFunds Failed eKeyPay", "Employee ID:" + Emp.Employee, "Super Fund Not Migrated: "+ ex.ResponseContent);
                                 }
                                 else
                                 {
-                                    MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Super Fund MigrationSuperFunds Failed eKeyPay (General API Request ERROR) ", "Employee ID:" + msEmployeeID, "Super Fund Not Migrated: "+ ex.ResponseContent);
+                                    MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Super Fund MigrationSuperFunds Failed eKeyPay (General API Request ERROR) ", "Employee ID:" + Emp.Employee, "Super Fund Not Migrated: "+ ex.ResponseContent);
                                 }
                                 objAudit.UnSuccessfullyMigratedCount ++;
                         }
                         catch (Exception ex) {
                                 // error for pushing to KeyPay
-                                MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Super Fund MigrationSuperFunds Failed General Exception ", "Employee ID:" + msEmployeeID, "Super Fund Not Migrated: "+ex.StackTrace);
+                                MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Super Fund MigrationSuperFunds Failed General Exception ", "Employee ID:" + Emp.Employee, "Super Fund Not Migrated: "+ex.StackTrace);
                                 objAudit.UnSuccessfullyMigratedCount ++;
                         }
                     }
