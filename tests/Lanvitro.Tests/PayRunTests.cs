@@ -179,6 +179,12 @@ namespace Lanvitro.Tests
 
             Assert.True(lstTransactions != null, oController.Error);
             Assert.Equal(new[] { "-400:4:OH:4.1", "400:4:J100:5.1" }, lstTransactions.Select(t => t.Amount + ":" + t.TType + ":" + t.JobNo + ":" + t.GLac).OrderBy(t => t, StringComparer.Ordinal));
+
+            Database.Execute("UPDATE [PaySetup] SET [WagesRecovJob] = NULL WHERE [EmpID] = 0");
+            Database.Execute("UPDATE [PaySetup] SET [UseDefaultSettings] = 0, [WagesRecovJob] = 'OWN', [WagesRecovCostCentre] = 'RECOV', [WagesRecovGL] = 4.2 WHERE [EmpID] = " + EmployeeId + " AND [TypeID] = 2");
+            lstTransactions = oController.SyncTimesheetByPayRunID(77, PayRunId, new DateTime(2026, 9, 3), ref mStatus, false);
+            Assert.True(lstTransactions != null, oController.Error);
+            Assert.Equal(new[] { "-400:4:OWN:4.2", "400:4:J100:5.1" }, lstTransactions.Select(t => t.Amount + ":" + t.TType + ":" + t.JobNo + ":" + t.GLac).OrderBy(t => t, StringComparer.Ordinal));
         }
     }
 }

@@ -72,7 +72,7 @@ namespace Lanvitro.Transfer.Controllers
                 else
                 {
                     msError += "PayRunId " + piPayRunId + "  missing in database. Resync.\n";
-                    // Returning here skips CloseDataHandler on this handler.
+                    lDH.CloseDataHandler();
                     return null;
                 }
                 lDH.CloseDataHandler();

@@ -94,6 +94,11 @@ namespace Lanvitro.Transfer.Controllers
             mbIsValidationMode = bIsPreValidation;
             mbConsolidateTimesheets = false;
 
+            // Lines, recovery records and transactions start empty for each pay run.
+            mTimeSheetLineItemSelectedList = new List<TimesheetLineItemModel>();
+            mTimesheetsEmpWageRecovList = new List<TimesheetPaySetupWageRecoveryDataModel>();
+            mTransList = null;
+
             // ConsolidateTimesheets is read only when PayOptions has exactly one row. Otherwise it
             // stays false.
             DataHandler objDataHandler = new DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, "Select * From PayOptions", true);
@@ -957,9 +962,9 @@ namespace Lanvitro.Transfer.Controllers
                         dEmpWagesRecovAmount += timesheetEmpsGroup.ElementAt(i).Elements[j].Amount;
                     }
 
-                    // The record is added only when the default settings are complete. This check
-                    // applies even to employees who use their own settings.
-                    if (!string.IsNullOrEmpty(sWagesRecovJob) && !string.IsNullOrEmpty(sWagesRecovCostCentre) && dWagesRecovGL > 0)
+                    // The record is added only when the settings the employee uses (the defaults or
+                    // its own) are complete.
+                    if (!string.IsNullOrEmpty(sEmpWagesRecovJob) && !string.IsNullOrEmpty(sEmpWagesRecovCostCentre) && dEmpWagesRecovGL > 0)
                     {
                         TimesheetPaySetupWageRecoveryDataModel objTimesheetsEmpWageRecov = new TimesheetPaySetupWageRecoveryDataModel();
                         objTimesheetsEmpWageRecov.Amount = dEmpWagesRecovAmount;
