@@ -146,9 +146,10 @@ namespace Lanvitro.Api
                             }
                         }
                     }
-                    // Checked after the duplicate scan because a 401 while loading leaves the list
-                    // null and would otherwise go on to a create that is bound to fail.
-                    if (mHttpStatusKeyPayApi == HttpStatusCode.Unauthorized)
+                    // Checked after the duplicate scan because a 401 or another failure while
+                    // loading leaves the list null and would otherwise go on to a create that is
+                    // bound to fail or to make a duplicate.
+                    if (mHttpStatusKeyPayApi == HttpStatusCode.Unauthorized || mWorkTypeList == null)
                     {
                         return false;
                     }

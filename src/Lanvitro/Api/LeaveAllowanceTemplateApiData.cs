@@ -115,6 +115,8 @@ namespace Lanvitro.Api
                 LeaveAllowanceTemplateModel dbLeaveAllowanceTemplateModel = null;
 
 
+                // Cleared first, so a failed load leaves no list from an earlier call.
+                mLoadLeaveCategoryList = null;
                 try
                 {
                     // A failure here is logged but not rethrown; the loop still runs, every lookup

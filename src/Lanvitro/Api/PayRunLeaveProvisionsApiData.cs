@@ -513,10 +513,9 @@ namespace Lanvitro.Api
                                         objPaySetup.LeaveProvGL = DataMethods.GetDouble(dr, "LeaveProvGL");
 
 
-                                        // The LPRateID is passed as the item ID here, where the
-                                        // accrual path passes ItemID. The description in any error
-                                        // message is looked up with that value.
-                                        string GLvalidation = ValidateLeaveProvisionCategory(PaySetupTypeIDEnum.Leave, iLPRateID, msUserId, miCompanyNumber,
+                                        // The leave category is passed as the item ID, as on the
+                                        // accrual path, so an error message names that category.
+                                        string GLvalidation = ValidateLeaveProvisionCategory(PaySetupTypeIDEnum.Leave, ilLeaveItemID, msUserId, miCompanyNumber,
                                             objPaySetup.LeaveExpGL, 0, objPaySetup.JobNo, objPaySetup.CostCentre, true);
 
                                         if (string.IsNullOrEmpty(GLvalidation))
