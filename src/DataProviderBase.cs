@@ -74,7 +74,13 @@ public abstract class DataProviderBase
                 throw new Exception("An invalid type of auto-number primary key has been specified in OnRowUpdated.");
             }
 
-            pRowUpdatedEventArgs.Row[msAutoNumberPrimaryKeyColumnName] = lPrimaryKeyValue;
+            // Providers that mark the identity column read-only would refuse the write, so that is
+            // lifted while the value is set.
+            DataColumn oKeyColumn = pRowUpdatedEventArgs.Row.Table.Columns[msAutoNumberPrimaryKeyColumnName];
+            bool bReadOnly = oKeyColumn.ReadOnly;
+            oKeyColumn.ReadOnly = false;
+            pRowUpdatedEventArgs.Row[oKeyColumn] = lPrimaryKeyValue;
+            oKeyColumn.ReadOnly = bReadOnly;
             pRowUpdatedEventArgs.Row.AcceptChanges();
             pRowUpdatedEventArgs.Status = UpdateStatus.SkipCurrentRow;
         }
