@@ -183,55 +183,64 @@ public class DataHandler
 
 		this.mDataProvider.Connection.ConnectionString = sConnectionString;
 		this.mDataProvider.Connection.Open();
-
-		this.mDataProvider.DataAdapter.AcceptChangesDuringUpdate = true; //accept changes once the data sent to the database
-		// AddWithKey loads primary key info during Fill, which Find, Contains and
-		// GetPrimaryKeyColumn depend on.
-		this.mDataProvider.DataAdapter.MissingSchemaAction = MissingSchemaAction.AddWithKey;
-
-		this.mDataProvider.SelectCommand.Connection = mDataProvider.Connection;
-		this.mDataProvider.SelectCommand.CommandText = msSelectCommandText;
-		this.mDataProvider.SelectCommand.CommandType = CommandType.Text;
-
-		mDataProvider.DataAdapter.SelectCommand = mDataProvider.SelectCommand;
-
-		mDataProvider.CommandBuilder.DataAdapter = mDataProvider.DataAdapter;
-		mDataProvider.CommandBuilder.ConflictOption = ConflictOption.OverwriteChanges;
-		mDataProvider.CommandBuilder.QuotePrefix = "[";
-        mDataProvider.CommandBuilder.QuoteSuffix = "]";
-
-		// Forces the builder to read the select again so commands match the current select text.
-		mDataProvider.CommandBuilder.RefreshSchema();
-
-		if (pbAutoGenerateInsertUpdateDeleteCommands == true)
+		try
 		{
-			//These are what populate the commands
-			mDataProvider.DataAdapter.InsertCommand = mDataProvider.CommandBuilder.GetInsertCommand();
-			mDataProvider.DataAdapter.UpdateCommand = mDataProvider.CommandBuilder.GetUpdateCommand();
-			mDataProvider.DataAdapter.DeleteCommand = mDataProvider.CommandBuilder.GetDeleteCommand();
-		}
-		else
-		{
-			this.mDataProvider.DataAdapter.InsertCommand = null;
-			this.mDataProvider.DataAdapter.UpdateCommand = null;
-			this.mDataProvider.DataAdapter.DeleteCommand = null;
-		}
 
-		this.mDataSet = new DataSet();
-		mDataSet.SchemaSerializationMode = SchemaSerializationMode.IncludeSchema;
-		mDataProvider.DataAdapter.Fill(this.mDataSet);
+			this.mDataProvider.DataAdapter.AcceptChangesDuringUpdate = true; //accept changes once the data sent to the database
+			// AddWithKey loads primary key info during Fill, which Find, Contains and
+			// GetPrimaryKeyColumn depend on.
+			this.mDataProvider.DataAdapter.MissingSchemaAction = MissingSchemaAction.AddWithKey;
 
-        // Only a single-column primary key in the first constraint is detected; when it is
-        // auto-increment, the provider fetches the new identity after inserts.
-        DataColumn dataColumn = GetPrimaryKeyColumn(mDataSet);
-        if (dataColumn != null )
-        {
-            msPrimaryKeyColumnName = dataColumn.ColumnName;
-            if (dataColumn.AutoIncrement == true )
+			this.mDataProvider.SelectCommand.Connection = mDataProvider.Connection;
+			this.mDataProvider.SelectCommand.CommandText = msSelectCommandText;
+			this.mDataProvider.SelectCommand.CommandType = CommandType.Text;
+
+			mDataProvider.DataAdapter.SelectCommand = mDataProvider.SelectCommand;
+
+			mDataProvider.CommandBuilder.DataAdapter = mDataProvider.DataAdapter;
+			mDataProvider.CommandBuilder.ConflictOption = ConflictOption.OverwriteChanges;
+			mDataProvider.CommandBuilder.QuotePrefix = "[";
+            mDataProvider.CommandBuilder.QuoteSuffix = "]";
+
+			// Forces the builder to read the select again so commands match the current select text.
+			mDataProvider.CommandBuilder.RefreshSchema();
+
+			if (pbAutoGenerateInsertUpdateDeleteCommands == true)
+			{
+				//These are what populate the commands
+				mDataProvider.DataAdapter.InsertCommand = mDataProvider.CommandBuilder.GetInsertCommand();
+				mDataProvider.DataAdapter.UpdateCommand = mDataProvider.CommandBuilder.GetUpdateCommand();
+				mDataProvider.DataAdapter.DeleteCommand = mDataProvider.CommandBuilder.GetDeleteCommand();
+			}
+			else
+			{
+				this.mDataProvider.DataAdapter.InsertCommand = null;
+				this.mDataProvider.DataAdapter.UpdateCommand = null;
+				this.mDataProvider.DataAdapter.DeleteCommand = null;
+			}
+
+			this.mDataSet = new DataSet();
+			mDataSet.SchemaSerializationMode = SchemaSerializationMode.IncludeSchema;
+			mDataProvider.DataAdapter.Fill(this.mDataSet);
+
+            // Only a single-column primary key in the first constraint is detected; when it is
+            // auto-increment, the provider fetches the new identity after inserts.
+            DataColumn dataColumn = GetPrimaryKeyColumn(mDataSet);
+            if (dataColumn != null )
             {
-                mDataProvider.AutoNumberPrimaryKeyColumnName = msPrimaryKeyColumnName;
+                msPrimaryKeyColumnName = dataColumn.ColumnName;
+                if (dataColumn.AutoIncrement == true )
+                {
+                    mDataProvider.AutoNumberPrimaryKeyColumnName = msPrimaryKeyColumnName;
+                }
             }
-        }
+		}
+		catch
+		{
+			// A select that fails after the connection is open must not leave it open.
+			this.CloseConnection();
+			throw;
+		}
     }
 
     /// <summary>

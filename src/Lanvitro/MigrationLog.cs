@@ -179,17 +179,15 @@ namespace Lanvitro {
 
             sMigrationLogHtml = sMigrationLogHtml.Replace(@"</MigrationMessages>", sbHtmlFooterStringBuilder.ToString());
 
-            // Replacing the wrapping tag name after the root tags avoids touching
-            // MigrationMessages, which does not contain MessageItem.
-            sMigrationLogHtml = sMigrationLogHtml.Replace(@"MessageItem", "tr");
-            // Message text holding these tag names is rewritten as well, since the replacement is
-            // not limited to tags.
-            sMigrationLogHtml = sMigrationLogHtml.Replace(@"MessageTimestamp", "td");
-            sMigrationLogHtml = sMigrationLogHtml.Replace(@"MessageSeverity", "td");
-            sMigrationLogHtml = sMigrationLogHtml.Replace(@"MessageCategory", "td");
-            sMigrationLogHtml = sMigrationLogHtml.Replace(@"LanvitroItemCode", "td");
-            sMigrationLogHtml = sMigrationLogHtml.Replace(@"LanvitroEmployee", "td");
-            sMigrationLogHtml = sMigrationLogHtml.Replace(@"MessageDetails", "td");
+            // Only the tags are replaced, so message text holding these names stays as it is
+            // (the serializer escapes the angle brackets of the text).
+            sMigrationLogHtml = sMigrationLogHtml.Replace(@"<MessageItem>", "<tr>").Replace(@"</MessageItem>", "</tr>");
+            sMigrationLogHtml = sMigrationLogHtml.Replace(@"<MessageTimestamp>", "<td>").Replace(@"</MessageTimestamp>", "</td>");
+            sMigrationLogHtml = sMigrationLogHtml.Replace(@"<MessageSeverity>", "<td>").Replace(@"</MessageSeverity>", "</td>");
+            sMigrationLogHtml = sMigrationLogHtml.Replace(@"<MessageCategory>", "<td>").Replace(@"</MessageCategory>", "</td>");
+            sMigrationLogHtml = sMigrationLogHtml.Replace(@"<LanvitroItemCode>", "<td>").Replace(@"</LanvitroItemCode>", "</td>");
+            sMigrationLogHtml = sMigrationLogHtml.Replace(@"<LanvitroEmployee>", "<td>").Replace(@"</LanvitroEmployee>", "</td>");
+            sMigrationLogHtml = sMigrationLogHtml.Replace(@"<MessageDetails>", "<td>").Replace(@"</MessageDetails>", "</td>");
 
             if (MigrationLogExists(MessageFormatEnum.Html)) {
                 File.Delete(GetMigrationLogFilePath(MessageFormatEnum.Html));

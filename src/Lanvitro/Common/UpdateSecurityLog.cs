@@ -15,11 +15,12 @@ namespace Lanvitro.Common
         public bool AddNewSecurityLog(long actionId, string comment, DateTime dT)
         {
             bool ret = false;
+            DataHandler loProgPayHandler = null;
 
             try
             {
                 string strSQL = "Select * from UserLog where Counter=0";
-                DataHandler loProgPayHandler = new DataHandler(DatabaseTypeEnum.Common, msUserId, miCompanyNumber, strSQL, true);
+                loProgPayHandler = new DataHandler(DatabaseTypeEnum.Common, msUserId, miCompanyNumber, strSQL, true);
 
                 if (loProgPayHandler != null)
                 {
@@ -38,6 +39,12 @@ namespace Lanvitro.Common
             }
             catch
             {
+                // The failed row is dropped so that closing the handler only releases its connection.
+                if (loProgPayHandler != null)
+                {
+                    loProgPayHandler.DataSet.RejectChanges();
+                    loProgPayHandler.CloseDataHandler();
+                }
                 return false;
             }
 

@@ -20,12 +20,13 @@ namespace Lanvitro.Common
             // Returns false when the handler is null or anything throws. Any exception is
             // swallowed and reported as false.
             Boolean bPass = false;
+            DataHandler dhData = null;
             try
             {
                 // The handler is opened with the extra true flag and used to create and add a new
                 // row to TranEditLog.
                 string sSql = @"Select * from TranEditLog";
-                DataHandler dhData = new DataHandler(DatabaseTypeEnum.Job, this.msUserId, this.miCompanyNumber, sSql, true);
+                dhData = new DataHandler(DatabaseTypeEnum.Job, this.msUserId, this.miCompanyNumber, sSql, true);
                 if (dhData != null)
                 {
                     DataRow drData = dhData.GetNewDataRow();
@@ -43,6 +44,12 @@ namespace Lanvitro.Common
             }
            catch
             {
+                // The failed row is dropped so that closing the handler only releases its connection.
+                if (dhData != null)
+                {
+                    dhData.DataSet.RejectChanges();
+                    dhData.CloseDataHandler();
+                }
                 return false;
             }
 
