@@ -45,21 +45,27 @@ namespace Lanvitro.Api
             string LsLookupSql = @"SELECT [Counter], [PayrollAdminKey] FROM [Settings]";
             DataHandler LoDh = new DataHandler(DatabaseTypeEnum.Common, psUserId,
                 piCompanyNumber, LsLookupSql, true);
-            if (LoDh.IsValidDataSet())
+            try
             {
-                DataRow LoSettings = LoDh.FirstDataRow;
-                if (LoSettings != null)
+                if (LoDh.IsValidDataSet())
                 {
-                    LsApiKey = DataMethods.GetString(LoSettings, "PayrollAdminKey");
-                    if (!string.IsNullOrEmpty(LsApiKey))
+                    DataRow LoSettings = LoDh.FirstDataRow;
+                    if (LoSettings != null)
                     {
-                        AesEncryption LoAes = new AesEncryption();
-                        LsApiKey = LoAes.Decrypt(LsApiKey, "");
-                    }
+                        LsApiKey = DataMethods.GetString(LoSettings, "PayrollAdminKey");
+                        if (!string.IsNullOrEmpty(LsApiKey))
+                        {
+                            AesEncryption LoAes = new AesEncryption();
+                            LsApiKey = LoAes.Decrypt(LsApiKey, "");
+                        }
 
+                    }
                 }
             }
-            LoDh.CloseDataHandler();
+            finally
+            {
+                LoDh.CloseDataHandler();
+            }
 
             return LsApiKey;
         }
