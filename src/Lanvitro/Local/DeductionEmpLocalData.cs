@@ -175,51 +175,55 @@ namespace Lanvitro.Local
                 DataHandler oDataHandler = new DataHandler(this.DatabaseType, this.UserId, this.CompanyNumber, csSQLStatement, false);
                 EmployeePayRunInclRecurringDeductionModel oModel = null;
 
-                // Rows come only from employees in pay groups 1 to 3 because of the join filter.
-                foreach (DataRow oDataRow in oDataHandler.DataRows)
+                try
                 {
-                    //Preparing Instance ...
-                    oModel = new EmployeePayRunInclRecurringDeductionModel();
-                    // Both ids stay null, leaving the service side to assign them.
-                    oModel.ApiId = null;
-                    oModel.LanvitroId = null;
-
-                    //Read, Validate and Set Values ...
-                    oModel.Amount = DataMethods.GetDouble(oDataRow, "Amount");
-                    // ToUpper below throws if DedCode comes back null.
-                    oModel.DedCode = DataMethods.GetString(oDataRow, "DedCode");
-                    // For ordinary codes the code itself is the external id, so it must be unique
-                    // per deduction type.
-                    oModel.ExternalId = oModel.DedCode;
-
-                    //DedEmpCounter need for special Code's Deductions like Manual DeductionEmp
-                    if (string.Compare(oModel.DedCode.ToUpper(), "MANUAL") == 0)
+                    // Rows come only from employees in pay groups 1 to 3 because of the join filter.
+                    foreach (DataRow oDataRow in oDataHandler.DataRows)
                     {
-                        // The deduction row counter tells apart several manual deductions held by
-                        // the same employee.
-                        int liEmpCounter = DataMethods.GetInteger(oDataRow, "DedEmpCounter");
-                        // This encoding uses the same parts as the manual categories, so the
-                        // recurring deduction can be matched back to its category.
-                        oModel.ExternalId = ExternalIdHelper.EncodeId(oModel.DedCode, piEmpCounter.ToString(), liEmpCounter.ToString());
+                        //Preparing Instance ...
+                        oModel = new EmployeePayRunInclRecurringDeductionModel();
+                        // Both ids stay null, leaving the service side to assign them.
+                        oModel.ApiId = null;
+                        oModel.LanvitroId = null;
+
+                        //Read, Validate and Set Values ...
+                        oModel.Amount = DataMethods.GetDouble(oDataRow, "Amount");
+                        // ToUpper below throws if DedCode comes back null.
+                        oModel.DedCode = DataMethods.GetString(oDataRow, "DedCode");
+                        // For ordinary codes the code itself is the external id, so it must be unique
+                        // per deduction type.
+                        oModel.ExternalId = oModel.DedCode;
+
+                        //DedEmpCounter need for special Code's Deductions like Manual DeductionEmp
+                        if (string.Compare(oModel.DedCode.ToUpper(), "MANUAL") == 0)
+                        {
+                            // The deduction row counter tells apart several manual deductions held by
+                            // the same employee.
+                            int liEmpCounter = DataMethods.GetInteger(oDataRow, "DedEmpCounter");
+                            // This encoding uses the same parts as the manual categories, so the
+                            // recurring deduction can be matched back to its category.
+                            oModel.ExternalId = ExternalIdHelper.EncodeId(oModel.DedCode, piEmpCounter.ToString(), liEmpCounter.ToString());
+                        }
+
+                        // The alias casing matches the SELECT list.
+                        oModel.DPercent = DataMethods.GetDouble(oDataRow, "Dpercent");
+                        oModel.IsOnHold = DataMethods.GetBoolean(oDataRow, "isOnHold");
+                        oModel.Name = DataMethods.GetString(oDataRow, "Name");
+                        // Taken from the argument rather than the row, which agrees because the query
+                        // filters on it.
+                        oModel.Employee = piEmpCounter;
+                        oModel.IsSuperDeduction = false;
+                        oModel.SuperPolicyRef = "";
+
+                        // An employee outside the pay groups, or with no deductions, gives an empty
+                        // list.
+                        oList.Add(oModel);
                     }
-
-                    // The alias casing matches the SELECT list.
-                    oModel.DPercent = DataMethods.GetDouble(oDataRow, "Dpercent");
-                    oModel.IsOnHold = DataMethods.GetBoolean(oDataRow, "isOnHold");
-                    oModel.Name = DataMethods.GetString(oDataRow, "Name");
-                    // Taken from the argument rather than the row, which agrees because the query
-                    // filters on it.
-                    oModel.Employee = piEmpCounter;
-                    oModel.IsSuperDeduction = false;
-                    oModel.SuperPolicyRef = "";
-
-                    // An employee outside the pay groups, or with no deductions, gives an empty
-                    // list.
-                    oList.Add(oModel);
                 }
-                // Closed only after every row has been read; an exception in the loop leaves it
-                // open.
-                oDataHandler.CloseDataHandler();
+                finally
+                {
+                    oDataHandler.CloseDataHandler();
+                }
 
                 return oList;
             }

@@ -34,15 +34,17 @@ namespace Lanvitro.Local
 
 
         /// <summary>
-        /// Sends one adjustment. HTTP errors of 400 or above are logged with the response body and
-        /// swallowed so processing continues, and other exception types propagate to the caller.
+        /// Sends one adjustment and returns whether it was posted. HTTP errors of 400 or above are
+        /// logged with the response body and swallowed so processing continues, and other exception
+        /// types propagate to the caller.
         /// </summary>
-        private void ProcessPayRunInclusionTaxAdjusmtent(BeltaRa.PayData.PayEmployee Emp, string msUserID, EmployeeRecurringTaxAdjustmentModel model)
+        private bool ProcessPayRunInclusionTaxAdjusmtent(BeltaRa.PayData.PayEmployee Emp, string msUserID, EmployeeRecurringTaxAdjustmentModel model)
         {
             try
             {
                 var EmployeeController = new PayRunInclusionsController(msUserID, iCompanyID, iBusinessID, iEmployeeID);
                 EmployeeController.PostCreateEmployeeTaxAdjustmentData(iBusinessID, iEmployeeID, model);
+                return true;
             }
             catch (ApiClientHttpException ex)
             {
@@ -52,6 +54,7 @@ namespace Lanvitro.Local
                     MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Pay Run Inclusion Tax Adjustment", "",
                         Emp.Counter.Value, ex.ResponseContent);
                 }
+                return false;
             }
         }
 
@@ -102,11 +105,17 @@ namespace Lanvitro.Local
                 var arrlsresult = recurringTaxAdjustmentModel.ValidateModel();
                 if (arrlsresult.Count == 0)
                 {
-                    ProcessPayRunInclusionTaxAdjusmtent(Emp, msUserID, recurringTaxAdjustmentModel);
-                    // This counts as a success even if the post hit an HTTP error, because that
-                    // error is caught and logged inside the call.
+                    bool bPosted = ProcessPayRunInclusionTaxAdjusmtent(Emp, msUserID, recurringTaxAdjustmentModel);
+                    // A post that hit an HTTP error was logged inside the call and counts as failed.
                     objAudit.TotalTransactions = objAudit.TotalTransactions + 1;
-                    objAudit.SuccessfullyMigratedCount = objAudit.SuccessfullyMigratedCount + 1;
+                    if (bPosted)
+                    {
+                        objAudit.SuccessfullyMigratedCount = objAudit.SuccessfullyMigratedCount + 1;
+                    }
+                    else
+                    {
+                        objAudit.UnSuccessfullyMigratedCount = objAudit.UnSuccessfullyMigratedCount + 1;
+                    }
                 }
                 else
                 {
@@ -140,9 +149,16 @@ namespace Lanvitro.Local
                 var arrlsresult = recurringTaxAdjustmentModel.ValidateModel();
                 if (arrlsresult.Count == 0)
                 {
-                    ProcessPayRunInclusionTaxAdjusmtent(Emp, msUserID, recurringTaxAdjustmentModel);
+                    bool bPosted = ProcessPayRunInclusionTaxAdjusmtent(Emp, msUserID, recurringTaxAdjustmentModel);
                     objAudit.TotalTransactions = objAudit.TotalTransactions + 1;
-                    objAudit.SuccessfullyMigratedCount = objAudit.SuccessfullyMigratedCount + 1;
+                    if (bPosted)
+                    {
+                        objAudit.SuccessfullyMigratedCount = objAudit.SuccessfullyMigratedCount + 1;
+                    }
+                    else
+                    {
+                        objAudit.UnSuccessfullyMigratedCount = objAudit.UnSuccessfullyMigratedCount + 1;
+                    }
                 }
                 else
                 {

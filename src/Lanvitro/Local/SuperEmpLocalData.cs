@@ -164,36 +164,42 @@ namespace Lanvitro.Local
             {
                 var loDataHandler = new DataHandler(DatabaseType, UserId, CompanyNumber, lsSql, false);
                 EmployeePayRunInclRecurringDeductionModel objDed;
-                foreach (DataRow row in loDataHandler.DataRows)
+                try
                 {
-                    objDed = new EmployeePayRunInclRecurringDeductionModel();
-                    objDed.ApiId = null;
-                    objDed.LanvitroId = null;
-                    objDed.Amount = DataMethods.GetDouble(row, "Amount");
-                    objDed.DedCode = DataMethods.GetString(row, "SuperCode");
-                    // Non-Manual codes use the super code itself as the external id; Manual ones
-                    // get an encoded id per super line.
-                    objDed.ExternalId = objDed.DedCode;
-
-                    // Compared in upper case, so Manual, MANUAL and manual all match; ToUpper
-                    // throws if SuperCode is null.
-                    if (string.Compare(objDed.DedCode.ToUpper(), "MANUAL") == 0)
+                    foreach (DataRow row in loDataHandler.DataRows)
                     {
-                        var lnSupEmpCounter = DataMethods.GetInteger(row, "SupEmpCounter");
-                        // Must encode the same parts, in the same order and with the same S
-                        // suffix, as the category codes so both ids agree.
-                        objDed.ExternalId = (ExternalIdHelper.EncodeId(objDed.DedCode, (piEmpCounter).ToString(),
-                                                                       lnSupEmpCounter.ToString())) + "S";
+                        objDed = new EmployeePayRunInclRecurringDeductionModel();
+                        objDed.ApiId = null;
+                        objDed.LanvitroId = null;
+                        objDed.Amount = DataMethods.GetDouble(row, "Amount");
+                        objDed.DedCode = DataMethods.GetString(row, "SuperCode");
+                        // Non-Manual codes use the super code itself as the external id; Manual ones
+                        // get an encoded id per super line.
+                        objDed.ExternalId = objDed.DedCode;
+
+                        // Compared in upper case, so Manual, MANUAL and manual all match; ToUpper
+                        // throws if SuperCode is null.
+                        if (string.Compare(objDed.DedCode.ToUpper(), "MANUAL") == 0)
+                        {
+                            var lnSupEmpCounter = DataMethods.GetInteger(row, "SupEmpCounter");
+                            // Must encode the same parts, in the same order and with the same S
+                            // suffix, as the category codes so both ids agree.
+                            objDed.ExternalId = (ExternalIdHelper.EncodeId(objDed.DedCode, (piEmpCounter).ToString(),
+                                                                           lnSupEmpCounter.ToString())) + "S";
+                        }
+                        objDed.DPercent = DataMethods.GetDouble(row, "Spercent");
+                        objDed.IsOnHold = DataMethods.GetBoolean(row, "isOnHold");
+                        objDed.Name = DataMethods.GetString(row, "SuperName");
+                        objDed.Employee = piEmpCounter;
+                        objDed.IsSuperDeduction = true;
+                        objDed.SuperPolicyRef = DataMethods.GetString(row, "PolicyRef");
+                        lstEmployeeDed.Add(objDed);
                     }
-                    objDed.DPercent = DataMethods.GetDouble(row, "Spercent");
-                    objDed.IsOnHold = DataMethods.GetBoolean(row, "isOnHold");
-                    objDed.Name = DataMethods.GetString(row, "SuperName");
-                    objDed.Employee = piEmpCounter;
-                    objDed.IsSuperDeduction = true;
-                    objDed.SuperPolicyRef = DataMethods.GetString(row, "PolicyRef");
-                    lstEmployeeDed.Add(objDed);
                 }
-                loDataHandler.CloseDataHandler();
+                finally
+                {
+                    loDataHandler.CloseDataHandler();
+                }
                 return lstEmployeeDed;
             }
             return null;

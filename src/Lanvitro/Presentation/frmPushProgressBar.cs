@@ -171,7 +171,7 @@ namespace Lanvitro.Presentation
                     this.miPostedCount = i + 1; // so starts at 1 not 0
 
                     // Integer percent of items started, e.g. item 3 of 8 gives 37.
-                    backgroundWorker1.ReportProgress((100 * this.miPostedCount) / this.msCCNames.Length);
+                    backgroundWorker1.ReportProgress((100 * this.miPostedCount) / this.msCCNames.Length, this.miPostedCount);
                     this.PostCostCentreToKeyPayWorkType(this.msCCCodes[i], this.msCCNames[i]);
 
                     // A 401 is taken to mean the key is wrong for every post, so the loop stops at
@@ -187,7 +187,7 @@ namespace Lanvitro.Presentation
                 // Sets the label to n/n for the final 100 percent report.
                 this.miPostedCount = this.msCCNames.Length; // reset to new value ie. finally to the total count
 
-                backgroundWorker1.ReportProgress(100);
+                backgroundWorker1.ReportProgress(100, this.miPostedCount);
             }
             else // post jobs
             {
@@ -195,7 +195,7 @@ namespace Lanvitro.Presentation
                 {
                     this.miPostedCount = i + 1;
 
-                    backgroundWorker1.ReportProgress((100 * this.miPostedCount) / this.msJobNos.Length);
+                    backgroundWorker1.ReportProgress((100 * this.miPostedCount) / this.msJobNos.Length, this.miPostedCount);
 
                     this.PostJobCodeToKeyPayLocation(this.msJobNos[i]);
 
@@ -209,22 +209,23 @@ namespace Lanvitro.Presentation
 
                 this.miPostedCount = this.msJobNos.Length; // reset to new value ie. finally to the total count
 
-                backgroundWorker1.ReportProgress(100);
+                backgroundWorker1.ReportProgress(100, this.miPostedCount);
             }
         }
 
         public void backgroundWorker1_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
         {
-            // calc percentange per post
+            // The percentage and the count are the ones reported, not the worker's live counter.
+            int iPostedCount = (int)e.UserState;
             if (this.mbIsPushJobs)
             {
-                this.progressBarPushJobsOrCCs.Value = ((100 * this.miPostedCount) / this.msJobNos.Length);
-                this.lblProgressReport.Text = "Posting job " + this.miPostedCount.ToString() + "/" + this.msJobNos.Length.ToString() + " to KeyPay";
+                this.progressBarPushJobsOrCCs.Value = e.ProgressPercentage;
+                this.lblProgressReport.Text = "Posting job " + iPostedCount.ToString() + "/" + this.msJobNos.Length.ToString() + " to KeyPay";
             }
             else
             {
-                this.progressBarPushJobsOrCCs.Value = ((100 * this.miPostedCount) / this.msCCNames.Length);
-                this.lblProgressReport.Text = "Posting cost centre " + this.miPostedCount.ToString() + "/" + this.msCCCodes.Length.ToString() + " to KeyPay";
+                this.progressBarPushJobsOrCCs.Value = e.ProgressPercentage;
+                this.lblProgressReport.Text = "Posting cost centre " + iPostedCount.ToString() + "/" + this.msCCCodes.Length.ToString() + " to KeyPay";
             }
 
         }
