@@ -68,7 +68,8 @@ public abstract class DataProviderBase
             long lPrimaryKeyValue = -1;
 
             // A null result throws on ToString before this check. The parsed value is written back
-            // to the row, which is then accepted, so the row keeps its key and is not inserted again.
+            // to the row, which UpdateDatabase then accepts, so the row keeps its key and is not
+            // inserted again.
             if (long.TryParse(newPrimaryKeyValue.ToString(), out lPrimaryKeyValue) == false)
             {
                 throw new Exception("An invalid type of auto-number primary key has been specified in OnRowUpdated.");
@@ -81,7 +82,6 @@ public abstract class DataProviderBase
             oKeyColumn.ReadOnly = false;
             pRowUpdatedEventArgs.Row[oKeyColumn] = lPrimaryKeyValue;
             oKeyColumn.ReadOnly = bReadOnly;
-            pRowUpdatedEventArgs.Row.AcceptChanges();
             pRowUpdatedEventArgs.Status = UpdateStatus.SkipCurrentRow;
         }
     }
