@@ -217,14 +217,13 @@ namespace Lanvitro.Presentation
         {
             // The percentage and the count are the ones reported, not the worker's live counter.
             int iPostedCount = (int)e.UserState;
+            this.progressBarPushJobsOrCCs.Value = e.ProgressPercentage;
             if (this.mbIsPushJobs)
             {
-                this.progressBarPushJobsOrCCs.Value = e.ProgressPercentage;
                 this.lblProgressReport.Text = "Posting job " + iPostedCount.ToString() + "/" + this.msJobNos.Length.ToString() + " to KeyPay";
             }
             else
             {
-                this.progressBarPushJobsOrCCs.Value = e.ProgressPercentage;
                 this.lblProgressReport.Text = "Posting cost centre " + iPostedCount.ToString() + "/" + this.msCCCodes.Length.ToString() + " to KeyPay";
             }
 
