@@ -83,10 +83,10 @@ namespace Lanvitro.Api
         private void SaveEmployeeRecurringADeduction(ref EmployeeRecurringDeductionModel objKeypayEmplDed, EmployeePayRunInclRecurringDeductionModel objEmpDedItem)
         {
             if (objEmpDedItem.IsOnHold)
-                objKeypayEmplDed.expiryDate = CurrentFinacialYear.StartDate(); //First day of current financial year.
+                objKeypayEmplDed.expiryDate = CurrentFinancialYear.StartDate(); //First day of current financial year.
             else
                 objKeypayEmplDed.expiryDate = null;
-            objKeypayEmplDed.fromDate = CurrentFinacialYear.StartDate();  //First day of current financial year.
+            objKeypayEmplDed.fromDate = CurrentFinancialYear.StartDate();  //First day of current financial year.
             objKeypayEmplDed.externalReferenceId = objEmpDedItem.DedCode;
             objKeypayEmplDed.paidTo = EmployeeRecurringDeductionPaidToEnum.ToEmployee.ToString();
             // Without a matching fund, a super deduction stays paid to the employee.

@@ -120,9 +120,9 @@ namespace Lanvitro.Api
                                     // financial year.
                                     if (DataMethods.GetBoolean(row, "isOnHold") == true)
                                     {
-                                        lEmployeeData.expiryDate = CurrentFinacialYear.StartDate();
+                                        lEmployeeData.expiryDate = CurrentFinancialYear.StartDate();
                                     }
-                                    lEmployeeData.fromDate = CurrentFinacialYear.StartDate();
+                                    lEmployeeData.fromDate = CurrentFinancialYear.StartDate();
 
                                     lEmployeeData.totalAmountPaid = 0.0;
                                     lEmployeeData.maximumAmountPaid = null;

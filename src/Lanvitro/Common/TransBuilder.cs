@@ -5,7 +5,7 @@ using System.Data;
 
 namespace Lanvitro.Common
 {
-    public class TransBuilder : DataAcccessBase
+    public class TransBuilder : DataAccessBase
     {
         public TransBuilder(string psUserId, int piCompanyNumber)
         {

@@ -4,7 +4,7 @@ using System.Data;
 
 namespace Lanvitro.Common
 {
-    public class UpdateSecurityLog : DataAcccessBase
+    public class UpdateSecurityLog : DataAccessBase
     {
         public UpdateSecurityLog(string psUserId, int piCompanyNumber)
         {

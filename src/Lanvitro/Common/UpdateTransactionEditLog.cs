@@ -3,7 +3,7 @@ using System.Data;
 
 namespace Lanvitro.Common
 {
-    public class UpdateTransactionEditLog : DataAcccessBase
+    public class UpdateTransactionEditLog : DataAccessBase
     {
         public UpdateTransactionEditLog(string psUserId, int piCompanyNumber)
         {

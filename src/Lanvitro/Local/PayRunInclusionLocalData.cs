@@ -100,7 +100,7 @@ namespace Lanvitro.Local
                 // Reading .Value here cannot fail, because a value above zero means the nullable
                 // is not null.
                 recurringTaxAdjustmentModel.Amount = (double)Emp.VoluntaryTaxAmt.Value;
-                recurringTaxAdjustmentModel.FromDate = CurrentFinacialYear.StartDate();
+                recurringTaxAdjustmentModel.FromDate = CurrentFinancialYear.StartDate();
                 recurringTaxAdjustmentModel.IsActive = true;
                 var arrlsresult = recurringTaxAdjustmentModel.ValidateModel();
                 if (arrlsresult.Count == 0)
@@ -144,7 +144,7 @@ namespace Lanvitro.Local
 
                 recurringTaxAdjustmentModel.AdjustmentType = "PercentageGross";
                 recurringTaxAdjustmentModel.Amount = ((double)Emp.VoluntaryTaxPerc.Value);
-                recurringTaxAdjustmentModel.FromDate = CurrentFinacialYear.StartDate();
+                recurringTaxAdjustmentModel.FromDate = CurrentFinancialYear.StartDate();
                 recurringTaxAdjustmentModel.IsActive = true;
                 var arrlsresult = recurringTaxAdjustmentModel.ValidateModel();
                 if (arrlsresult.Count == 0)

@@ -80,7 +80,7 @@ namespace Lanvitro.Transfer.Controllers
                         employerLiabilityCategoryName = objCategory.Name,
                         liabilityType = "Fixed",
                         amount = (double)objRate.Amount.GetValueOrDefault(),
-                        fromDate = Lanvitro.Common.CurrentFinacialYear.StartDate(),
+                        fromDate = Lanvitro.Common.CurrentFinancialYear.StartDate(),
                         externalReferenceId = Lanvitro.Common.ExternalIdHelper.EncodeId(objRate.RateCode, objEmp.Counter.ToString(), objRate.Counter.ToString()),
                         isActive = true
                     };

@@ -5,7 +5,7 @@ namespace Lanvitro.Common
     /// <summary>
     /// The Australian financial year, 1 July to 30 June, that today falls in.
     /// </summary>
-    public static class CurrentFinacialYear
+    public static class CurrentFinancialYear
     {
         public static DateTime StartDate()
         {

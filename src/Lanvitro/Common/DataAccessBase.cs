@@ -3,7 +3,7 @@ namespace Lanvitro.Common
     /// <summary>
     /// The user and company whose databases the data access classes open.
     /// </summary>
-    public abstract class DataAcccessBase
+    public abstract class DataAccessBase
     {
         protected string msUserId;
         protected int miCompanyNumber;
