@@ -214,11 +214,11 @@ public class DataProviderInjector
     private string GetSQLServerAuthentication()
     {
         string auth = string.Empty;
-        int? bWindowsAuth = IniFileMethods.ReadIniFileInteger("ODBC", "SQLServerAuthentication", IniFileMethods.GetLanvitroIniFilePath());
+        int? iSQLServerAuthentication = IniFileMethods.ReadIniFileInteger("ODBC", "SQLServerAuthentication", IniFileMethods.GetLanvitroIniFilePath());
 
-        if (bWindowsAuth.HasValue)
+        if (iSQLServerAuthentication.HasValue)
         {
-            if (bWindowsAuth != 0)
+            if (iSQLServerAuthentication != 0)
             {
                 string username = IniFileMethods.ReadIniFileString("ODBC", "SQLServerUserName", IniFileMethods.GetLanvitroIniFilePath());
                 string encryptedPassword = IniFileMethods.ReadIniFileString("ODBC", "SQLServerUserPassword", IniFileMethods.GetLanvitroIniFilePath());

@@ -14,25 +14,25 @@ public static class DatabaseMethods
     /// </summary>
     public static string GetDatabaseNameFromDatabaseType(DatabaseTypeEnum peDatabaseType, string psUserId, int piCompanyNumber)
     {
-        string database_name_from_databaseType_return = null;
+        string sDatabaseName = null;
 
         switch (peDatabaseType)
         {
             case DatabaseTypeEnum.Common:
                 {
-                    database_name_from_databaseType_return = GetCommonDatabaseName();
+                    sDatabaseName = GetCommonDatabaseName();
                     break;
                 }
 
             case DatabaseTypeEnum.User:
                 {
-                    database_name_from_databaseType_return = GetUserDatabaseName(psUserId, piCompanyNumber);
+                    sDatabaseName = GetUserDatabaseName(psUserId, piCompanyNumber);
                     break;
                 }
 
             case DatabaseTypeEnum.System:
                 {
-                    database_name_from_databaseType_return = GetSystemDatabaseName(psUserId, piCompanyNumber);
+                    sDatabaseName = GetSystemDatabaseName(psUserId, piCompanyNumber);
                     break;
                 }
 
@@ -40,11 +40,11 @@ public static class DatabaseMethods
                 {
                     if (DatabaseSelectionManager.SourceMode == DatabaseSelectionManager.DatabaseSourceMode.Direct)
                     {
-                        database_name_from_databaseType_return = DatabaseSelectionManager.PayrollDatabase;
+                        sDatabaseName = DatabaseSelectionManager.PayrollDatabase;
                     }
                     else
                     {
-                        database_name_from_databaseType_return = GetPayrollDatabaseName(psUserId, piCompanyNumber);
+                        sDatabaseName = GetPayrollDatabaseName(psUserId, piCompanyNumber);
                     }
 
                     break;
@@ -54,11 +54,11 @@ public static class DatabaseMethods
                 {
                     if (DatabaseSelectionManager.SourceMode == DatabaseSelectionManager.DatabaseSourceMode.Direct)
                     {
-                        database_name_from_databaseType_return = DatabaseSelectionManager.JobDatabase;
+                        sDatabaseName = DatabaseSelectionManager.JobDatabase;
                     }
                     else
                     {
-                        database_name_from_databaseType_return = GetJobDatabaseName(psUserId, piCompanyNumber);
+                        sDatabaseName = GetJobDatabaseName(psUserId, piCompanyNumber);
                     }
 
                     break;
@@ -66,7 +66,7 @@ public static class DatabaseMethods
 
             case DatabaseTypeEnum.Transaction:
                 {
-                    database_name_from_databaseType_return = GetTransactionDatabaseName(psUserId, piCompanyNumber);
+                    sDatabaseName = GetTransactionDatabaseName(psUserId, piCompanyNumber);
                     break;
                 }
 
@@ -76,7 +76,7 @@ public static class DatabaseMethods
                 }
         }
 
-        return database_name_from_databaseType_return;
+        return sDatabaseName;
     }
 
     /// <summary>
@@ -109,10 +109,7 @@ public static class DatabaseMethods
     /// </summary>
     public static string CheckDatabaseField(string psFieldName, DatabaseTypeEnum peDatabaseType, string psUserId, int piCompanyNumber)
     {
-        string CheckDatabaseField_return;
-        CheckDatabaseField_return = string.Empty;
-
-        CheckDatabaseField_return = psFieldName;
+        string sFieldName = psFieldName;
 
         // Always tests the Common database, whatever type the caller is asking about, because the
         // User table lives there.
@@ -122,31 +119,31 @@ public static class DatabaseMethods
             {
                 case "action":
                     {
-                        CheckDatabaseField_return = "Action_";
+                        sFieldName = "Action_";
                         break;
                     }
 
                 case "group":
                     {
-                        CheckDatabaseField_return = "Group_";
+                        sFieldName = "Group_";
                         break;
                     }
 
                 case "user":
                     {
-                        CheckDatabaseField_return = "User_";
+                        sFieldName = "User_";
                         break;
                     }
 
                 default:
                     {
-                        CheckDatabaseField_return = psFieldName;
+                        sFieldName = psFieldName;
                         break;
                     }
             }
         }
 
-        return CheckDatabaseField_return;
+        return sFieldName;
     }
 
     /// <summary>

@@ -230,7 +230,7 @@ namespace Lanvitro.Api
             {
                 PayRunEmployeeAmountList payRunEmployeeAmountList = new PayRunEmployeeAmountList(msUserId, miCompanyNumber);
                 plstPayRunPaySetupWagesDataModel = new List<PayRunPaySetupWagesDataModel>();
-                plstPayRunPaySetupWagesDataModel = payRunEmployeeAmountList.GetEmployeeAmountWagesCateoryList(mDictionaryEmployeeTotalDedAmount, ref sError);
+                plstPayRunPaySetupWagesDataModel = payRunEmployeeAmountList.GetEmployeeAmountWagesCategoryList(mDictionaryEmployeeTotalDedAmount, ref sError);
                 if (plstPayRunPaySetupWagesDataModel.Count > 0)
                 {
                     plstPayRunPaySetupWagesDataModelGrouped = new List<PayRunPaySetupWagesDataModel>();

@@ -109,7 +109,7 @@ namespace Lanvitro.Api
                 {
                     Common.PayRunEmployeeAmountList objPayRunEmployeeAmountList = new Common.PayRunEmployeeAmountList(msUserId, miCompanyNumber);
                     List<PayRunPaySetupWagesDataModel> objPayRunPaySetupWages = new List<PayRunPaySetupWagesDataModel>();
-                    objPayRunPaySetupWages = objPayRunEmployeeAmountList.GetEmployeeAmountWagesCateoryList(objEmpDictionary, ref sError);
+                    objPayRunPaySetupWages = objPayRunEmployeeAmountList.GetEmployeeAmountWagesCategoryList(objEmpDictionary, ref sError);
 
                     if (objPayRunPaySetupWages.Count > 0)
                     {
@@ -155,7 +155,7 @@ namespace Lanvitro.Api
                 {
                     Common.PayRunEmployeeAmountList objPayRunEmployeeAmountList = new Common.PayRunEmployeeAmountList(msUserId, miCompanyNumber);
                     List<PayRunPaySetupWagesDataModel> objPayRunPaySetupWages = new List<PayRunPaySetupWagesDataModel>();
-                    objPayRunPaySetupWages = objPayRunEmployeeAmountList.GetEmployeeAmountWagesCateoryList(objEmpDictionary, ref sError);
+                    objPayRunPaySetupWages = objPayRunEmployeeAmountList.GetEmployeeAmountWagesCategoryList(objEmpDictionary, ref sError);
 
                     if (objPayRunPaySetupWages.Count > 0)
                     {

@@ -52,7 +52,7 @@ namespace Lanvitro.Api
                 {
                     Common.PayRunEmployeeAmountList objPayRunEmployeeAmountList = new Common.PayRunEmployeeAmountList(msUserId, miCompanyNumber);
                     List<PayRunPaySetupTaxDataModel> objPayRunPaySetupTax = new List<PayRunPaySetupTaxDataModel>();
-                    objPayRunPaySetupTax = objPayRunEmployeeAmountList.GetEmployeeAmountTaxCateoryList(objEmpDictionary, ref sError);
+                    objPayRunPaySetupTax = objPayRunEmployeeAmountList.GetEmployeeAmountTaxCategoryList(objEmpDictionary, ref sError);
 
                     if (objPayRunPaySetupTax.Count > 0)
                     {
@@ -96,7 +96,7 @@ namespace Lanvitro.Api
                     // This flag is set before the lookup below, and it is the only difference from
                     // the gross and net lookups.
                     objPayRunEmployeeAmountList.UseTaxGL = true;
-                    objPayRunPaySetupWages = objPayRunEmployeeAmountList.GetEmployeeAmountWagesCateoryList(objEmpDictionary, ref sError);
+                    objPayRunPaySetupWages = objPayRunEmployeeAmountList.GetEmployeeAmountWagesCategoryList(objEmpDictionary, ref sError);
 
                     if (objPayRunPaySetupWages.Count > 0)
                     {

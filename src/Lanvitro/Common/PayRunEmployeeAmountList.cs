@@ -38,7 +38,7 @@ namespace Lanvitro.Common
         /// Returns null when the dictionary is null or empty, otherwise a list with at most one
         /// line per key. A key with no PaySetup row and no default row yields no line at all.
         /// </summary>
-        public List<PayRunPaySetupWagesDataModel> GetEmployeeAmountWagesCateoryList(Dictionary<string, Double> pDictEmployeeAmount, ref string sError)
+        public List<PayRunPaySetupWagesDataModel> GetEmployeeAmountWagesCategoryList(Dictionary<string, Double> pDictEmployeeAmount, ref string sError)
         {
             List<PayRunPaySetupWagesDataModel> lstPaySetupWagesDataModels = null;
             if (pDictEmployeeAmount != null && pDictEmployeeAmount.Count > 0)
@@ -53,35 +53,35 @@ namespace Lanvitro.Common
                 // such row exists; otherwise the default fields stay at their initial values and
                 // fail validation later.
                 sSql = "Select WagesSupplier, WagesJob, WagesCostCentre, WagesGL, TaxGL, EmpID from PaySetup Where EmpID = 0 AND TypeID = " + iDefaultTypeId.ToString();
-                DataHandler dhprepaysetup =
+                DataHandler dhDefaultPaySetup =
                     new DataHandler(DatabaseTypeEnum.Job, this.msUserId, this.miCompanyNumber, sSql, false);
-                if (dhprepaysetup.IsValidDataSet() && dhprepaysetup.DataRowCount == 1)
+                if (dhDefaultPaySetup.IsValidDataSet() && dhDefaultPaySetup.DataRowCount == 1)
                 {
-                    DataRow drpaysetup = dhprepaysetup.FirstDataRow;
-                    defaultWagesPaySetup.WagesCostCentre = DataMethods.GetString(drpaysetup, "WagesCostCentre");
-                    defaultWagesPaySetup.WagesSupplier = DataMethods.GetString(drpaysetup, "WagesSupplier");
-                    defaultWagesPaySetup.WagesJob = DataMethods.GetString(drpaysetup, "WagesJob");
+                    DataRow drDefaultPaySetup = dhDefaultPaySetup.FirstDataRow;
+                    defaultWagesPaySetup.WagesCostCentre = DataMethods.GetString(drDefaultPaySetup, "WagesCostCentre");
+                    defaultWagesPaySetup.WagesSupplier = DataMethods.GetString(drDefaultPaySetup, "WagesSupplier");
+                    defaultWagesPaySetup.WagesJob = DataMethods.GetString(drDefaultPaySetup, "WagesJob");
                     //Check if TaxGL need to be used as Wages GL
                     if (this.mbUseTaxGL)
                     {
-                        defaultWagesPaySetup.WagesGl = DataMethods.GetDouble(drpaysetup, "TaxGL");
+                        defaultWagesPaySetup.WagesGl = DataMethods.GetDouble(drDefaultPaySetup, "TaxGL");
                     }
                     else
                     {
-                        defaultWagesPaySetup.WagesGl = DataMethods.GetDouble(drpaysetup, "WagesGL");
+                        defaultWagesPaySetup.WagesGl = DataMethods.GetDouble(drDefaultPaySetup, "WagesGL");
                     }
                 }
 
-                dhprepaysetup.CloseDataHandler();
+                dhDefaultPaySetup.CloseDataHandler();
 
-                foreach (KeyValuePair<string, double> kvpdtl in pDictEmployeeAmount)
+                foreach (KeyValuePair<string, double> kvpEmployeeAmount in pDictEmployeeAmount)
                 {
-                    PayRunPaySetupWagesDataModel payRunPaySetupAprioriWagesDataModel = new PayRunPaySetupWagesDataModel();
+                    PayRunPaySetupWagesDataModel employeeWagesPaySetup = new PayRunPaySetupWagesDataModel();
                     Int32 iEmpId = 0;
-                    payRunPaySetupAprioriWagesDataModel.EmpId = kvpdtl.Key.ToString();
+                    employeeWagesPaySetup.EmpId = kvpEmployeeAmount.Key;
                     // A key that does not parse leaves iEmpId at 0, so the query below then
                     // matches only the default row.
-                    Int32.TryParse(kvpdtl.Key, out iEmpId);
+                    Int32.TryParse(kvpEmployeeAmount.Key, out iEmpId);
 
                     // Ordering by EmpID puts the default row (EmpID 0) first, with the employee
                     // row after it.
@@ -89,65 +89,65 @@ namespace Lanvitro.Common
                         "Where (EmpID = " + iEmpId.ToString() + " AND TypeID = " + iEmployeeTypeId.ToString() + ") OR " +
                         "(EmpID = 0 AND TypeID = " + iDefaultTypeId.ToString() + ") Order by  EmpID";
 
-                    DataHandler dhemppaysetup = new DataHandler(DatabaseTypeEnum.Job, this.msUserId, this.miCompanyNumber, sSql, false);
-                    if (dhemppaysetup.IsValidDataSet() && dhemppaysetup.DataRowCount > 0)
+                    DataHandler dhEmployeePaySetup = new DataHandler(DatabaseTypeEnum.Job, this.msUserId, this.miCompanyNumber, sSql, false);
+                    if (dhEmployeePaySetup.IsValidDataSet() && dhEmployeePaySetup.DataRowCount > 0)
                     {
-                        foreach (DataRow dr in dhemppaysetup.DataRows)
+                        foreach (DataRow dr in dhEmployeePaySetup.DataRows)
                         {
                             //If condition to remove default row if exists
-                            if (dhemppaysetup.DataRowCount <= 1 || DataMethods.GetInteger(dr, "EmpID") != 0)
+                            if (dhEmployeePaySetup.DataRowCount <= 1 || DataMethods.GetInteger(dr, "EmpID") != 0)
                             {
                                 // UseDefaultSettings lets an employee row defer to the default row
                                 // read above instead of its own columns.
                                 if (!DataMethods.GetBoolean(dr, "UseDefaultSettings"))
                                 {
                                     //Take Employee setting
-                                    payRunPaySetupAprioriWagesDataModel.WagesCostCentre = DataMethods.GetString(dr, "WagesCostCentre");
-                                    payRunPaySetupAprioriWagesDataModel.WagesSupplier = DataMethods.GetString(dr, "WagesSupplier");
-                                    payRunPaySetupAprioriWagesDataModel.WagesJob = DataMethods.GetString(dr, "WagesJob");
+                                    employeeWagesPaySetup.WagesCostCentre = DataMethods.GetString(dr, "WagesCostCentre");
+                                    employeeWagesPaySetup.WagesSupplier = DataMethods.GetString(dr, "WagesSupplier");
+                                    employeeWagesPaySetup.WagesJob = DataMethods.GetString(dr, "WagesJob");
                                     //Check if TaxGL need to be used as Wages GL
                                     if (this.mbUseTaxGL)
                                     {
-                                        payRunPaySetupAprioriWagesDataModel.WagesGl = DataMethods.GetDouble(dr, "TaxGL");
+                                        employeeWagesPaySetup.WagesGl = DataMethods.GetDouble(dr, "TaxGL");
                                     }
                                     else
                                     {
-                                        payRunPaySetupAprioriWagesDataModel.WagesGl = DataMethods.GetDouble(dr, "WagesGL");
+                                        employeeWagesPaySetup.WagesGl = DataMethods.GetDouble(dr, "WagesGL");
                                     }
-                                    payRunPaySetupAprioriWagesDataModel.Amount = 0;
+                                    employeeWagesPaySetup.Amount = 0;
                                 }
                                 else
                                 {
                                     //Take Default setting
-                                    payRunPaySetupAprioriWagesDataModel.WagesCostCentre = defaultWagesPaySetup.WagesCostCentre;
-                                    payRunPaySetupAprioriWagesDataModel.WagesSupplier = defaultWagesPaySetup.WagesSupplier;
-                                    payRunPaySetupAprioriWagesDataModel.WagesJob = defaultWagesPaySetup.WagesJob;
-                                    payRunPaySetupAprioriWagesDataModel.WagesGl = defaultWagesPaySetup.WagesGl;
-                                    payRunPaySetupAprioriWagesDataModel.Amount = 0;
+                                    employeeWagesPaySetup.WagesCostCentre = defaultWagesPaySetup.WagesCostCentre;
+                                    employeeWagesPaySetup.WagesSupplier = defaultWagesPaySetup.WagesSupplier;
+                                    employeeWagesPaySetup.WagesJob = defaultWagesPaySetup.WagesJob;
+                                    employeeWagesPaySetup.WagesGl = defaultWagesPaySetup.WagesGl;
+                                    employeeWagesPaySetup.Amount = 0;
                                 }
 
                                 //Assign data from input dictionary
                                 Double dAmount = 0;
                                 // The lookup uses the original string key, so an unparsable or
                                 // padded key still finds its amount.
-                                if (pDictEmployeeAmount.TryGetValue(payRunPaySetupAprioriWagesDataModel.EmpId, out dAmount))
+                                if (pDictEmployeeAmount.TryGetValue(employeeWagesPaySetup.EmpId, out dAmount))
                                 {
-                                    payRunPaySetupAprioriWagesDataModel.Amount = dAmount;
+                                    employeeWagesPaySetup.Amount = dAmount;
                                 }
                                 
                                 // Validation runs for every line, even when the error string
                                 // already holds messages, so one call can report gaps for many
                                 // employees.
-                                string sTempError = PayRunEmployeeSettingsValidator.ValidateEmployeePayCategory(PaySetupTypeIDEnum.Employee, iEmpId, msUserId, miCompanyNumber, payRunPaySetupAprioriWagesDataModel.WagesGl, payRunPaySetupAprioriWagesDataModel.WagesSupplier, payRunPaySetupAprioriWagesDataModel.WagesJob, payRunPaySetupAprioriWagesDataModel.WagesCostCentre, true, this.mbUseTaxGL);
+                                string sTempError = PayRunEmployeeSettingsValidator.ValidateEmployeePayCategory(PaySetupTypeIDEnum.Employee, iEmpId, msUserId, miCompanyNumber, employeeWagesPaySetup.WagesGl, employeeWagesPaySetup.WagesSupplier, employeeWagesPaySetup.WagesJob, employeeWagesPaySetup.WagesCostCentre, true, this.mbUseTaxGL);
                                 if (!string.IsNullOrEmpty(sTempError))
                                 {
                                     sError += sTempError;
                                 }
-                                lstPaySetupWagesDataModels.Add(payRunPaySetupAprioriWagesDataModel);
+                                lstPaySetupWagesDataModels.Add(employeeWagesPaySetup);
                             }
                         }
                     }
-                    dhemppaysetup.CloseDataHandler();
+                    dhEmployeePaySetup.CloseDataHandler();
                 }
             }
             return lstPaySetupWagesDataModels;
@@ -157,7 +157,7 @@ namespace Lanvitro.Common
         /// Same rules as the wages list, but for tax columns. Returns null on a null or empty
         /// dictionary.
         /// </summary>
-        public List<PayRunPaySetupTaxDataModel> GetEmployeeAmountTaxCateoryList(Dictionary<string, Double> pDictEmployeeAmount, ref string sError)
+        public List<PayRunPaySetupTaxDataModel> GetEmployeeAmountTaxCategoryList(Dictionary<string, Double> pDictEmployeeAmount, ref string sError)
         {
             List<PayRunPaySetupTaxDataModel> lstPaySetupTaxDataModels = null;
             if (pDictEmployeeAmount != null && pDictEmployeeAmount.Count > 0)
@@ -169,25 +169,25 @@ namespace Lanvitro.Common
                 lstPaySetupTaxDataModels = new List<PayRunPaySetupTaxDataModel>();
                 PayRunPaySetupTaxDataModel defaultTaxPaySetup = new PayRunPaySetupTaxDataModel();
                 sSql = "Select TaxSupplier, TaxJob, TaxCostCentre, TaxGL, EmpID from PaySetup Where EmpID = 0 AND TypeID = " + iDefaultTypeId.ToString();
-                DataHandler dhprepaysetup =
+                DataHandler dhDefaultPaySetup =
                     new DataHandler(DatabaseTypeEnum.Job, this.msUserId, this.miCompanyNumber, sSql, false);
-                if (dhprepaysetup.IsValidDataSet() && dhprepaysetup.DataRowCount == 1)
+                if (dhDefaultPaySetup.IsValidDataSet() && dhDefaultPaySetup.DataRowCount == 1)
                 {
-                    DataRow drpaysetup = dhprepaysetup.FirstDataRow;
-                    defaultTaxPaySetup.TaxCostCentre = DataMethods.GetString(drpaysetup, "TaxCostCentre");
-                    defaultTaxPaySetup.TaxSupplier = DataMethods.GetString(drpaysetup, "TaxSupplier");
-                    defaultTaxPaySetup.TaxJob = DataMethods.GetString(drpaysetup, "TaxJob");
-                    defaultTaxPaySetup.TaxGl = DataMethods.GetDouble(drpaysetup, "TaxGl");
+                    DataRow drDefaultPaySetup = dhDefaultPaySetup.FirstDataRow;
+                    defaultTaxPaySetup.TaxCostCentre = DataMethods.GetString(drDefaultPaySetup, "TaxCostCentre");
+                    defaultTaxPaySetup.TaxSupplier = DataMethods.GetString(drDefaultPaySetup, "TaxSupplier");
+                    defaultTaxPaySetup.TaxJob = DataMethods.GetString(drDefaultPaySetup, "TaxJob");
+                    defaultTaxPaySetup.TaxGl = DataMethods.GetDouble(drDefaultPaySetup, "TaxGl");
                 }
 
-                dhprepaysetup.CloseDataHandler();
+                dhDefaultPaySetup.CloseDataHandler();
 
-                foreach (KeyValuePair<string, double> kvpdtl in pDictEmployeeAmount)
+                foreach (KeyValuePair<string, double> kvpEmployeeAmount in pDictEmployeeAmount)
                 {
-                    PayRunPaySetupTaxDataModel payRunPaySetupAprioriTaxDataModel = new PayRunPaySetupTaxDataModel();
+                    PayRunPaySetupTaxDataModel employeeTaxPaySetup = new PayRunPaySetupTaxDataModel();
                     Int32 iEmpId = 0;
-                    payRunPaySetupAprioriTaxDataModel.EmpId = kvpdtl.Key.ToString();
-                    Int32.TryParse(kvpdtl.Key, out iEmpId);
+                    employeeTaxPaySetup.EmpId = kvpEmployeeAmount.Key;
+                    Int32.TryParse(kvpEmployeeAmount.Key, out iEmpId);
 
                     // The GROUP BY drops exact duplicate rows. Ordering is by TaxSupplier, not
                     // EmpID, so the default row need not come first; the EmpID check below still
@@ -195,53 +195,53 @@ namespace Lanvitro.Common
                     sSql = "Select TaxSupplier, TaxJob, TaxCostCentre, TaxGL, EmpID, UseDefaultSettings from PaySetup Where (EmpID = " + iEmpId.ToString() + " AND TypeID = " + iEmployeeTypeId.ToString() + ") OR (EmpID = 0 AND TypeID = " + iDefaultTypeId.ToString() + " )" +
                         " Group By TaxSupplier,TaxJob, TaxCostCentre, TaxGL, EmpID, UseDefaultSettings Order By TaxSupplier";
 
-                    DataHandler dhemppaysetup =
+                    DataHandler dhEmployeePaySetup =
                         new DataHandler(DatabaseTypeEnum.Job, this.msUserId, this.miCompanyNumber, sSql, false);
-                    if (dhemppaysetup.IsValidDataSet() && dhemppaysetup.DataRowCount > 0)
+                    if (dhEmployeePaySetup.IsValidDataSet() && dhEmployeePaySetup.DataRowCount > 0)
                     {
-                        foreach (DataRow dr in dhemppaysetup.DataRows)
+                        foreach (DataRow dr in dhEmployeePaySetup.DataRows)
                         {
                             //If condition to remove default row if exists
-                            if (dhemppaysetup.DataRowCount <= 1 || DataMethods.GetInteger(dr, "EmpID") != 0)
+                            if (dhEmployeePaySetup.DataRowCount <= 1 || DataMethods.GetInteger(dr, "EmpID") != 0)
                             {
                                 //Check if Employee record is set to use default record
                                 if (!DataMethods.GetBoolean(dr, "UseDefaultSettings"))
                                 {
                                     //Take Employee setting
-                                    payRunPaySetupAprioriTaxDataModel.TaxCostCentre = DataMethods.GetString(dr, "TaxCostCentre");
-                                    payRunPaySetupAprioriTaxDataModel.TaxSupplier = DataMethods.GetString(dr, "TaxSupplier");
-                                    payRunPaySetupAprioriTaxDataModel.TaxJob = DataMethods.GetString(dr, "TaxJob");
-                                    payRunPaySetupAprioriTaxDataModel.TaxGl = DataMethods.GetDouble(dr, "TaxGl");
-                                    payRunPaySetupAprioriTaxDataModel.Amount = 0;
+                                    employeeTaxPaySetup.TaxCostCentre = DataMethods.GetString(dr, "TaxCostCentre");
+                                    employeeTaxPaySetup.TaxSupplier = DataMethods.GetString(dr, "TaxSupplier");
+                                    employeeTaxPaySetup.TaxJob = DataMethods.GetString(dr, "TaxJob");
+                                    employeeTaxPaySetup.TaxGl = DataMethods.GetDouble(dr, "TaxGl");
+                                    employeeTaxPaySetup.Amount = 0;
                                 }
                                 else
                                 {
                                     //Take Default setting
-                                    payRunPaySetupAprioriTaxDataModel.TaxCostCentre = defaultTaxPaySetup.TaxCostCentre;
-                                    payRunPaySetupAprioriTaxDataModel.TaxSupplier = defaultTaxPaySetup.TaxSupplier;
-                                    payRunPaySetupAprioriTaxDataModel.TaxJob = defaultTaxPaySetup.TaxJob;
-                                    payRunPaySetupAprioriTaxDataModel.TaxGl = defaultTaxPaySetup.TaxGl;
-                                    payRunPaySetupAprioriTaxDataModel.Amount = 0;
+                                    employeeTaxPaySetup.TaxCostCentre = defaultTaxPaySetup.TaxCostCentre;
+                                    employeeTaxPaySetup.TaxSupplier = defaultTaxPaySetup.TaxSupplier;
+                                    employeeTaxPaySetup.TaxJob = defaultTaxPaySetup.TaxJob;
+                                    employeeTaxPaySetup.TaxGl = defaultTaxPaySetup.TaxGl;
+                                    employeeTaxPaySetup.Amount = 0;
                                 }
                                 Double dAmount = 0;
-                                if (pDictEmployeeAmount.TryGetValue(payRunPaySetupAprioriTaxDataModel.EmpId, out dAmount))
+                                if (pDictEmployeeAmount.TryGetValue(employeeTaxPaySetup.EmpId, out dAmount))
                                 {
-                                    payRunPaySetupAprioriTaxDataModel.Amount = dAmount;
+                                    employeeTaxPaySetup.Amount = dAmount;
                                 }
 
                                 // bWages is false so messages say Tax. bUseTaxGL keeps its default
                                 // of false.
-                                string sTempError = PayRunEmployeeSettingsValidator.ValidateEmployeePayCategory(PaySetupTypeIDEnum.Employee, iEmpId, msUserId, miCompanyNumber, payRunPaySetupAprioriTaxDataModel.TaxGl, payRunPaySetupAprioriTaxDataModel.TaxSupplier, payRunPaySetupAprioriTaxDataModel.TaxJob, payRunPaySetupAprioriTaxDataModel.TaxCostCentre, false);
+                                string sTempError = PayRunEmployeeSettingsValidator.ValidateEmployeePayCategory(PaySetupTypeIDEnum.Employee, iEmpId, msUserId, miCompanyNumber, employeeTaxPaySetup.TaxGl, employeeTaxPaySetup.TaxSupplier, employeeTaxPaySetup.TaxJob, employeeTaxPaySetup.TaxCostCentre, false);
                                 if (!string.IsNullOrEmpty(sTempError))
                                 {
                                     sError += sTempError;
                                 }
-                                lstPaySetupTaxDataModels.Add(payRunPaySetupAprioriTaxDataModel);
+                                lstPaySetupTaxDataModels.Add(employeeTaxPaySetup);
                             }
                         }
                     }
 
-                    dhemppaysetup.CloseDataHandler();
+                    dhEmployeePaySetup.CloseDataHandler();
                 }
 
             }

@@ -11,16 +11,16 @@ namespace Lanvitro.Common
     /// </summary>
     public static class PayRunGroupByTaxCategory
     {
-        public static List<PayRunPaySetupTaxDataModel> GetGroupedListGroupByTaxCategory(List<PayRunPaySetupTaxDataModel> EmpIDList)
+        public static List<PayRunPaySetupTaxDataModel> GetGroupedListGroupByTaxCategory(List<PayRunPaySetupTaxDataModel> plstPaySetupTax)
         {
             List<PayRunPaySetupTaxDataModel> arrTaxPaySetup = null;
             // A null list throws here. An empty list gives null, not an empty list.
-            if (EmpIDList.Count > 0)
+            if (plstPaySetupTax.Count > 0)
             {
                 arrTaxPaySetup = new List<PayRunPaySetupTaxDataModel>();
                 // The grouping key is an anonymous type, so groups are split by value equality on
                 // all four fields. Lines that differ only in EmpId merge.
-                var query = from r in EmpIDList
+                var query = from r in plstPaySetupTax
                             group r by new
                             {
                                 TaxSupplier = r.TaxSupplier,

@@ -10,17 +10,17 @@ namespace Lanvitro.Common
         /// Merges wages lines that share supplier, job, cost centre and GL, summing their amounts.
         /// Output is ordered by supplier.
         /// </summary>
-        public static List<PayRunPaySetupWagesDataModel> GetGroupedListGroupByWagesCategory(List<PayRunPaySetupWagesDataModel> EmpIDList)
+        public static List<PayRunPaySetupWagesDataModel> GetGroupedListGroupByWagesCategory(List<PayRunPaySetupWagesDataModel> plstPaySetupWages)
         {
             List<PayRunPaySetupWagesDataModel> arrWagesPaySetup = null;
             // A null list throws here. An empty list gives null.
-            if (EmpIDList.Count > 0)
+            if (plstPaySetupWages.Count > 0)
             {
                 arrWagesPaySetup = new List<PayRunPaySetupWagesDataModel>();
 
                 // Grouping is by value on all four fields, including the GL as a double, so the
                 // same account with different suppliers stays as separate lines.
-                var query2 = from r in EmpIDList
+                var query = from r in plstPaySetupWages
                              group r by new
                              {
                                  WagesSupplier = r.WagesSupplier,
@@ -36,9 +36,9 @@ namespace Lanvitro.Common
                                  Elements = g.ToArray()
                              };
 
-                if (query2.Count() > 0)
+                if (query.Count() > 0)
                 {
-                    foreach (var q in query2)
+                    foreach (var q in query)
                     {
                         double dTotalAmt = 0;
 

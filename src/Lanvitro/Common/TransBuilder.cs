@@ -104,7 +104,7 @@ namespace Lanvitro.Common
 
         public int GetLastTransactionNumber()
         {
-            Int32 LastTransNokey = 0;
+            Int32 LiLastTransNo = 0;
 
             string strSQL = "SELECT MAX(TranNo) as LastTransNo FROM  Transactions";
 
@@ -112,11 +112,11 @@ namespace Lanvitro.Common
 
             if (muTransWiz != null)
             {
-                LastTransNokey = DataMethods.GetInteger(muTransWiz.FirstDataRow, "LastTransNo");
+                LiLastTransNo = DataMethods.GetInteger(muTransWiz.FirstDataRow, "LastTransNo");
             }
             muTransWiz.CloseDataHandler();
 
-            return LastTransNokey;
+            return LiLastTransNo;
         }
 
         public int SetEarningsTransClosingTransField(int piTranNoFirst, int piTranNoLast, int piClosingTranNo)
@@ -143,14 +143,14 @@ namespace Lanvitro.Common
             return LiRecsAffected;
         }
 
-        public Dictionary<int, int> MarkPayRunTransactionsAsDeleted(string piKeyPayPayRunID)
+        public Dictionary<int, int> MarkPayRunTransactionsAsDeleted(string psKeyPayPayRunID)
         {
             Dictionary<int, int> loDic = new Dictionary<int, int>();
 
             try
             {
                 int LiPayRunId;
-                if (!int.TryParse(piKeyPayPayRunID, out LiPayRunId))
+                if (!int.TryParse(psKeyPayPayRunID, out LiPayRunId))
                 {
                     return loDic;
                 }
@@ -174,19 +174,19 @@ namespace Lanvitro.Common
             }
             catch (Exception e)
             {
-                throw new Exception("Error :  Transactions of Pay Run " + piKeyPayPayRunID.ToString() + " cannot be marked as deleted.\n" + e.Message);
+                throw new Exception("Error :  Transactions of Pay Run " + psKeyPayPayRunID + " cannot be marked as deleted.\n" + e.Message);
             }
 
             return loDic;
         }
 
-        public DateTime? GetTransactionDate(string piKeyPayPayRunID)
+        public DateTime? GetTransactionDate(string psKeyPayPayRunID)
         {
             DateTime? loDt = null;
             try
             {
                 int LiPayRunId;
-                if (!int.TryParse(piKeyPayPayRunID, out LiPayRunId))
+                if (!int.TryParse(psKeyPayPayRunID, out LiPayRunId))
                 {
                     return loDt;
                 }
@@ -206,7 +206,7 @@ namespace Lanvitro.Common
             }
             catch (Exception e)
             {
-                throw new Exception("Error :  Transactions of Pay Run " + piKeyPayPayRunID.ToString() + " cannot be marked as deleted.\n" + e.Message);
+                throw new Exception("Error :  Transactions of Pay Run " + psKeyPayPayRunID + " cannot be marked as deleted.\n" + e.Message);
             }
             return loDt;
         }

@@ -15,7 +15,7 @@ namespace Lanvitro.Common
         /// Adds a new entry to the transaction edit log.
         /// </summary>
         /// <returns></returns>        
-        public Boolean AddNewTransactionEditLog(DateTime dT, string strComment, string strNewValue, string strOldValue, Int32 strTranNo)
+        public Boolean AddNewTransactionEditLog(DateTime dT, string strComment, string strNewValue, string strOldValue, Int32 iTranNo)
         {
             // Returns false when the handler is null or anything throws. Any exception is
             // swallowed and reported as false.
@@ -34,7 +34,7 @@ namespace Lanvitro.Common
                     drData["FieldName"] = strComment;
                     drData["NewValue"] = strNewValue;
                     drData["OldValue"] = strOldValue;
-                    drData["TranNo"] = strTranNo;
+                    drData["TranNo"] = iTranNo;
                     // The logged user is the one the instance was built with, not a parameter.
                     drData["UserID"] = this.msUserId;
                     dhData.AddDataRow(drData);

@@ -330,7 +330,7 @@ namespace Lanvitro.Transfer.Controllers
                     PayRunEmployeeAmountList emplistBLL = new PayRunEmployeeAmountList(msUserId, miCompanyNumber);
                     // The error text from the per-employee wages lookup replaces msError. Any
                     // error here stops the adjustments from being built.
-                    lobjPaySetupWagesList = emplistBLL.GetEmployeeAmountWagesCateoryList(lobjEmployeeAmountGroup, ref error);
+                    lobjPaySetupWagesList = emplistBLL.GetEmployeeAmountWagesCategoryList(lobjEmployeeAmountGroup, ref error);
                     msError = error;
                 }
                 if (string.IsNullOrEmpty(msError) && lobjPaySetupWagesList != null && lobjPaySetupWagesList.Count > 0)
