@@ -69,7 +69,7 @@ namespace Lanvitro.Api
 
         private double? CalculateYearToDateLumpSumPaymentsKeyPayBusinessObject(int? piEmployee)
         {
-            double? LsDtTmp = 0;
+            double? LdAmount = 0;
 
             // Special payments only
             RatePaidLocalData LoRatePaidData = new RatePaidLocalData(msUserId, miCompanyNumber);
@@ -82,17 +82,17 @@ namespace Lanvitro.Api
                     if (result.Employee == piEmployee && result.RateCode.Trim().ToUpper().CompareTo("SPECIAL") == 0 &&
                    result.SpecialType.Trim().ToUpper().CompareTo("B") == 0)
                     {
-                        LsDtTmp += result.TotalAmount;
+                        LdAmount += result.TotalAmount;
                     }
                 }
             }
 
-            return LsDtTmp;
+            return LdAmount;
         }
 
         private double CalculateYearToDateLumpSumPaymentsDirectSQL(int piEmployee)
         {
-            double LsDtTmp = 0;
+            double LdAmount = 0;
             string strSQLRatePaid = string.Empty;
             bool isAccessDb = DatabaseMethods.IsDatabaseAccess(DatabaseTypeEnum.Payroll, msUserId, miCompanyNumber);
 
@@ -114,7 +114,7 @@ namespace Lanvitro.Api
                         System.Data.DataRow LoRow = LoRatePaidData.FirstDataRow;
                         if (LoRow.ItemArray.First() != null && LoRow.ItemArray.First() != DBNull.Value)
                         {
-                            LsDtTmp = Convert.ToDouble(LoRow.ItemArray.First());
+                            LdAmount = Convert.ToDouble(LoRow.ItemArray.First());
                         }
                     }
                 }
@@ -124,7 +124,7 @@ namespace Lanvitro.Api
                 }
             }
 
-            return LsDtTmp;
+            return LdAmount;
         }
 
         private int GetCategoryId(int piBusinessId)
@@ -134,10 +134,10 @@ namespace Lanvitro.Api
             bool found = false;
             int count = 0;
 
-            var categorys = PayrollApi.PayCategory.List(piBusinessId);
-            while (!found && count < categorys.Count)
+            var categories = PayrollApi.PayCategory.List(piBusinessId);
+            while (!found && count < categories.Count)
             {
-                var category = categorys[count];
+                var category = categories[count];
                 if (category.externalId != null)
                 {
                     if (string.Compare(category.externalId.Trim().ToUpper(), "LANVITROSPECIAL") == 0)
@@ -161,8 +161,8 @@ namespace Lanvitro.Api
 
             int LiCategoryId = GetCategoryId(miBusinessNumber);
 
-            EmployeeDetailsApiData loEmpolyeeData = new EmployeeDetailsApiData(msUserId, miCompanyNumber);
-            IList<EmployeeModel> LoEmployees = loEmpolyeeData.ExecuteLoadEmployeeList(miBusinessNumber, piEmployeeId, LsCategory,
+            EmployeeDetailsApiData loEmployeeData = new EmployeeDetailsApiData(msUserId, miCompanyNumber);
+            IList<EmployeeModel> LoEmployees = loEmployeeData.ExecuteLoadEmployeeList(miBusinessNumber, piEmployeeId, LsCategory,
                 @" Loading Employee List ", @" No employees found. Year to Date Lump Sum Opening Balances Not migrated. ");
 
             if ( LoEmployees != null && LoEmployees.Count > 0 && LiCategoryId > 0)
@@ -182,7 +182,7 @@ namespace Lanvitro.Api
 
                     LanvitroPayrollApiClient.DomainModels.V2.Employee.OpeningBalancesModel loOpeningBalance = null;
                     int LiExternalId = 0;
-                    double LsDtTmp = 0;
+                    double LdAmount = 0;
 
                     if (!int.TryParse(employee.ExternalId, out LiExternalId))
                     {
@@ -192,9 +192,9 @@ namespace Lanvitro.Api
 
                         continue;
                     }
-                    LsDtTmp = CalculateYearToDateLumpSumPaymentsDirectSQL(LiExternalId);
+                    LdAmount = CalculateYearToDateLumpSumPaymentsDirectSQL(LiExternalId);
 
-                    if (LsDtTmp == 0)
+                    if (LdAmount == 0)
                     {
                         continue;
                     }
@@ -229,7 +229,7 @@ namespace Lanvitro.Api
                     {
                         if (loOpeningBalance.EarningsLines[index].PayCategoryId == LiCategoryId)
                         {
-                            loOpeningBalance.EarningsLines[index].Amount = LsDtTmp;
+                            loOpeningBalance.EarningsLines[index].Amount = LdAmount;
                             found = true;
                             break;
                         }

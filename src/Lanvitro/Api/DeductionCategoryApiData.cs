@@ -1,3 +1,4 @@
+using GaltaNor.Enums;
 using Lanvitro.Transfer.Models;
 using LanvitroPayrollApiClient.DomainModels.V2.Business;
 using LanvitroPayrollApiClient.Exceptions;
@@ -101,7 +102,7 @@ namespace Lanvitro.Api
         {
             MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, "Global Deduction Category", "Started Deleting");
             IList<DeductionCategoryModel> aDeductionCategoryList = null;
-            int r_all_count = 0;
+            int iDeletedCount = 0;
 
             try
             {
@@ -122,8 +123,8 @@ namespace Lanvitro.Api
                     try
                     {
                         PayrollApi.DeductionCategory.Delete(piBusinessId, objItem.Id);
-                        r_all_count++;
-                        MigrationLog.ProgressInfo("Deduction Category", objItem.Name, "", r_all_count.ToString());
+                        iDeletedCount++;
+                        MigrationLog.ProgressInfo("Deduction Category", objItem.Name, "", iDeletedCount.ToString());
                     }
                     catch (ApiClientHttpException ex)
                     {
@@ -135,7 +136,7 @@ namespace Lanvitro.Api
                     }
                 }
             }
-            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, "Global Deduction Category", "Finish Deleting . Total deleted  = " + r_all_count.ToString());
+            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, "Global Deduction Category", "Finish Deleting . Total deleted  = " + iDeletedCount.ToString());
         }
 
         /// <summary>
@@ -146,7 +147,7 @@ namespace Lanvitro.Api
             // A null or empty list does nothing and leaves the previous counts in place.
             if (pDeductionTypeList != null && pDeductionTypeList.Count > 0)
             {
-                miNotMigratedCount = 0; ;
+                miNotMigratedCount = 0;
                 miMigratedCount = 0;
                 foreach (DeductionTypeModel item in pDeductionTypeList)
                 {
@@ -208,7 +209,7 @@ namespace Lanvitro.Api
         /// </summary>
         public void SaveDeductionCategoriesToDBPayListsPaySetup(int piBusinessId)
         {
-            int miTypeIdForEarnups = 5;
+            int iDeductionTypeId = (int)PaySetupTypeIDEnum.Deduction;
 
             // Reset first so HttpStatusKeyPayApi tells of this run, not of an earlier call.
             mHttpStatusKeyPayApi = HttpStatusCode.OK;
@@ -222,7 +223,7 @@ namespace Lanvitro.Api
             }
             // all the deduction categories ids in PayLists
             List<int> aPayListsDeductionCategoryIds = new List<int>();
-            string lsSelRecords = "Select * From PayLists Where EmpID = 0 And TypeID = " + miTypeIdForEarnups;
+            string lsSelRecords = "Select * From PayLists Where EmpID = 0 And TypeID = " + iDeductionTypeId;
             DataHandler oDHPayListRecords = new DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, lsSelRecords, true);
             if (oDHPayListRecords.IsValidDataSet())
             {
@@ -230,7 +231,7 @@ namespace Lanvitro.Api
                 {
                     // Every local ItemID starts as a delete candidate; each one matched by a
                     // service category is removed from the list below.
-                    int iItemID = (int)DataMethods.GetInteger(dr, "ItemID");
+                    int iItemID = DataMethods.GetInteger(dr, "ItemID");
                     aPayListsDeductionCategoryIds.Add(iItemID);
                 }
             }
@@ -238,10 +239,10 @@ namespace Lanvitro.Api
 
             if (aDeductionCategoryList != null && aDeductionCategoryList.Count > 0)
             {
-                lsSelRecords = "Select * From PayLists Where EmpID = 0 And TypeID = " + miTypeIdForEarnups;
+                lsSelRecords = "Select * From PayLists Where EmpID = 0 And TypeID = " + iDeductionTypeId;
                 DataHandler dhDeductionCategoryInPayLists = new DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, lsSelRecords, true);
 
-                string lsSelRecordInPaySetup = "Select * From PaySetup Where EmpID = 0 And TypeID = " + miTypeIdForEarnups;
+                string lsSelRecordInPaySetup = "Select * From PaySetup Where EmpID = 0 And TypeID = " + iDeductionTypeId;
                 DataHandler dhDeductionCategoryInPaySetup = new DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, lsSelRecordInPaySetup, true);
 
                 foreach (DeductionCategoryModel item in aDeductionCategoryList)
@@ -252,12 +253,12 @@ namespace Lanvitro.Api
 
                     // A per-item query decides update versus insert, while the shared handlers
                     // opened above collect the new rows.
-                    string lsSelRecordsInPayLists = "Select * From PayLists Where EmpID = 0 And TypeID = " + miTypeIdForEarnups + " AND ItemID = " + item.Id;
+                    string lsSelRecordsInPayLists = "Select * From PayLists Where EmpID = 0 And TypeID = " + iDeductionTypeId + " AND ItemID = " + item.Id;
                     DataHandler dhDeductionCategoryWorkInPayList = new DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, lsSelRecordsInPayLists, true);
                     SaveDataToDBTable(item, dhDeductionCategoryInPayLists, dhDeductionCategoryWorkInPayList, true);
                     dhDeductionCategoryWorkInPayList.CloseDataHandler();
 
-                    string lsSelRecordInPaySetups = "Select * From PaySetup Where EmpID = 0 And TypeID = " + miTypeIdForEarnups + " AND ItemID = " + item.Id;
+                    string lsSelRecordInPaySetups = "Select * From PaySetup Where EmpID = 0 And TypeID = " + iDeductionTypeId + " AND ItemID = " + item.Id;
                     DataHandler dhDeductionCategoryInPaySetups = new DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, lsSelRecordInPaySetups, true);
                     SaveDataToDBTable(item, dhDeductionCategoryInPaySetup, dhDeductionCategoryInPaySetups, false);
                     dhDeductionCategoryInPaySetups.CloseDataHandler();
@@ -269,7 +270,7 @@ namespace Lanvitro.Api
             // delete unmatched Payliste and PaySetup records
             foreach (int iItemId in aPayListsDeductionCategoryIds)
             {
-                lsSelRecords = "Select * From PayLists Where EmpID = 0 And TypeID = " + miTypeIdForEarnups + " And ItemId = " + iItemId;
+                lsSelRecords = "Select * From PayLists Where EmpID = 0 And TypeID = " + iDeductionTypeId + " And ItemId = " + iItemId;
                 DataHandler dhDeductionCategoryInPayLists = new DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, lsSelRecords, true);
                 // Only the first matching row is deleted per ItemID, and only the company-level
                 // (EmpID 0) rows that the candidates came from.
@@ -283,7 +284,7 @@ namespace Lanvitro.Api
 
             foreach (int iItemId in aPayListsDeductionCategoryIds)
             {
-                lsSelRecords = "Select * From PaySetup Where EmpID = 0 And TypeID = " + miTypeIdForEarnups + " And ItemId = " + iItemId;
+                lsSelRecords = "Select * From PaySetup Where EmpID = 0 And TypeID = " + iDeductionTypeId + " And ItemId = " + iItemId;
                 DataHandler dhDeductionCategoryInPayList = new DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, lsSelRecords, true);
                 if (dhDeductionCategoryInPayList.IsValidDataSet())
                 {
@@ -296,7 +297,7 @@ namespace Lanvitro.Api
 
         /// <summary>
         /// Updates the first existing row through the per-item handler, or adds a new row to the
-        /// shared handler; TypeID is written as 5 to match the caller's queries.
+        /// shared handler; TypeID is written as the deduction type to match the caller's queries.
         /// </summary>
         private void SaveDataToDBTable(DeductionCategoryModel objItem, DataHandler dhDeductionCategory, DataHandler dhOldDeductionCategory, bool bPayListsTable)
         {
@@ -320,7 +321,7 @@ namespace Lanvitro.Api
 
             objDr["EmpID"] = 0;
             objDr["ItemID"] = objItem.Id;
-            objDr["TypeID"] = 5;
+            objDr["TypeID"] = (int)PaySetupTypeIDEnum.Deduction;
 
             if (bHasRow)
             {

@@ -105,7 +105,7 @@ namespace Lanvitro.Api
             // otherwise the list comes back empty and nothing is posted.
             if (iPayMethod == 1)
             {
-                string lsPayMethod = VallidateEmployeeBankAcoounts(objEmp.ExternalId);
+                string lsPayMethod = ValidateEmployeeBankAccounts(objEmp.ExternalId);
                 if (string.IsNullOrEmpty(lsPayMethod))
                 {
                     foreach (DataRow drBankAccount in oDHTaskPayEmployee.DataRows)
@@ -149,7 +149,7 @@ namespace Lanvitro.Api
         /// Returns an empty string when the accounts pass, otherwise the error text, which is also
         /// logged; checks run in order and stop at the first failing group.
         /// </summary>
-        private string VallidateEmployeeBankAcoounts(string psEmpId)
+        private string ValidateEmployeeBankAccounts(string psEmpId)
         {
             StringBuilder lsBuilder = new StringBuilder();
             lsBuilder.Clear();
@@ -164,7 +164,7 @@ namespace Lanvitro.Api
             if (dHBankAccount != null && dHBankAccount.DataRowCount > 0)
             {
                 string bsbMessage = " Invalid BSB ";
-                string accountNumber = " Invalid Account Number ";
+                string accountNumberMessage = " Invalid Account Number ";
                 foreach (DataRow drBankAccount in dHBankAccount.DataRows)
                 {
                     string accountName = DataMethods.GetString(drBankAccount, "AccountName");
@@ -187,12 +187,12 @@ namespace Lanvitro.Api
                     {
                         lsBuilder.Append(accountName + bsbMessage + bsb + " ");
                     }
-                    int fooint = 0;
+                    int iAccountNumber = 0;
                     // The account number must be at most nine characters after trimming and parse
                     // as a non-negative int once spaces are removed, e.g. "1234 5678" passes.
-                    if (account.Trim().Length > 9 || !int.TryParse(account.Replace(" ", ""), out fooint) || fooint < 0)
+                    if (account.Trim().Length > 9 || !int.TryParse(account.Replace(" ", ""), out iAccountNumber) || iAccountNumber < 0)
                     {
-                        lsBuilder.Append(accountName + accountNumber + account + " ");
+                        lsBuilder.Append(accountName + accountNumberMessage + account + " ");
                     }
                 }
             }

@@ -14,6 +14,7 @@ using LanvitroPayrollApiClient.DomainModels.V2.Business;
 
 using BeltaRa.Enums;
 using BeltaRa.PayData;
+using GaltaNor.Enums;
 using Lanvitro.Api;
 using Lanvitro.DomainModels.V2.Employee;
 using Lanvitro.DomainModels.V2.Business;
@@ -217,10 +218,10 @@ namespace Lanvitro.Api
             return oEmpUpdate;
         }
 
-        public void ExecuteEmployeeDetailsUpdate(int piBusinessId, EmployeeUpdateModel pObjEmpUdate, string psTopic = "", string psSection = "", string psDetails = "")
+        public void ExecuteEmployeeDetailsUpdate(int piBusinessId, EmployeeUpdateModel pObjEmpUpdate, string psTopic = "", string psSection = "", string psDetails = "")
         {
 
-            if (pObjEmpUdate != null)
+            if (pObjEmpUpdate != null)
             {
                 string lsTopic = psTopic;
                 string lsSection = psSection;
@@ -236,7 +237,7 @@ namespace Lanvitro.Api
                 try
                 {
 
-                     PayrollApi.Employee.Update(piBusinessId, pObjEmpUdate);
+                     PayrollApi.Employee.Update(piBusinessId, pObjEmpUpdate);
 
 
                 }
@@ -395,18 +396,18 @@ namespace Lanvitro.Api
 
                             switch (objEmpPay.PayGroup)
                             {
-                                case 1:
+                                case (int)PayDaysPayGroupEnum.Weekly:
                                     oEmp.PaySchedule = PayDaysPayGroupEnum.Weekly.ToString();
                                     oEmp.HoursPerWeek = objEmpPay.StandardHours;
                                     break;
-                                case 2:
+                                case (int)PayDaysPayGroupEnum.Fortnightly:
                                     oEmp.PaySchedule = PayDaysPayGroupEnum.Fortnightly.ToString();
                                     // Weekly hours are the pay-period standard hours divided by
                                     // periods per week: a fortnightly 76 becomes 38. A null
                                     // standard gives 0 hours rather than an error.
                                     oEmp.HoursPerWeek = (objEmpPay.StandardHours == null ? 0 : objEmpPay.StandardHours.Value / 2);
                                     break;
-                                case 3:
+                                case (int)PayDaysPayGroupEnum.Monthly:
                                     oEmp.PaySchedule = PayDaysPayGroupEnum.Monthly.ToString();                            
                                     // Monthly divides by 4, so 152 standard hours gives 38 per
                                     // week. Unlike the fortnightly case this keeps the nullable
@@ -415,7 +416,7 @@ namespace Lanvitro.Api
                                     break;
                                 // Pay group 0 marks a terminated employee; continue skips the
                                 // create but TotalTransactions has already been counted for them.
-                                case 0:
+                                case (int)PayDaysPayGroupEnum.Terminated:
                                     MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Employee", lsPrefixErrorMsg, "Terminated Employee. Will not migrate.");
                                     continue;
                                 // Any pay group other than 1, 2 or 3 is skipped and logged, so
@@ -580,7 +581,7 @@ namespace Lanvitro.Api
 
                             // Validation runs after all fields are mapped so one message lists
                             // every missing field; any gap skips the create.
-                            string lsErrorMsg = ValididateEmployeeBasicData(oEmp);
+                            string lsErrorMsg = ValidateEmployeeBasicData(oEmp);
                             if (!String.IsNullOrEmpty(lsErrorMsg)) {
                                 MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Employee", lsPrefixErrorMsg, "Not migrated. " + lsErrorMsg);
                                 continue;
@@ -588,9 +589,9 @@ namespace Lanvitro.Api
 
                             // Assign a Leave Allowance to an  employee
 
-                             LeaveAllowanceTemplateApiData oLieaveTemplateApi = new LeaveAllowanceTemplateApiData(msUserId, miCompanyNumber);
+                             LeaveAllowanceTemplateApiData oLeaveTemplateApi = new LeaveAllowanceTemplateApiData(msUserId, miCompanyNumber);
 
-                             string lsLeaveTemplate = oLieaveTemplateApi.GetEmployeeLeaveAllowancesTemplateName(oEmp.ExternalId, piBusinessId);
+                             string lsLeaveTemplate = oLeaveTemplateApi.GetEmployeeLeaveAllowancesTemplateName(oEmp.ExternalId, piBusinessId);
                              if (!string.IsNullOrWhiteSpace(lsLeaveTemplate))
                              {
                                  oEmp.LeaveTemplate = lsLeaveTemplate;
@@ -627,7 +628,7 @@ namespace Lanvitro.Api
 
         }
 
-        private string ValididateEmployeeBasicData(EmployeeModel pEmp)
+        private string ValidateEmployeeBasicData(EmployeeModel pEmp)
         {
             StringBuilder sbMsg = new StringBuilder();
 
@@ -750,8 +751,8 @@ namespace Lanvitro.Api
                     lstEmployees = new List<EmployeeModel>();
                     lstEmployees.Clear();
 
-                    EmployeeModel oEmpoyee = PayrollApi.Employee.Get(piBusinessId, piEmployeeKeyPayId);
-                    lstEmployees.Add(oEmpoyee);
+                    EmployeeModel oEmployee = PayrollApi.Employee.Get(piBusinessId, piEmployeeKeyPayId);
+                    lstEmployees.Add(oEmployee);
                 }
 
                 // On an exception the list can be null, or empty when the single Get threw, so
@@ -843,7 +844,7 @@ namespace Lanvitro.Api
                     dr["EmpID"] = objEmp.Id;
                     dr["EmpFirstName"] = objEmp.FirstName;
                     dr["EmpLastName"] = objEmp.Surname;
-                    dr["TypeID"] = 2;
+                    dr["TypeID"] = (int)PaySetupTypeIDEnum.Employee;
 
                     if (blUpdated)
                     {
@@ -884,8 +885,8 @@ namespace Lanvitro.Api
 
         public void SyncSuperSystemSettingsByEmployeeSuper(int piBusinessId)
         {
-            // TypeID 4 marks super fund rows in both PayLists and PaySetup.
-            int li = 4;
+            // The super type marks super fund rows in both PayLists and PaySetup.
+            int liSuperTypeId = (int)PaySetupTypeIDEnum.Super;
 
             IList<EmployeeShortModel> lstList = GetEmployeeRefList(piBusinessId);
             // A failed lookup stops here, so the funds are not all deleted as unused.
@@ -897,7 +898,7 @@ namespace Lanvitro.Api
             List<int> lstPaySetup = new List<int>();
             // Item ids from both tables are gathered without duplicates; any still listed after
             // the sync are deleted.
-            string lsSql = "Select * From PayLists Where TypeID = " + li.ToString();
+            string lsSql = "Select * From PayLists Where TypeID = " + liSuperTypeId.ToString();
             DataHandler lobjPayLists = new DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, lsSql, true);
             if (lobjPayLists.IsValidDataSet())
             {
@@ -967,7 +968,7 @@ namespace Lanvitro.Api
                                 lstPaySetup.Remove(objSuper.SuperProduct.Id);
                             }
 
-                            lsWhere = "Select * From PayLists Where TypeID = " + li.ToString() + " And  ItemId = " + objSuper.SuperProduct.Id.ToString();
+                            lsWhere = "Select * From PayLists Where TypeID = " + liSuperTypeId.ToString() + " And  ItemId = " + objSuper.SuperProduct.Id.ToString();
                             DataHandler lobj = new DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, lsWhere, true);
 
                             dr = null;
@@ -983,7 +984,7 @@ namespace Lanvitro.Api
                             }
 
                             dr["ItemID"] = objSuper.SuperProduct.Id;
-                            dr["TypeID"] = li;
+                            dr["TypeID"] = liSuperTypeId;
                             // Fund rows are shared rather than per employee, so EmpID is always 0.
                             dr["EmpID"] = 0;
                             dr["Description"] = objSuper.SuperProduct.DisplayName;
@@ -1009,7 +1010,7 @@ namespace Lanvitro.Api
                                 dr = lobjPaySetup.GetNewDataRow();
 
                                 dr["ItemID"] = objSuper.SuperProduct.Id;
-                                dr["TypeID"] = li;
+                                dr["TypeID"] = liSuperTypeId;
                                 dr["UseDefaultSettings"] = false;
                                 dr["EmpID"] = 0;
                                 dr["SuperType"] = 0;
@@ -1033,7 +1034,7 @@ namespace Lanvitro.Api
 
             foreach (int j in lstPaySetup)
             {
-                lsSql = "Select * From PaySetup Where TypeID = " + li.ToString() + " And  ItemID = " + j.ToString();
+                lsSql = "Select * From PaySetup Where TypeID = " + liSuperTypeId.ToString() + " And  ItemID = " + j.ToString();
                 DataHandler lobj = new DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, lsSql, true);
                 if (lobj.IsValidDataSet())
                 {
@@ -1079,14 +1080,14 @@ namespace Lanvitro.Api
 
             if (liSuperProductID > 0)
             {
-                int li = 4;
-                string lsSql = "SELECT Counter, Description, EmpID, TypeID, ItemID FROM PayLists WHERE ItemID = " + liSuperProductID.ToString() + " AND TypeID = " + li.ToString();
+                int liSuperTypeId = (int)PaySetupTypeIDEnum.Super;
+                string lsSql = "SELECT Counter, Description, EmpID, TypeID, ItemID FROM PayLists WHERE ItemID = " + liSuperProductID.ToString() + " AND TypeID = " + liSuperTypeId.ToString();
                 DataHandler lobj = new DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, lsSql, true);
                 if (lobj.IsValidDataSet())
                 {
                     DataRow dr = lobj.FirstDataRow;
                     dr["ItemID"] = liSuperProductID;
-                    dr["TypeID"] = li;
+                    dr["TypeID"] = liSuperTypeId;
                     dr["EmpID"] = 0;
                     dr["Description"] = psSuperFundName;
                     lobj.UpdateDatabase();

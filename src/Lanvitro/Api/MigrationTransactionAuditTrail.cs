@@ -26,15 +26,15 @@ namespace Lanvitro.Api
             // short completion line.
             if (MessageId == 0)
             {
-                return AuditTrailMessage1();
+                return AuditTrailSummaryMessage();
             }
             else
             {
-                return AuditTrailMessage2();
+                return AuditTrailCompletedMessage();
             }
         }
 
-        public string AuditTrailMessage1()
+        public string AuditTrailSummaryMessage()
         {
             // When the failure count is zero it is worked out as total minus successes, e.g. total
             // 10, success 7 gives 3 failed.
@@ -43,7 +43,7 @@ namespace Lanvitro.Api
                 UnSuccessfullyMigratedCount == 0 ? TotalTransactions - SuccessfullyMigratedCount : UnSuccessfullyMigratedCount);
         }
 
-        public string AuditTrailMessage2()
+        public string AuditTrailCompletedMessage()
         {
             // The count printed as Total Records is SuccessfullyMigratedCount, not
             // TotalTransactions.

@@ -20,9 +20,9 @@ namespace Lanvitro.Api
 			return PayrollApi.NonSelfManagedSuperFunds.ListSuperFund(piBusinessId, piEmployeeId);
 		}
 
-		public Lanvitro.DomainModels.V2.Employee.SuperFundModel GetSuperFundById(int piBussinessId, int piEmployee, int piSuperFundId)
+		public Lanvitro.DomainModels.V2.Employee.SuperFundModel GetSuperFundById(int piBusinessId, int piEmployee, int piSuperFundId)
 		{
-			return PayrollApi.NonSelfManagedSuperFunds.GetSuperFundById(piBussinessId, piEmployee, piSuperFundId);
+			return PayrollApi.NonSelfManagedSuperFunds.GetSuperFundById(piBusinessId, piEmployee, piSuperFundId);
 		}
 	}
 }
