@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Net;
 using System.Windows.Forms;
+using GaltaNor.Enums;
 using LanvitroPayrollApiClient.DomainModels.V2.Employee;
 using LanvitroPayrollApiClient.Exceptions;
 
@@ -87,7 +88,7 @@ namespace Lanvitro.Api
         public void SaveEmployeeLeaveAllowancesToDBPayLists(int piBusinessId, int piEmployeeId)
         {
             // get the current PayList
-            const int kiTypeId = 7;
+            const int kiTypeId = (int)PaySetupTypeIDEnum.Leave;
             IList<LeaveAllowanceModel> employeeLeaveAllowanceList = GetEmployeeLeaveAllowancesList(piBusinessId, piEmployeeId);
 
             // Stop before touching local data when the list could not be read (refused or failed),
@@ -124,7 +125,7 @@ namespace Lanvitro.Api
             // PaySetup items of type 3 are also candidates for removal, so a setup row with no
             // matching service allowance is deleted too.
             sql = "Select * From PaySetup Where TypeID = " +
-                               3.ToString() +
+                               ((int)PaySetupTypeIDEnum.LeaveProvision).ToString() +
                            " AND EmpID = " + piEmployeeId;
             dh = new DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, sql, true);
             if (dh.IsValidDataSet())
@@ -225,7 +226,7 @@ namespace Lanvitro.Api
                     dhPayListLoop.CloseDataHandler();
 
                     // remove from PaySetup
-                    sql = "Select * From PaySetup Where TypeID = " + 3.ToString() +
+                    sql = "Select * From PaySetup Where TypeID = " + ((int)PaySetupTypeIDEnum.LeaveProvision).ToString() +
                           " AND ItemID = " + parts[1] + " AND EmpID = " + parts[0];
 
                     dhPayListLoop = new DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, sql, true);

@@ -93,7 +93,7 @@ namespace Lanvitro.Api
 
         #endregion
 
-        #region New
+        #region Deduction Opening Balances
         /// <summary>
         /// Looks the employee up by external id.
         /// </summary>
@@ -138,10 +138,10 @@ namespace Lanvitro.Api
                             // Null and zero amounts are skipped without a log entry.
                             if (empOBdedrow.Amount != 0)
                             {
-                                string psCurrentExternalId = empOBdedrow.ExternalId;
+                                string lsCurrentExternalId = empOBdedrow.ExternalId;
 
                                 {
-                                    if (!string.IsNullOrWhiteSpace(psCurrentExternalId))
+                                    if (!string.IsNullOrWhiteSpace(lsCurrentExternalId))
                                     {
                                         foreach (var obDedmodelrow in existingOBmodel.Deductions)
                                         {
@@ -162,10 +162,10 @@ namespace Lanvitro.Api
                                                         // plus the name. Any other id needs the full
                                                         // external id and the name to match exactly, and the
                                                         // name test is case-sensitive.
-                                                        if (psCurrentExternalId.Contains("Manual") && DedCatModel.ExternalId.Contains("Manual"))
+                                                        if (lsCurrentExternalId.Contains("Manual") && DedCatModel.ExternalId.Contains("Manual"))
                                                         {
-                                                            if (ExternalIdHelper.Code(psCurrentExternalId) == ExternalIdHelper.Code(DedCatModel.ExternalId) &&
-                                                                ExternalIdHelper.Parm1(psCurrentExternalId) == ExternalIdHelper.Parm1(DedCatModel.ExternalId) &&
+                                                            if (ExternalIdHelper.Code(lsCurrentExternalId) == ExternalIdHelper.Code(DedCatModel.ExternalId) &&
+                                                                ExternalIdHelper.Parm1(lsCurrentExternalId) == ExternalIdHelper.Parm1(DedCatModel.ExternalId) &&
                                                                 DedCatModel.Name == empOBdedrow.Name)
                                                             {
                                                                 bMigrate = true;
@@ -173,7 +173,7 @@ namespace Lanvitro.Api
                                                         }
                                                         else
                                                         {
-                                                            if (DedCatModel.ExternalId == psCurrentExternalId && DedCatModel.Name == empOBdedrow.Name)
+                                                            if (DedCatModel.ExternalId == lsCurrentExternalId && DedCatModel.Name == empOBdedrow.Name)
                                                             {
                                                                 bMigrate = true;
                                                             }

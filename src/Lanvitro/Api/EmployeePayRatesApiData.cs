@@ -116,7 +116,7 @@ namespace Lanvitro.Api
             // Timesheet refresh. Keys still in the list after the sync are the rows to delete.
             // Each key appears once even when the pair is in both tables.
             List<string> lstEmpPayCatId = null;
-            int typeId = 8;
+            int typeId = (int)PaySetupTypeIDEnum.Rate;
             string strSql = string.Empty;
             if (enmEmpRefreshType == EmployeeRefreshType.Timesheet)
             {

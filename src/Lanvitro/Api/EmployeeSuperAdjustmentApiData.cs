@@ -1,3 +1,4 @@
+using BeltaRa.Enums;
 using Lanvitro.Common;
 using LanvitroPayrollApiClient.DomainModels.V2.Employee;
 using LanvitroPayrollApiClient.Exceptions;
@@ -78,7 +79,7 @@ namespace Lanvitro.Api
                                     lEmployeeData.employeeId = employee.Id;
                                     // The query already filters on SuperMethod 3, so this branch
                                     // is always taken for rows returned here.
-                                    if (DataMethods.GetInteger(row, "SuperMethod") == 3)
+                                    if (DataMethods.GetInteger(row, "SuperMethod") == (int)SuperTypeSuperMethodEnum.EmployerSuperContribution)
                                     {
                                         lEmployeeData.contributionType = "EmployerContribution";
                                     }
@@ -176,9 +177,9 @@ namespace Lanvitro.Api
         /// </summary>
         public void MigrateEmployeeSuperAdjustmentOpenBalances(int piBusinessId)
         {
-            string psLogEntity = "Employee Opening Balances - Super Adjustments";
+            string lsLogEntity = "Employee Opening Balances - Super Adjustments";
 
-            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, psLogEntity, "Migration Started");
+            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, lsLogEntity, "Migration Started");
 
             int lCount = 0;
             int lFailCount = 0;
@@ -195,7 +196,7 @@ namespace Lanvitro.Api
             string lSqlCriteria = SqlHelper.GetSQLDates(2,
                 "PayDays.PaymentDate", lFromDateInput, lFromDateInput, isAccessDb);
             EmployeeDetailsApiData employeeDetails = new EmployeeDetailsApiData(msUserId, miCompanyNumber);
-            IList<EmployeeModel> employeesList = employeeDetails.ExecuteLoadEmployeeList(piBusinessId, 0, psLogEntity, " Super Adjustment ", " No Employees to Apply are found");
+            IList<EmployeeModel> employeesList = employeeDetails.ExecuteLoadEmployeeList(piBusinessId, 0, lsLogEntity, " Super Adjustment ", " No Employees to Apply are found");
 
             foreach (var employee in employeesList)
             {
@@ -263,13 +264,13 @@ namespace Lanvitro.Api
                                 catch (ApiClientHttpException apiEx)
                                 {
                                     lFailCount++;
-                                    MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, psLogEntity, "", employeeId,
+                                    MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, lsLogEntity, "", employeeId,
                                         "Failed to Load Opening Balances. " + apiEx.Message);
                                 }
                                 catch (Exception ex)
                                 {
                                     lFailCount++;
-                                    MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, psLogEntity, "", employeeId,
+                                    MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, lsLogEntity, "", employeeId,
                                                         "Failed to Load Opening Balances. " + ex.Message);
                                 }
 
@@ -282,7 +283,7 @@ namespace Lanvitro.Api
                                     objOpening.EmployerContribution = lERAmountSum;
                                     objOpening.GrossEarnings = null;
                                     PayrollApi.Employee.OpeningBalances.Update(piBusinessId, employee.Id, objOpening);
-                                    MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, psLogEntity, "", employeeId, " Super Adjustment Amount Updated");
+                                    MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, lsLogEntity, "", employeeId, " Super Adjustment Amount Updated");
                                     lCount++;
                                 }
                             }
@@ -290,12 +291,12 @@ namespace Lanvitro.Api
                         catch (ApiClientHttpException apiEx)
                         {
                             lFailCount++;
-                            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, psLogEntity, "", employeeId, "Not migrated. " + apiEx.ResponseContent);
+                            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, lsLogEntity, "", employeeId, "Not migrated. " + apiEx.ResponseContent);
                         }
                         catch (Exception ex)
                         {
                             lFailCount++;
-                            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, psLogEntity, "", employeeId, "Not migrated. " + ex.Message);
+                            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, lsLogEntity, "", employeeId, "Not migrated. " + ex.Message);
                         }
 
                     }
@@ -305,7 +306,7 @@ namespace Lanvitro.Api
                 else
                 {
                     lFailCount++;
-                    MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, psLogEntity, "", employee.FirstName + " " + employee.Surname + " Super Adjustment Balance not migrated. External ID is invalid or missing. Match in Lanvitro Payroll source database cannot be found.");
+                    MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, lsLogEntity, "", employee.FirstName + " " + employee.Surname + " Super Adjustment Balance not migrated. External ID is invalid or missing. Match in Lanvitro Payroll source database cannot be found.");
                 }
 
             }
@@ -313,7 +314,7 @@ namespace Lanvitro.Api
             // The total is success plus failure, so employees skipped for having no super amounts
             // are not included in it.
             string lDescription = string.Format("Total Opening Balances Super Adjustments = {0}. Successfully migrated = {1}. Failed to migrate = {2}", lCount + lFailCount, lCount, lFailCount);
-            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, psLogEntity, "Migration Finished", lDescription);
+            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, lsLogEntity, "Migration Finished", lDescription);
 
         }
     }

@@ -53,7 +53,7 @@ namespace Lanvitro.Api
             IList<EmployeeModel> employeesList = new List<EmployeeModel>();
             employeesList.Clear();
 
-            string psLogEntity = "Employee Opening Balances - YTD Earning Lines";
+            string lsLogEntity = "Employee Opening Balances - YTD Earning Lines";
 
             //Retrieve Global Pay Category
             IList<PayCategoryModel> payCategoriesList;
@@ -71,11 +71,11 @@ namespace Lanvitro.Api
             }
             catch (ApiClientHttpException apiEx)
             {
-                MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, psLogEntity, "", "No employees to migrate YTD earnings are found." + apiEx.ResponseContent);
+                MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, lsLogEntity, "", "No employees to migrate YTD earnings are found." + apiEx.ResponseContent);
             }
             catch (Exception ex)
             {
-                MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, psLogEntity, "", "No employees to migrate YTD earnings are found." + ex.Message);
+                MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, lsLogEntity, "", "No employees to migrate YTD earnings are found." + ex.Message);
             }
 
             payCategoriesList = null;
@@ -85,11 +85,11 @@ namespace Lanvitro.Api
             }
             catch (ApiClientHttpException apiEx)
             {
-                MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, psLogEntity, "", "Cannot Load Global Pay Category List " + apiEx.ResponseContent);
+                MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, lsLogEntity, "", "Cannot Load Global Pay Category List " + apiEx.ResponseContent);
             }
             catch (Exception ex)
             {
-                MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, psLogEntity, "", "Cannot Load Global Pay Category List " + ex.Message);
+                MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, lsLogEntity, "", "Cannot Load Global Pay Category List " + ex.Message);
             }
             // Without the categories no earnings line can be matched, so nothing is migrated.
             if (payCategoriesList == null)
@@ -97,7 +97,7 @@ namespace Lanvitro.Api
                 return;
             }
 
-            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, psLogEntity, "Migration Started");
+            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, lsLogEntity, "Migration Started");
 
             int lSuccess = 0;
             int lFail = 0;
@@ -111,7 +111,7 @@ namespace Lanvitro.Api
                 if (!int.TryParse(employee.ExternalId, out employeeId))
                 {
                     lFail++;
-                    MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, psLogEntity, "", employee.FirstName + " " + employee.Surname + " YTD earnings Balance not migrated. External ID is invalid or missing. Match in Lanvitro Payroll source database cannot be found.");
+                    MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, lsLogEntity, "", employee.FirstName + " " + employee.Surname + " YTD earnings Balance not migrated. External ID is invalid or missing. Match in Lanvitro Payroll source database cannot be found.");
                     continue;
                 }
 
@@ -138,11 +138,11 @@ namespace Lanvitro.Api
                     }
                     catch (ApiClientHttpException apiEx)
                     {
-                        MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, psLogEntity, "", employeeId, "Cannot Load Opening Balances to Migrate YTD Earnings to." + apiEx.Message);
+                        MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, lsLogEntity, "", employeeId, "Cannot Load Opening Balances to Migrate YTD Earnings to." + apiEx.Message);
                     }
                     catch (Exception ex)
                     {
-                        MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, psLogEntity, "", employeeId, "Cannot Load Opening Balances to Migrate YTD Earnings to." + ex.Message);
+                        MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, lsLogEntity, "", employeeId, "Cannot Load Opening Balances to Migrate YTD Earnings to." + ex.Message);
                     }
 
                     if (objOpening != null)
@@ -189,31 +189,31 @@ namespace Lanvitro.Api
                                 msbLanvitroDefaultRateInfo.Insert(0, " Earnings Opening Balances for them will be accumulated under Lanvitro Default Rate.");
                                 msbLanvitroDefaultRateInfo.Insert(0, "Some of the Rate Codes cannot be detected in Employee Pay Rates.");
                                 msbLanvitroDefaultRateInfo.AppendLine(" Total Value : " + mLanvitroDefaultLine.Amount.ToString("C2", CultureInfo.CurrentCulture));
-                                MigrationLog.AddMigrationMessage(MessageSeverityEnum.Warning, psLogEntity, " ", employeeId, msbLanvitroDefaultRateInfo.ToString());
+                                MigrationLog.AddMigrationMessage(MessageSeverityEnum.Warning, lsLogEntity, " ", employeeId, msbLanvitroDefaultRateInfo.ToString());
                             }
 
                             if (lYTDChanged)
                             {
                                 lSuccess++;
-                                MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, psLogEntity, msRateCombinedCode, employeeId, "YTD Earnings Updated");
+                                MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, lsLogEntity, msRateCombinedCode, employeeId, "YTD Earnings Updated");
                             }
                         }
                         catch (ApiClientHttpException apiEx)
                         {
                             lFail++;
-                            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, psLogEntity, msRateCombinedCode, employeeId, "YTD Earnings Not Migrated" + apiEx.Message);
+                            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, lsLogEntity, msRateCombinedCode, employeeId, "YTD Earnings Not Migrated" + apiEx.Message);
                         }
                         catch (Exception ex)
                         {
                             lFail++;
-                            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, psLogEntity, msRateCombinedCode, employeeId, "YTD Earnings Not Migrated" + ex.Message);
+                            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, lsLogEntity, msRateCombinedCode, employeeId, "YTD Earnings Not Migrated" + ex.Message);
                         }
                         MigrationLog.ProgressInfo("Employee", "YTD Earnings", employeeId.ToString(), "");
                     }
                 }
             }
             string lDescription = string.Format("Total Opening Balances YTD Earnings = {0}. Successfully migrated = {1}. Failed to migrate = {2}", lSuccess + lFail, lSuccess, lFail);
-            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, psLogEntity, "Migration Finished", lDescription);
+            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, lsLogEntity, "Migration Finished", lDescription);
         }
 
         /// <summary>
@@ -314,13 +314,13 @@ namespace Lanvitro.Api
                         " AND RatePaid.Employee = " + objEmp.ExternalId +
                         $" AND RateCode = '{(lRateCode ?? string.Empty).Replace("'", "''")}'";
 
-                    DataHandler objSql1 = new DataHandler(DatabaseTypeEnum.Payroll, msUserId, miCompanyNumber, sqlCommandString, false);
-                    if (objSql1 != null && objSql1.DataRows.Count > 0)
+                    DataHandler objSqlTotal = new DataHandler(DatabaseTypeEnum.Payroll, msUserId, miCompanyNumber, sqlCommandString, false);
+                    if (objSqlTotal != null && objSqlTotal.DataRows.Count > 0)
                     {
-                        var objRow1 = objSql1.FirstDataRow;
-                        if (objRow1.ItemArray.First() != null && objRow1.ItemArray.First() != DBNull.Value)
+                        var objTotalRow = objSqlTotal.FirstDataRow;
+                        if (objTotalRow.ItemArray.First() != null && objTotalRow.ItemArray.First() != DBNull.Value)
                         {
-                            double lAmount = Convert.ToDouble(objRow1.ItemArray.First());
+                            double lAmount = Convert.ToDouble(objTotalRow.ItemArray.First());
                             // A result of 0 means no pay category has this rate code as its
                             // externalId.
                             int lPayCategoryId = GetPayCategoryId(lRateCode, PayCategoriesList);
@@ -369,7 +369,7 @@ namespace Lanvitro.Api
                             }
                         }
                     }
-                    objSql1.CloseDataHandler();
+                    objSqlTotal.CloseDataHandler();
                 }
             }
             objSql.CloseDataHandler();
@@ -457,13 +457,13 @@ namespace Lanvitro.Api
                         $" AND RateName = '{lRateName.Replace("'", "''")}' " + //added logic to replace single quote with two single quotes to fix migration/internal error when rate name contains apostroph 
                         $" AND Amount = {lRateAmount.ToString(CultureInfo.InvariantCulture)}";
 
-                    DataHandler objSql1 = new DataHandler(DatabaseTypeEnum.Payroll, msUserId, miCompanyNumber, sqlCommandString, false);
-                    if (objSql1 != null && objSql1.DataRows.Count > 0)
+                    DataHandler objSqlTotal = new DataHandler(DatabaseTypeEnum.Payroll, msUserId, miCompanyNumber, sqlCommandString, false);
+                    if (objSqlTotal != null && objSqlTotal.DataRows.Count > 0)
                     {
-                        var objRow1 = objSql1.FirstDataRow;
-                        if (objRow1.ItemArray.First() != null && objRow1.ItemArray.First() != DBNull.Value)
+                        var objTotalRow = objSqlTotal.FirstDataRow;
+                        if (objTotalRow.ItemArray.First() != null && objTotalRow.ItemArray.First() != DBNull.Value)
                         {
-                            double lAmount = Convert.ToDouble(objRow1.ItemArray.First());
+                            double lAmount = Convert.ToDouble(objTotalRow.ItemArray.First());
                             // Totals of zero are skipped entirely and are not added to the default
                             // line.
                             if (lAmount != 0)
@@ -516,7 +516,7 @@ namespace Lanvitro.Api
                             }
                         }
                     }
-                    objSql1.CloseDataHandler();
+                    objSqlTotal.CloseDataHandler();
                 }
 
             }

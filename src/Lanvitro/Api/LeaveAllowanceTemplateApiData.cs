@@ -154,12 +154,10 @@ namespace Lanvitro.Api
                         {
                             if (!string.IsNullOrWhiteSpace(pEmpLeave.LeaveCode))
                             {
-                                // hold
                                 if(pEmpLeave.IsOnHold)
                                 {
                                     bLeaveOnHoldExists = true;
                                 }
-                                // end hold
                                 
                                 if (bIsFirst)
                                 {
@@ -181,28 +179,28 @@ namespace Lanvitro.Api
                                 objLeaveCategory = new LeaveCategoryModel();
                                 if (GetALeaveCategory(pEmpLeave.LeaveCode, ref objLeaveCategory))
                                 {
-                                    LeaveAllowanceCategoryModel objLeavealloCatDB = new LeaveAllowanceCategoryModel();
-                                    objLeavealloCatDB.LeaveCategoryId = objLeaveCategory.Id;
-                                    objLeavealloCatDB.CanApplyForLeave = true;
+                                    LeaveAllowanceCategoryModel objLeaveAllowanceCategory = new LeaveAllowanceCategoryModel();
+                                    objLeaveAllowanceCategory.LeaveCategoryId = objLeaveCategory.Id;
+                                    objLeaveAllowanceCategory.CanApplyForLeave = true;
                                     // Each allowance uses no accrual rule and does not accrue;
                                     // only units and unit type come from the matched category.
-                                    objLeavealloCatDB.LeaveAccrualRuleId = 0;
-                                    objLeavealloCatDB.LeaveAccrualRuleAccrualType = LeaveAccrualTypeEnum.DoesNotAccrue.ToString();
-                                    objLeavealloCatDB.LeaveAccrualRuleCapType = LeaveAccrualCapType.None.ToString();
-                                    objLeavealloCatDB.LeaveAccrualRuleUnitCap = 0;
-                                    objLeavealloCatDB.leaveAccrualRuleCarryOverBehaviour = LeaveAccrualCarryOverBehaviour.EndOfLeavePeriod.ToString();
-                                    objLeavealloCatDB.LeaveAccrualRuleCarryOverAmount = 0;
-                                    objLeavealloCatDB.UnitType = objLeaveCategory.UnitType;
-                                    objLeavealloCatDB.Units = objLeaveCategory.Units;
-                                    objLeavealloCatDB.LeaveAccrualRuleAccrueInAdvance = false;
+                                    objLeaveAllowanceCategory.LeaveAccrualRuleId = 0;
+                                    objLeaveAllowanceCategory.LeaveAccrualRuleAccrualType = LeaveAccrualTypeEnum.DoesNotAccrue.ToString();
+                                    objLeaveAllowanceCategory.LeaveAccrualRuleCapType = LeaveAccrualCapType.None.ToString();
+                                    objLeaveAllowanceCategory.LeaveAccrualRuleUnitCap = 0;
+                                    objLeaveAllowanceCategory.leaveAccrualRuleCarryOverBehaviour = LeaveAccrualCarryOverBehaviour.EndOfLeavePeriod.ToString();
+                                    objLeaveAllowanceCategory.LeaveAccrualRuleCarryOverAmount = 0;
+                                    objLeaveAllowanceCategory.UnitType = objLeaveCategory.UnitType;
+                                    objLeaveAllowanceCategory.Units = objLeaveCategory.Units;
+                                    objLeaveAllowanceCategory.LeaveAccrualRuleAccrueInAdvance = false;
                                     // Leave loading is copied only when loading is calculated and
                                     // the tax scale is 2; in every other case it is left null, not
                                     // zero.
                                     if (pEmpLeave.CalcLoading && pEmpLeave.EmpLeaveTaxscale == 2)
-                                        objLeavealloCatDB.LeaveLoading = pEmpLeave.EmpLeaveLoadingPercent;
+                                        objLeaveAllowanceCategory.LeaveLoading = pEmpLeave.EmpLeaveLoadingPercent;
                                     else
-                                        objLeavealloCatDB.LeaveLoading = null;
-                                    dbLeaveAllowanceTemplateModel.LeaveCategories.Add(objLeavealloCatDB);
+                                        objLeaveAllowanceCategory.LeaveLoading = null;
+                                    dbLeaveAllowanceTemplateModel.LeaveCategories.Add(objLeaveAllowanceCategory);
                                 }
                                 else
                                 {
@@ -239,7 +237,6 @@ namespace Lanvitro.Api
                             // Counted only after Create returns, so the total printed at the end
                             // is the number of templates actually created.
                             i++;
-                            // hold
                             string sMessage = " Created Successfully.";
                             var messageSeverity = MessageSeverityEnum.Information;
                             if (bLeaveOnHoldExists)
@@ -247,7 +244,6 @@ namespace Lanvitro.Api
                                 sMessage += " ('OnHold' leaves are no longer 'OnHold')";
                                 messageSeverity = MessageSeverityEnum.Warning;
                             }
-                            // end hold
                             MigrationLog.AddMigrationMessage(messageSeverity, "Leave Allowance Template", dbLeaveAllowanceTemplateModel.Name, iEmployeeId, sMessage);
                         }
                         catch (ApiClientHttpException Aex)

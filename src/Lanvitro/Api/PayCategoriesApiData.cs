@@ -92,12 +92,10 @@ namespace Lanvitro.Api
             miNotMigratedCount = 0;
             miMigratedCount = 0;
             RateTypeLocalData objLocalRateTypes = new RateTypeLocalData(msUserId, miCompanyNumber);
-            RateType objRateType;
             List<RateType> liRateType = new List<RateType>(objLocalRateTypes.RateTypeList);
-            foreach (RateType objRateType_loopVariable in liRateType)
+            foreach (RateType objRateType in liRateType)
             {
-                objRateType = objRateType_loopVariable;
-                PayCategoryModel objKeyPay = GetGlobalPayCategoryLanvitroDefaultRate(objRateType);
+                PayCategoryModel objKeyPay = GetGlobalPayCategory(objRateType);
 
 
                 ExecutePayrollApiPayCategoryCreate(piBusinessId, objKeyPay);
@@ -122,7 +120,7 @@ namespace Lanvitro.Api
             ExecutePayrollApiPayCategoryCreate(piBusinessId, GetGlobalPayCategoryLanvitroDefaultRate());
             MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, "Global Added to Pay Category", "Lanvitro Default Rate (Safety Trap)");
 
-            ExecutePayrollApiPayCategoryCreate(piBusinessId, GetGlobalPayCategoryBonusAndCommisions());
+            ExecutePayrollApiPayCategoryCreate(piBusinessId, GetGlobalPayCategoryBonusAndCommissions());
             MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, "Global Added to Pay Category", "Bonus and Commission");
 
 
@@ -190,7 +188,7 @@ namespace Lanvitro.Api
         /// Fixed category with externalId "LanvitroSpecial", standing in for the SPECIAL rate code
         /// that the per-rate-type loop skips. It has no leave accrual and no super.
         /// </summary>
-        private PayCategoryModel GetGlobalPayCategoryBonusAndCommisions()
+        private PayCategoryModel GetGlobalPayCategoryBonusAndCommissions()
         {
             return new PayCategoryModel
             {
@@ -214,7 +212,7 @@ namespace Lanvitro.Api
             }
             ;
         }
-        private PayCategoryModel GetGlobalPayCategoryLanvitroDefaultRate(RateType objRateType)
+        private PayCategoryModel GetGlobalPayCategory(RateType objRateType)
         {
             // With no rate code there is nothing to use as the external id, so the row is logged
             // by its Counter instead.

@@ -149,7 +149,7 @@ namespace Lanvitro.Api
             return DictPayRunEarningsLines;
         }
 
-        #region New Code
+        #region Leave Provisions
 
         /// <summary>
         /// Generate Employee Leave Accrued List, grouped by category.
@@ -168,7 +168,7 @@ namespace Lanvitro.Api
                 // Keys are copied into a list before the loop. Only reads are made from the source
                 // dictionary, and results go into a new one.
                 var empList = (from x in objDictPayRunLeaveAccrued.Keys
-                               select x).ToList<string>(); ;
+                               select x).ToList<string>();
                 foreach (var empKey in empList)
                 {
                     List<LeaveAccrualModel> empLeaveAccruedsList = objDictPayRunLeaveAccrued[empKey];
@@ -211,7 +211,7 @@ namespace Lanvitro.Api
             if (DictPayRunEmpCombinedLeaveAccruedList != null && DictPayRunEmpCombinedLeaveAccruedList.Count > 0 && DictPayRunEmpCombinedEarningsLineList != null && DictPayRunEmpCombinedEarningsLineList.Count > 0)
             {
                 // PaySetup type used for leave rows in this table.
-                int iTypeID = 3;
+                int iTypeID = (int)PaySetupTypeIDEnum.LeaveProvision;
 
                 foreach (var employeeLA in DictPayRunEmpCombinedLeaveAccruedList)
                 {
@@ -467,7 +467,7 @@ namespace Lanvitro.Api
 
             if ( DictPayRunEmpCombinedEarningsLineList != null && DictPayRunEmpCombinedEarningsLineList.Count > 0)
             {
-                int iTypeID = 3;
+                int iTypeID = (int)PaySetupTypeIDEnum.LeaveProvision;
 
                 foreach (var empListEarningsLine in DictPayRunEmpCombinedEarningsLineList)
                 {
@@ -597,7 +597,7 @@ namespace Lanvitro.Api
                 {
                     // PayLists type for leave categories; it differs from the PaySetup type used
                     // above.
-                    int iTypeID = 7;
+                    int iTypeID = (int)PaySetupTypeIDEnum.Leave;
                     // Type 7 PayLists rows are matched on an exact description for this employee.
                     // Single quotes are doubled so names like "Carer's Leave" stay inside the SQL
                     // literal.

@@ -126,7 +126,7 @@ namespace Lanvitro.Transfer.Controllers
 
         #endregion
 
-        #region "Synchornizing Reference Data with KeyPay"
+        #region "Synchronizing Reference Data with KeyPay"
 
         /// <summary>
         /// Pulls deduction categories from the cloud service into local pay setup. Only an
@@ -145,6 +145,6 @@ namespace Lanvitro.Transfer.Controllers
             }
         }
 
-        #endregion "Synchornizing Reference Data with KeyPay"
+        #endregion "Synchronizing Reference Data with KeyPay"
     }
 }

@@ -122,7 +122,7 @@ namespace Lanvitro.Transfer.Controllers
 
         #endregion
 
-        #region "Synchornizing Reference Data with KeyPay"
+        #region "Synchronizing Reference Data with KeyPay"
 
         public void SyncEmployeeDetails()
         {
@@ -136,7 +136,7 @@ namespace Lanvitro.Transfer.Controllers
             }
         }
   
-        #endregion "Synchornizing Reference Data with KeyPay"
+        #endregion "Synchronizing Reference Data with KeyPay"
 
         #region "Super Fund"
 

@@ -33,7 +33,7 @@ namespace Lanvitro.Transfer.Controllers
 
         #endregion Properties
 
-        #region "Synchornizing Reference Data with KeyPay"
+        #region "Synchronizing Reference Data with KeyPay"
         /// <summary>
         /// Uses EmployeeId from the constructor, so one controller serves one employee or whatever
         /// that id selects.
@@ -50,6 +50,6 @@ namespace Lanvitro.Transfer.Controllers
                 mHttpStatusKeyPayApi = HttpStatusCode.Unauthorized;
             }
         }
-        #endregion "Synchornizing Reference Data with KeyPay"
+        #endregion "Synchronizing Reference Data with KeyPay"
     }
 }

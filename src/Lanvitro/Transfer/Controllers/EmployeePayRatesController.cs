@@ -32,7 +32,7 @@ namespace Lanvitro.Transfer.Controllers
         public HttpStatusCode HttpStatusKeyPayApi => mHttpStatusKeyPayApi;
         #endregion Properties
 
-        #region "Synchornizing Reference Data with KeyPay"
+        #region "Synchronizing Reference Data with KeyPay"
         /// <summary>
         /// The refresh type is passed through to SaveEmployeePayRatesAndCategories along with
         /// EmployeeId.
@@ -48,6 +48,6 @@ namespace Lanvitro.Transfer.Controllers
                 mHttpStatusKeyPayApi = HttpStatusCode.Unauthorized;
             }
         }
-        #endregion "Synchornizing Reference Data with KeyPay"
+        #endregion "Synchronizing Reference Data with KeyPay"
     }
 }

@@ -51,7 +51,7 @@ namespace Lanvitro.Transfer.Controllers
 
         #endregion
 
-        #region "Synchornizing Reference Data with KeyPay"
+        #region "Synchronizing Reference Data with KeyPay"
 
         public void SyncEmployerLiabilityCategory()
         {
@@ -66,6 +66,6 @@ namespace Lanvitro.Transfer.Controllers
             }
         }
 
-        #endregion "Synchornizing Reference Data with KeyPay"
+        #endregion "Synchronizing Reference Data with KeyPay"
     }
 }
