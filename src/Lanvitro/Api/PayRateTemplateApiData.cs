@@ -120,8 +120,8 @@ namespace Lanvitro.Api
                 {
                     foreach (DataRow dataRow in ldataHandler.DataRows)
                     {
-                        int liEmpCount = DataMethods.GetInteger(dataRow, "Counter");
-                        CreateEmplooyeePayRateTemplate(piBusinessId, liEmpCount, llstPayCategoryModel);
+                        int liEmpCounter = DataMethods.GetInteger(dataRow, "Counter");
+                        CreateEmployeePayRateTemplate(piBusinessId, liEmpCounter, llstPayCategoryModel);
                     }
                 }
             }
@@ -139,12 +139,12 @@ namespace Lanvitro.Api
         /// If no category can be picked, it falls back to the default category and logs a review
         /// warning.
         /// </summary>
-        public void CreateEmplooyeePayRateTemplate(int piBusinessId, int piEmployeeLanvitroId, IList<PayCategoryModel> plstPayCategoriesList)
+        public void CreateEmployeePayRateTemplate(int piBusinessId, int piEmployeeLanvitroId, IList<PayCategoryModel> plstPayCategoriesList)
         {
             string sPayRateTempName = string.Empty;
             PayRateTemplateModel oPayRateTempModel = null;
-            string lsFielsList = "Counter, Name1, Name2, Name3";
-            string lsSqCmd = "SELECT " + lsFielsList + " FROM PayEmployee " +
+            string lsFieldsList = "Counter, Name1, Name2, Name3";
+            string lsSqCmd = "SELECT " + lsFieldsList + " FROM PayEmployee " +
             " WHERE Counter = " + piEmployeeLanvitroId.ToString();
 
 
@@ -160,11 +160,11 @@ namespace Lanvitro.Api
             }
             ldataHandlerResult.CloseDataHandler();
 
-            lsFielsList = " Allowance, Amount, ChargeOut, RateEmp.Counter, Employee, Hours, IsAllocLeave, IsHourly, IsLeave, IsLeaveLoad, IsPLSL, IsSuper, " +
+            lsFieldsList = " Allowance, Amount, ChargeOut, RateEmp.Counter, Employee, Hours, IsAllocLeave, IsHourly, IsLeave, IsLeaveLoad, IsPLSL, IsSuper, " +
                 "         IsTaxable, RateEmp.OnHold as isOnHold, RateCode, RateName, TotalAmount, " +
                 "         Name1, Name2, Name3, StandardHours";
 
-            lsSqCmd = " SELECT " + lsFielsList + " FROM  RateEmp " +
+            lsSqCmd = " SELECT " + lsFieldsList + " FROM  RateEmp " +
              " INNER JOIN PayEmployee ON PayEmployee.Counter = RateEmp.Employee " +
            " WHERE (PayGroup = 1 OR PayGroup = 2 OR PayGroup = 3)";
 
@@ -244,7 +244,7 @@ namespace Lanvitro.Api
 
                             oPayRateTempModel.PayCategories.Add(payRateTemplatePayCategoryModel);
 
-                            double liAmt = DataMethods.GetDouble(NextRateEmpRow, "Amount");
+                            double ldRateAmount = DataMethods.GetDouble(NextRateEmpRow, "Amount");
 
                             // First choice for primary is an hourly, taxable, super-bearing rate
                             // that is not an allowance. The first such rate is taken, then
@@ -257,12 +257,12 @@ namespace Lanvitro.Api
                                 // candidate replaces it outright without setting the tie flag.
                                 if (ldAmount == 0)
                                 {
-                                    ldAmount = liAmt;
+                                    ldAmount = ldRateAmount;
                                     liPayCategoryId = payCategoryModel.id;
                                 }
-                                else if (liAmt > 0 && liAmt < ldAmount)
+                                else if (ldRateAmount > 0 && ldRateAmount < ldAmount)
                                 {
-                                    ldAmount = liAmt;
+                                    ldAmount = ldRateAmount;
                                     liPayCategoryId = payCategoryModel.id;
                                     lbPayCategoryIdPriority = true;
                                 }
@@ -385,7 +385,7 @@ namespace Lanvitro.Api
                 if (payRateTemplatePayCategoryModel != null)
                 {
                     oPayRateTempModel.PayCategories.Add(payRateTemplatePayCategoryModel);
-                    oPayRateTempModel.PrimaryPayCategoryId = payRateTemplatePayCategoryModel.PayCategoryId; ;
+                    oPayRateTempModel.PrimaryPayCategoryId = payRateTemplatePayCategoryModel.PayCategoryId;
                     ExecutePayrollApiPayRateTemplatesCreate(piBusinessId, oPayRateTempModel, piEmployeeLanvitroId, true);
                 }
                 ldataHandler.CloseDataHandler();
@@ -496,17 +496,17 @@ namespace Lanvitro.Api
         /// </summary>
         private int GetPayCategoryId(string psCode, IList<PayCategoryModel> pList)
         {
-            int lCounter = 0;
+            int lPayCategoryId = 0;
             //Get Pay Category Using pay category external id
             foreach (PayCategoryModel pObjPayCategoryModel in pList)
             {
                 if (string.Compare(psCode, pObjPayCategoryModel.externalId) == 0)
                 {
-                    lCounter = pObjPayCategoryModel.id;
+                    lPayCategoryId = pObjPayCategoryModel.id;
                     break;
                 }
             }
-            return lCounter;
+            return lPayCategoryId;
 
         }
 

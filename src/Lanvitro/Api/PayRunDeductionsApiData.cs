@@ -51,7 +51,7 @@ namespace Lanvitro.Api
             string lError = string.Empty;
             try
             {
-                payrunDeductionsResponse = payrunDeductionsResponse = PayrollApi.PayRun.Deductions.List(piBusinessId, piPayRunId);
+                payrunDeductionsResponse = PayrollApi.PayRun.Deductions.List(piBusinessId, piPayRunId);
                 if (payrunDeductionsResponse != null)
                     return payrunDeductionsResponse;
             }
@@ -84,7 +84,7 @@ namespace Lanvitro.Api
             {
                 double ldAmount = 0;
                 double ldEmpTotal = 0;
-                string sDedCatid = string.Empty;
+                string sDedCatId = string.Empty;
                 double ldExistingAmount = 0;
                 foreach (var item in lDictionaryDeductions.Keys.ToList())
                 {
@@ -92,26 +92,26 @@ namespace Lanvitro.Api
 
                     // Lines are grouped by category. The PayTo of the first line decides whether
                     // the whole group is left out as super.
-                    foreach (var item1 in lDictionaryDeductions[item].GroupBy(s => s.DeductionCategoryId))
+                    foreach (var categoryGroup in lDictionaryDeductions[item].GroupBy(s => s.DeductionCategoryId))
                     {
-                        DeductionModel deductionModel = item1.First();
+                        DeductionModel deductionModel = categoryGroup.First();
                         if (!deductionModel.PayTo.Equals("SuperFund", StringComparison.OrdinalIgnoreCase))
                         {
-                            ldAmount = item1.Sum(s => s.Amount);
-                            sDedCatid = item1.Key;
+                            ldAmount = categoryGroup.Sum(s => s.Amount);
+                            sDedCatId = categoryGroup.Key;
                             ldEmpTotal = ldEmpTotal + ldAmount;
-                            if (mDictionaryDedCategoryIdAmount.ContainsKey(sDedCatid))
+                            if (mDictionaryDedCategoryIdAmount.ContainsKey(sDedCatId))
                             {
-                                ldExistingAmount = mDictionaryDedCategoryIdAmount[sDedCatid];
+                                ldExistingAmount = mDictionaryDedCategoryIdAmount[sDedCatId];
                                 ldExistingAmount = ldExistingAmount + ldAmount;
-                                mDictionaryDedCategoryIdAmount[sDedCatid] = ldExistingAmount;
+                                mDictionaryDedCategoryIdAmount[sDedCatId] = ldExistingAmount;
                             }
                             else
                             {
-                                mDictionaryDedCategoryIdAmount.Add(sDedCatid, ldAmount);
+                                mDictionaryDedCategoryIdAmount.Add(sDedCatId, ldAmount);
                                 // A category's name is stored only with its first amount, so the
                                 // two dictionaries get the same keys in the same order.
-                                mDictionaryDedCategoryIdName.Add(sDedCatid, deductionModel.DeductionCategoryName);
+                                mDictionaryDedCategoryIdName.Add(sDedCatId, deductionModel.DeductionCategoryName);
                             }
 
                         }
@@ -136,13 +136,13 @@ namespace Lanvitro.Api
 
                 Dictionary<string, PayRunPaySetupDataModel> mDictionaryPaySetupIdTrnLst =
                  new Dictionary<string, PayRunPaySetupDataModel>();
-                for (int iCtr1 = 0; iCtr1 < mDictionaryDedCategoryIdAmount.Count; iCtr1++)
+                for (int iCtr = 0; iCtr < mDictionaryDedCategoryIdAmount.Count; iCtr++)
                 {
                     PayRunPaySetupDataModel payRunPaySetupDataModel = new PayRunPaySetupDataModel();
-                    payRunPaySetupDataModel.ItemId = mDictionaryDedCategoryIdAmount.ElementAt(iCtr1).Key;
+                    payRunPaySetupDataModel.ItemId = mDictionaryDedCategoryIdAmount.ElementAt(iCtr).Key;
                     // The name is read by position from the second dictionary, which relies on
                     // both dictionaries having been filled in the same order.
-                    sItemName = mDictionaryDedCategoryIdName.ElementAt(iCtr1).Value;
+                    sItemName = mDictionaryDedCategoryIdName.ElementAt(iCtr).Value;
                     int liTypeId = (int)PaySetupTypeIDEnum.Deduction;
                     // An id that is not a number becomes NULL in the query, so no row matches and
                     // the item is reported as missing.
@@ -170,7 +170,7 @@ namespace Lanvitro.Api
                         // The validation message is added to sError but does not stop the amount
                         // from being posted.
                         string lsResult =
-                        Lanvitro.Common.PayRunSettingsValidator.ValidatePayCategory((PaySetupTypeIDEnum)liTypeId,
+                        Lanvitro.Common.PayRunSettingsValidator.ValidatePayCategory(PaySetupTypeIDEnum.Deduction,
                         DataMethods.GetInteger(PaySetupRow, "ItemID"), msUserId, miCompanyNumber,
                         payRunPaySetupDataModel.Gl, payRunPaySetupDataModel.Supplier, payRunPaySetupDataModel.JobNo,
                         payRunPaySetupDataModel.CostCentre);
@@ -208,11 +208,11 @@ namespace Lanvitro.Api
                 if (mDictionaryPaySetupIdTrnLst != null && mDictionaryPaySetupIdTrnLst.Count > 0)
                 {
                     plstPayRunPaySetupDataModel = new List<PayRunPaySetupDataModel>();
-                    for (int iCtr2 = 0; iCtr2 < mDictionaryPaySetupIdTrnLst.Count; iCtr2++)
+                    for (int iCtr = 0; iCtr < mDictionaryPaySetupIdTrnLst.Count; iCtr++)
                     {
-                        PayRunPaySetupDataModel pobjPayRunPaySetupDataModel1 = mDictionaryPaySetupIdTrnLst.ElementAt(iCtr2).Value;
+                        PayRunPaySetupDataModel objPayRunPaySetupDataModel = mDictionaryPaySetupIdTrnLst.ElementAt(iCtr).Value;
 
-                        plstPayRunPaySetupDataModel.Add(pobjPayRunPaySetupDataModel1);
+                        plstPayRunPaySetupDataModel.Add(objPayRunPaySetupDataModel);
                     }
                 }
             }

@@ -41,7 +41,7 @@ namespace Lanvitro.Api
             bool blnWeeklyPayScheduleCreated = false;
             bool blnFortnightlyPayScheduleCreated = false;
             bool blnMonthlyPayScheduleCreated = false;
-            string psMessage = string.Empty;          
+            string lsMessage = string.Empty;          
             IList<PayScheduleModel> lstPayScheduleModel = new List<PayScheduleModel>();
             MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, "Pay Schedules", "Migration Started");
 
@@ -101,8 +101,8 @@ namespace Lanvitro.Api
             // Example: weekly already exists, fortnightly is created and monthly fails. The
             // message reads Total 2, created 1, failed 1. Schedules that already existed are not
             // counted.
-            psMessage = string.Format("Total Pay Schedules = {0}. Successfully created = {1}. Failed to create = {2}", (miCreatedCount + miNotCreatedCount), miCreatedCount, miNotCreatedCount);
-            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, "Pay Schedules", "Migration Finished", psMessage);
+            lsMessage = string.Format("Total Pay Schedules = {0}. Successfully created = {1}. Failed to create = {2}", (miCreatedCount + miNotCreatedCount), miCreatedCount, miNotCreatedCount);
+            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, "Pay Schedules", "Migration Finished", lsMessage);
         }
 
         void SavePayScheduleItem (int piBusinessId, string strPayScheduleFrequency)
