@@ -121,12 +121,12 @@ namespace Lanvitro.Local
                 {
                     // A null Employee or Counter becomes an empty string, so two manual rows both
                     // missing these values get the same code.
-                    string psEmployee, psCounter, psCode;
-                    psEmployee = oDeductionEmp.Employee == null ? string.Empty : oDeductionEmp.Employee.Value.ToString();
-                    psCounter = oDeductionEmp.Counter == null ? string.Empty : oDeductionEmp.Counter.Value.ToString();
+                    string sEmployee, sCounter, sCode;
+                    sEmployee = oDeductionEmp.Employee == null ? string.Empty : oDeductionEmp.Employee.Value.ToString();
+                    sCounter = oDeductionEmp.Counter == null ? string.Empty : oDeductionEmp.Counter.Value.ToString();
                     // Manual deductions share one DedCode, so employee and counter go into the
                     // code to make each row distinct.
-                    psCode = ExternalIdHelper.EncodeId(oDeductionEmp.DedCode, psEmployee, psCounter);
+                    sCode = ExternalIdHelper.EncodeId(oDeductionEmp.DedCode, sEmployee, sCounter);
 
                     // Only F and G carry over as classifications; any other value, including null,
                     // maps to None.
@@ -137,7 +137,7 @@ namespace Lanvitro.Local
                         Name = oDeductionEmp.Name,
                         GroupCertType = oDeductionEmp.GroupCertType == DeductionTypeGroupCertTypeEnum.F.ToString() ? DeductionCategoryPaymentSummaryClassificationEnum.F.ToString() : oDeductionEmp.GroupCertType == DeductionTypeGroupCertTypeEnum.G.ToString() ? DeductionCategoryPaymentSummaryClassificationEnum.G.ToString() : DeductionCategoryPaymentSummaryClassificationEnum.None.ToString(),
                         IsTaxable = oDeductionEmp.IsTaxable == null ? false : oDeductionEmp.IsTaxable.Value == true ? true : false,
-                        Code = psCode,
+                        Code = sCode,
                         IsSuperDeduction = false
                     };
 
@@ -160,12 +160,12 @@ namespace Lanvitro.Local
             IList<EmployeePayRunInclRecurringDeductionModel> oList = new List<EmployeePayRunInclRecurringDeductionModel>();
 
             //Fetch all rows from local data base into Data set ...
-            const string pcsFormatString = "SELECT DeductionEmp.Counter as DedEmpCounter, Employee, DeductionEmp.OnHold as isOnHold, Dpercent, Amount, DeductionEmp.DedCode, DeductionEmp.Name, PayEmployee.PayGroup " +
+            const string csFormatString = "SELECT DeductionEmp.Counter as DedEmpCounter, Employee, DeductionEmp.OnHold as isOnHold, Dpercent, Amount, DeductionEmp.DedCode, DeductionEmp.Name, PayEmployee.PayGroup " +
                                            " FROM  DeductionEmp INNER JOIN PayEmployee ON PayEmployee.Counter = DeductionEmp.Employee " +
                                            " WHERE (PayGroup = 1 OR PayGroup = 2 OR PayGroup = 3) " +
                                            " AND DeductionEmp.Employee = {0}";
             //If valid format string ...
-            string csSQLStatement = string.Format(pcsFormatString, piEmpCounter.ToString());
+            string csSQLStatement = string.Format(csFormatString, piEmpCounter.ToString());
             // The formatted statement always holds text, so this branch always runs and the null
             // return below is not reached.
             if (!string.IsNullOrWhiteSpace(csSQLStatement))
@@ -199,10 +199,10 @@ namespace Lanvitro.Local
                         {
                             // The deduction row counter tells apart several manual deductions held by
                             // the same employee.
-                            int liEmpCounter = DataMethods.GetInteger(oDataRow, "DedEmpCounter");
+                            int liDedEmpCounter = DataMethods.GetInteger(oDataRow, "DedEmpCounter");
                             // This encoding uses the same parts as the manual categories, so the
                             // recurring deduction can be matched back to its category.
-                            oModel.ExternalId = ExternalIdHelper.EncodeId(oModel.DedCode, piEmpCounter.ToString(), liEmpCounter.ToString());
+                            oModel.ExternalId = ExternalIdHelper.EncodeId(oModel.DedCode, piEmpCounter.ToString(), liDedEmpCounter.ToString());
                         }
 
                         // The alias casing matches the SELECT list.

@@ -139,16 +139,16 @@ namespace Lanvitro.Local
             string csFromToDatePayments = SqlHelper.GetSQLDates(SqlHelperFormatEnum.BeginningOfDay, "PayDays.PaymentDate", csStartDatePayRun, csStartDatePayRun, DatabaseMethods.IsDatabaseAccess(DatabaseTypeEnum.Payroll, this.UserId, this.CompanyNumber));
 
             //SQL Statement - DeductionPaid join PayDays
-            const string pcsStrSQL = "Select Amount, DedCode, DeductionPaid.Counter as DedPaidCounter, IsTaxable, Name " +
+            const string csStrSQL = "Select Amount, DedCode, DeductionPaid.Counter as DedPaidCounter, IsTaxable, Name " +
                                      " FROM DeductionPaid INNER JOIN PayDays ON DeductionPaid.PayDaysCounter = PayDays.Counter WHERE DeductionPaid.Employee = {0} AND {1} ORDER BY DeductionPaid.Name, DeductionPaid.DedCode";
 
             //If valid format string ...
-            string pcsSQLStatement = string.Format(pcsStrSQL, piEmployeeCounter, csFromToDatePayments);
+            string csSQLStatement = string.Format(csStrSQL, piEmployeeCounter, csFromToDatePayments);
             // The formatted statement always holds text, so this branch always runs.
-            if (!string.IsNullOrWhiteSpace(pcsSQLStatement))
+            if (!string.IsNullOrWhiteSpace(csSQLStatement))
             {
                 //Fetch all rows from local data base into Data set ...
-                DataHandler oDataHandler = new DataHandler(this.DatabaseType, this.UserId, this.CompanyNumber, pcsSQLStatement, false);
+                DataHandler oDataHandler = new DataHandler(this.DatabaseType, this.UserId, this.CompanyNumber, csSQLStatement, false);
                 // An empty result leaves oList empty, which leads to the null return at the end.
                 if (oDataHandler.IsValidDataSet() && oDataHandler.DataRowCount > 0)
                 {
@@ -180,7 +180,7 @@ namespace Lanvitro.Local
                 else if (oList.Count > 1)
                 {
                     //Preparing new list of Model's after 
-                    IList<DeductionPaid> oFinialList = new List<DeductionPaid>();
+                    IList<DeductionPaid> oFinalList = new List<DeductionPaid>();
 
                     //Using LINQ - Group by Name and DedCode
                     var oGroupList = oList.GroupBy(x => new { x.Name, x.DedCode }).OrderBy(g => g.Key.Name)
@@ -213,12 +213,12 @@ namespace Lanvitro.Local
                             // the later values are lost.
                             oDeductionPaidItem.IsTaxable = oGroupElement.Elements.ElementAt(0).IsTaxable;
                             //Add after change
-                            oFinialList.Add(oDeductionPaidItem);
+                            oFinalList.Add(oDeductionPaidItem);
 
                         }
 
                         // One entry per distinct name and code, ordered by name.
-                        return oFinialList;
+                        return oFinalList;
                     }
                 }
             }

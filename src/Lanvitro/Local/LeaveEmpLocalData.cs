@@ -35,52 +35,52 @@ namespace Lanvitro.Local
 
         private IList<LeaveEmp> LoadLeaveEmpList()
         {
-            IList<LeaveEmp> leaveAccrued = new List<LeaveEmp>();
+            IList<LeaveEmp> lstLeaveEmp = new List<LeaveEmp>();
 
             // Selects every row of the table with no filter.
             string sSql = "SELECT * FROM LeaveEmp";
             DataHandler oDataHandler = new DataHandler(DatabaseType, UserId, CompanyNumber, sSql, true);
             if (oDataHandler.IsValidDataSet())
             {
-                LeaveEmp laLeaveAccrued = null;
+                LeaveEmp objLeaveEmp = null;
                 foreach (DataRow oDataRow in oDataHandler.DataRows)
                 {
-                    laLeaveAccrued = new LeaveEmp();
-                    laLeaveAccrued.AccrualHours = DataMethods.GetDouble(oDataRow, "AccrualHours");
-                    laLeaveAccrued.CalcGL = DataMethods.GetBoolean(oDataRow, "CalcGL");
-                    laLeaveAccrued.CalcLoading = DataMethods.GetBoolean(oDataRow, "CalcLoading");
-                    laLeaveAccrued.CostCentre = DataMethods.GetString(oDataRow, "CostCentre");
-                    laLeaveAccrued.Counter = DataMethods.GetInteger(oDataRow, "Counter");
-                    laLeaveAccrued.DateStart = DataMethods.GetDate(oDataRow, "DateStart");
-                    laLeaveAccrued.Employee = DataMethods.GetInteger(oDataRow, "Employee");
-                    laLeaveAccrued.HideFromPS = DataMethods.GetBoolean(oDataRow, "HideFromPS");
-                    laLeaveAccrued.HoursAccrued = DataMethods.GetDouble(oDataRow, "HoursAccrued");
-                    laLeaveAccrued.HoursOB = DataMethods.GetDouble(oDataRow, "HoursOB");
-                    laLeaveAccrued.HoursTaken = DataMethods.GetDouble(oDataRow, "HoursTaken");
-                    laLeaveAccrued.HoursTakenOB = DataMethods.GetDouble(oDataRow, "HoursTakenOB");
-                    laLeaveAccrued.HoursTakenThisPay = DataMethods.GetDouble(oDataRow, "HoursTakenThisPay");
-                    laLeaveAccrued.JobNo = DataMethods.GetString(oDataRow, "JobNo");
-                    laLeaveAccrued.LeaveCode = DataMethods.GetString(oDataRow, "LeaveCode");
-                    laLeaveAccrued.LeaveRate = DataMethods.GetDouble(oDataRow, "LeaveRate");
-                    laLeaveAccrued.LiabGL = DataMethods.GetDouble(oDataRow, "LiabGL");
-                    laLeaveAccrued.OnHold = DataMethods.GetBoolean(oDataRow, "OnHold");
-                    laLeaveAccrued.ProvGL = DataMethods.GetDouble(oDataRow, "ProvGL");
-                    laLeaveAccrued.ThisAccrual = DataMethods.GetDouble(oDataRow, "ThisAccrual");
+                    objLeaveEmp = new LeaveEmp();
+                    objLeaveEmp.AccrualHours = DataMethods.GetDouble(oDataRow, "AccrualHours");
+                    objLeaveEmp.CalcGL = DataMethods.GetBoolean(oDataRow, "CalcGL");
+                    objLeaveEmp.CalcLoading = DataMethods.GetBoolean(oDataRow, "CalcLoading");
+                    objLeaveEmp.CostCentre = DataMethods.GetString(oDataRow, "CostCentre");
+                    objLeaveEmp.Counter = DataMethods.GetInteger(oDataRow, "Counter");
+                    objLeaveEmp.DateStart = DataMethods.GetDate(oDataRow, "DateStart");
+                    objLeaveEmp.Employee = DataMethods.GetInteger(oDataRow, "Employee");
+                    objLeaveEmp.HideFromPS = DataMethods.GetBoolean(oDataRow, "HideFromPS");
+                    objLeaveEmp.HoursAccrued = DataMethods.GetDouble(oDataRow, "HoursAccrued");
+                    objLeaveEmp.HoursOB = DataMethods.GetDouble(oDataRow, "HoursOB");
+                    objLeaveEmp.HoursTaken = DataMethods.GetDouble(oDataRow, "HoursTaken");
+                    objLeaveEmp.HoursTakenOB = DataMethods.GetDouble(oDataRow, "HoursTakenOB");
+                    objLeaveEmp.HoursTakenThisPay = DataMethods.GetDouble(oDataRow, "HoursTakenThisPay");
+                    objLeaveEmp.JobNo = DataMethods.GetString(oDataRow, "JobNo");
+                    objLeaveEmp.LeaveCode = DataMethods.GetString(oDataRow, "LeaveCode");
+                    objLeaveEmp.LeaveRate = DataMethods.GetDouble(oDataRow, "LeaveRate");
+                    objLeaveEmp.LiabGL = DataMethods.GetDouble(oDataRow, "LiabGL");
+                    objLeaveEmp.OnHold = DataMethods.GetBoolean(oDataRow, "OnHold");
+                    objLeaveEmp.ProvGL = DataMethods.GetDouble(oDataRow, "ProvGL");
+                    objLeaveEmp.ThisAccrual = DataMethods.GetDouble(oDataRow, "ThisAccrual");
 
-                    leaveAccrued.Add(laLeaveAccrued);
+                    lstLeaveEmp.Add(objLeaveEmp);
                 }
             }
 
             oDataHandler.CloseDataHandler();
 
-            return leaveAccrued;
+            return lstLeaveEmp;
         }
 
         /// <summary>
         /// Returns one row per employee and leave code, only for pay groups 1 to 3, ordered by
         /// employee. Employees without a matching PayEmployee row are dropped by the inner join.
         /// </summary>
-        public IList<EmployeeLeaveModel> LoadEmployeeLeaveAllownceTemplateList()
+        public IList<EmployeeLeaveModel> LoadEmployeeLeaveAllowanceTemplateList()
         {
             IList<EmployeeLeaveModel> employeeLeaveAllowances = new List<EmployeeLeaveModel>();
 

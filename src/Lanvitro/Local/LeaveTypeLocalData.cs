@@ -113,39 +113,39 @@ namespace Lanvitro.Local
                             // 152 hours a year gives 152 / 2080, about 0.073 per hour.
                             switch (l.AccrualPer.Value)
                             {
-                                case 0:
+                                case (int)BeltaRa.Enums.LeaveTypeAccrualPerEnum.Hour:
                                     lModel.AccrualPerUnitType = LeaveAllowanceUnit.Hour;//api value LeaveAllowance Unit
                                     lModel.AccrualPer = BeltaRa.Enums.LeaveTypeAccrualPerEnum.Hour;//this is the enumeration value from the lanvitro model file
                                     lModel.AccrualHours = l.AccrualHours.Value;
                                     break;
-                                case 1:
+                                case (int)BeltaRa.Enums.LeaveTypeAccrualPerEnum.Day:
                                     lModel.AccrualPerUnitType = LeaveAllowanceUnit.Hour;//api value LeaveAllowance Unit
                                     lModel.AccrualPer = BeltaRa.Enums.LeaveTypeAccrualPerEnum.Day;//this is the enumeration value from the lanvitro model file
                                     lModel.AccrualHours = l.AccrualHours.Value / 8.0;
                                     break;
                                 // A pay-period rate keeps the Pay_Period unit and is not divided,
                                 // because its length is not fixed.
-                                case 2:
+                                case (int)BeltaRa.Enums.LeaveTypeAccrualPerEnum.PayPeriod:
                                     lModel.AccrualPerUnitType = LeaveAllowanceUnit.Pay_Period;//api value LeaveAllowance Unit
                                     lModel.AccrualPer = BeltaRa.Enums.LeaveTypeAccrualPerEnum.PayPeriod;//this is the enumeration value from the lanvitro model file
                                     lModel.AccrualHours = l.AccrualHours.Value;
                                     break;
-                                case 3:
+                                case (int)BeltaRa.Enums.LeaveTypeAccrualPerEnum.Week:
                                     lModel.AccrualPerUnitType = LeaveAllowanceUnit.Hour;//api value LeaveAllowance Unit
                                     lModel.AccrualPer = BeltaRa.Enums.LeaveTypeAccrualPerEnum.Week;//this is the enumeration value from the lanvitro model file
                                     lModel.AccrualHours = l.AccrualHours.Value / 40.0;
                                     break;
-                                case 4:
+                                case (int)BeltaRa.Enums.LeaveTypeAccrualPerEnum.Fortnight:
                                     lModel.AccrualPerUnitType = LeaveAllowanceUnit.Hour;//api value LeaveAllowance Unit
                                     lModel.AccrualPer = BeltaRa.Enums.LeaveTypeAccrualPerEnum.Fortnight;//this is the enumeration value from the lanvitro model file
                                     lModel.AccrualHours = l.AccrualHours.Value / 80.0;
                                     break;
-                                case 5:
+                                case (int)BeltaRa.Enums.LeaveTypeAccrualPerEnum.Month:
                                     lModel.AccrualPerUnitType = LeaveAllowanceUnit.Hour;//api value LeaveAllowance Unit
                                     lModel.AccrualPer = BeltaRa.Enums.LeaveTypeAccrualPerEnum.Month;//this is the enumeration value from the lanvitro model file
                                     lModel.AccrualHours = l.AccrualHours.Value / 160.0;
                                     break;
-                                case 6:
+                                case (int)BeltaRa.Enums.LeaveTypeAccrualPerEnum.Year:
                                     lModel.AccrualPerUnitType = LeaveAllowanceUnit.Hour;//api value LeaveAllowance Unit
                                     lModel.AccrualPer = BeltaRa.Enums.LeaveTypeAccrualPerEnum.Year;//this is the enumeration value from the lanvitro model file
                                     lModel.AccrualHours = l.AccrualHours.Value / 2080.0;

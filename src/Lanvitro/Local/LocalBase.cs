@@ -38,7 +38,7 @@ namespace Lanvitro.Local
         /// <summary>
         /// Set only by the four-argument constructor; otherwise it stays at 0.
         /// </summary>
-        protected int BusinesNumber
+        protected int BusinessNumber
         {
             get { return miBusinessNumber; }
         }

@@ -38,11 +38,11 @@ namespace Lanvitro.Local
         /// logged with the response body and swallowed so processing continues, and other exception
         /// types propagate to the caller.
         /// </summary>
-        private bool ProcessPayRunInclusionTaxAdjusmtent(BeltaRa.PayData.PayEmployee Emp, string msUserID, EmployeeRecurringTaxAdjustmentModel model)
+        private bool ProcessPayRunInclusionTaxAdjustment(BeltaRa.PayData.PayEmployee Emp, string psUserID, EmployeeRecurringTaxAdjustmentModel model)
         {
             try
             {
-                var EmployeeController = new PayRunInclusionsController(msUserID, iCompanyID, iBusinessID, iEmployeeID);
+                var EmployeeController = new PayRunInclusionsController(psUserID, iCompanyID, iBusinessID, iEmployeeID);
                 EmployeeController.PostCreateEmployeeTaxAdjustmentData(iBusinessID, iEmployeeID, model);
                 return true;
             }
@@ -62,10 +62,10 @@ namespace Lanvitro.Local
         /// Finds the online employee by using the local Counter as the external ID, then posts a
         /// fixed adjustment, a percentage adjustment, or both.
         /// </summary>
-        private void ProcessAllPayRunInclusionTaxAdjustment(BeltaRa.PayData.PayEmployee Emp, string msUserID)
+        private void ProcessAllPayRunInclusionTaxAdjustment(BeltaRa.PayData.PayEmployee Emp, string psUserID)
         {
 
-            var controller = new Transfer.Controllers.EmployeeDetailsController(msUserID, iCompanyID, iBusinessID);
+            var controller = new Transfer.Controllers.EmployeeDetailsController(psUserID, iCompanyID, iBusinessID);
             var result = controller.GetEmployeeByExternalId(iBusinessID, Emp.Counter.Value);
             iEmployeeID = result.Id;
             // This counts every lookup attempted, including the ones that then fail.
@@ -94,7 +94,7 @@ namespace Lanvitro.Local
 
             // Only a positive amount is posted. Zero or a null amount posts nothing and is not
             // counted, and a negative amount is logged as an error.
-            if (Emp.VoluntaryTaxAmt > (decimal)0.00)
+            if (Emp.VoluntaryTaxAmt > 0.00m)
             {
                 recurringTaxAdjustmentModel.AdjustmentType = "Fixed";
                 // Reading .Value here cannot fail, because a value above zero means the nullable
@@ -102,10 +102,10 @@ namespace Lanvitro.Local
                 recurringTaxAdjustmentModel.Amount = (double)Emp.VoluntaryTaxAmt.Value;
                 recurringTaxAdjustmentModel.FromDate = CurrentFinancialYear.StartDate();
                 recurringTaxAdjustmentModel.IsActive = true;
-                var arrlsresult = recurringTaxAdjustmentModel.ValidateModel();
-                if (arrlsresult.Count == 0)
+                var arrValidationErrors = recurringTaxAdjustmentModel.ValidateModel();
+                if (arrValidationErrors.Count == 0)
                 {
-                    bool bPosted = ProcessPayRunInclusionTaxAdjusmtent(Emp, msUserID, recurringTaxAdjustmentModel);
+                    bool bPosted = ProcessPayRunInclusionTaxAdjustment(Emp, psUserID, recurringTaxAdjustmentModel);
                     // A post that hit an HTTP error was logged inside the call and counts as failed.
                     objAudit.TotalTransactions = objAudit.TotalTransactions + 1;
                     if (bPosted)
@@ -119,7 +119,7 @@ namespace Lanvitro.Local
                 }
                 else
                 {
-                    foreach (string ls in arrlsresult)
+                    foreach (string ls in arrValidationErrors)
                     {
                         MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Employee", "Pay Run Inclusion Tax Adjustmen call", Emp.Counter.Value, ls + " KeyPay ID: " + iEmployeeID.ToString());
                     }
@@ -128,7 +128,7 @@ namespace Lanvitro.Local
                 }
 
             }
-            else if (Emp.VoluntaryTaxAmt < (decimal)0.00)
+            else if (Emp.VoluntaryTaxAmt < 0.00m)
             {
                 MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Employee", "Employee Error in Lanvitro", Emp.Counter.Value, "Negative Voluntary Tax Amount[" + Emp.VoluntaryTaxAmt.ToString() + "]");
                 objAudit.TotalTransactions = objAudit.TotalTransactions + 1;
@@ -143,13 +143,13 @@ namespace Lanvitro.Local
             {
 
                 recurringTaxAdjustmentModel.AdjustmentType = "PercentageGross";
-                recurringTaxAdjustmentModel.Amount = ((double)Emp.VoluntaryTaxPerc.Value);
+                recurringTaxAdjustmentModel.Amount = Emp.VoluntaryTaxPerc.Value;
                 recurringTaxAdjustmentModel.FromDate = CurrentFinancialYear.StartDate();
                 recurringTaxAdjustmentModel.IsActive = true;
-                var arrlsresult = recurringTaxAdjustmentModel.ValidateModel();
-                if (arrlsresult.Count == 0)
+                var arrValidationErrors = recurringTaxAdjustmentModel.ValidateModel();
+                if (arrValidationErrors.Count == 0)
                 {
-                    bool bPosted = ProcessPayRunInclusionTaxAdjusmtent(Emp, msUserID, recurringTaxAdjustmentModel);
+                    bool bPosted = ProcessPayRunInclusionTaxAdjustment(Emp, psUserID, recurringTaxAdjustmentModel);
                     objAudit.TotalTransactions = objAudit.TotalTransactions + 1;
                     if (bPosted)
                     {
@@ -162,7 +162,7 @@ namespace Lanvitro.Local
                 }
                 else
                 {
-                    foreach (string ls in arrlsresult)
+                    foreach (string ls in arrValidationErrors)
                     {
                         MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Employee", "Pay Run Inclusion Tax Adjustmen call", Emp.Counter.Value, ls + " KeyPay ID: " + iEmployeeID.ToString());
                     }
@@ -184,11 +184,11 @@ namespace Lanvitro.Local
 
 
         /// <summary>
-        /// The company name and business ID must both parse as integers. If any argument is blank
+        /// The company number and business ID must both parse as integers. If any argument is blank
         /// or does not parse, no employee is processed, but the audit and end messages are still
         /// written.
         /// </summary>
-        public void PayRunInclusionLocalDataMigration(string msUserID, string msCompanyName, string msBusinessID)
+        public void PayRunInclusionLocalDataMigration(string psUserID, string psCompanyNumber, string psBusinessID)
         {
             try
             {
@@ -196,15 +196,15 @@ namespace Lanvitro.Local
                 EmployeeCnt = 0;
                 objAudit = new Api.MigrationTransactionAuditTrail();
                 objAudit.BusinessProcessName = "Pay Run Inclusion Tax Adjustment";
-                if (!string.IsNullOrWhiteSpace(msUserID) &&
-                    !string.IsNullOrWhiteSpace(msCompanyName) &&
-                    !string.IsNullOrWhiteSpace(msBusinessID) &&
-                    int.TryParse(msCompanyName, out iCompanyID) &&
-                    int.TryParse(msBusinessID, out iBusinessID))
+                if (!string.IsNullOrWhiteSpace(psUserID) &&
+                    !string.IsNullOrWhiteSpace(psCompanyNumber) &&
+                    !string.IsNullOrWhiteSpace(psBusinessID) &&
+                    int.TryParse(psCompanyNumber, out iCompanyID) &&
+                    int.TryParse(psBusinessID, out iBusinessID))
                 {
 
-                    var objempLocalData = new Local.PayEmployeeLocalData(msUserID, iCompanyID);
-                    var emp = objempLocalData.LoadPayEmployeeList();
+                    var objEmpLocalData = new Local.PayEmployeeLocalData(psUserID, iCompanyID);
+                    var emp = objEmpLocalData.LoadPayEmployeeList();
                     var i = 0;
                     // Each employee has its own try block, so one failure is logged and the loop
                     // moves on to the next employee.
@@ -212,7 +212,7 @@ namespace Lanvitro.Local
                     {
                         try
                         {
-                            ProcessAllPayRunInclusionTaxAdjustment(pe, msUserID);
+                            ProcessAllPayRunInclusionTaxAdjustment(pe, psUserID);
                         }
                         catch (ApiClientHttpException ex)
                         {

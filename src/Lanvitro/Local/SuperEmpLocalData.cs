@@ -4,6 +4,7 @@ using Lanvitro.Transfer.Models;
 using Lanvitro.Common;
 
 using BeltaRa.PayData;
+using BeltaRa.Enums;
 using LanvitroPayrollApiClient.Enums;
 
 
@@ -109,7 +110,7 @@ namespace Lanvitro.Local
                 {
                     // Repeats the SQL filter, so rows loaded under another query are still limited
                     // to methods 1 and 2.
-                    if (objFund.SuperMethod != 1 && objFund.SuperMethod != 2)
+                    if (objFund.SuperMethod != (int)SuperTypeSuperMethodEnum.SalarySacrificeSuper && objFund.SuperMethod != (int)SuperTypeSuperMethodEnum.MemberVoluntarySuperContribution)
                     {
                         // skip not tax related superfund(s)
                         continue;
@@ -127,7 +128,7 @@ namespace Lanvitro.Local
 
                     objDedFlatValue = new DeductionTypeModel
                     {
-                        IsTaxable = (objFund.SuperMethod == 1 ? false : (objFund.SuperMethod == 2 ? true : (bool?)null)).GetValueOrDefault(),
+                        IsTaxable = (objFund.SuperMethod == (int)SuperTypeSuperMethodEnum.SalarySacrificeSuper ? false : (objFund.SuperMethod == (int)SuperTypeSuperMethodEnum.MemberVoluntarySuperContribution ? true : (bool?)null)).GetValueOrDefault(),
                         Name = objFund.SuperName,
                         GroupCertType = DeductionCategoryPaymentSummaryClassificationEnum.E.ToString(),
                         Code = lsFundCode,

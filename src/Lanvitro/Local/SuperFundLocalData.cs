@@ -44,15 +44,15 @@ namespace Lanvitro.Local
         /// <summary>
         /// Create self managed super fund on the selected business
         /// </summary>
-        private bool ProcessSelfManagedSuperFund(SuperEmp Emp, string msUserID)
+        private bool ProcessSelfManagedSuperFund(SuperEmp Emp, string psUserID)
         {
 
-            bool boolFlag = false;
+            bool bMigrated = false;
 
             try
             {
 
-                var objSMSFController = new SelfManagedSuperFundsController(msUserID, iCompanyID,  iBusinessID, iEmployeeID);
+                var objSMSFController = new SelfManagedSuperFundsController(psUserID, iCompanyID,  iBusinessID, iEmployeeID);
 
 
                 var objSelfManagedFund = new SelfManagedSuperFundModel();
@@ -85,7 +85,7 @@ namespace Lanvitro.Local
                 }
 
                 // add self managed superfund to employee
-                var objEmpSuperFundController = new EmployeeSuperFundsController(msUserID, iCompanyID, iBusinessID, iEmployeeID);
+                var objEmpSuperFundController = new EmployeeSuperFundsController(psUserID, iCompanyID, iBusinessID, iEmployeeID);
 
                 //Post the Employee Fund used upon doing the superfund allocation
                 var objEmpFund = new SaveSuperFundModel();
@@ -97,17 +97,17 @@ namespace Lanvitro.Local
                 objEmpFund.FundName = Emp.FundName;
                 objEmpFund.MemberNumber = Emp.PolicyRef;
 
-                var loValidateErrors2 = objEmpFund.ValidateModel();
-                if (loValidateErrors.Count == 0 && loValidateErrors2.Count == 0)
+                var loEmpFundValidateErrors = objEmpFund.ValidateModel();
+                if (loValidateErrors.Count == 0 && loEmpFundValidateErrors.Count == 0)
                 {
                     objEmpSuperFundController.PostEmployeeSuperFundsData(objEmpFund);
                     // Success needs both the fund and the employee link to validate and post.
-                    boolFlag = true;
+                    bMigrated = true;
 
                 }
                 else
                 {
-                    foreach (var lsError in loValidateErrors2)
+                    foreach (var lsError in loEmpFundValidateErrors)
                     {
                               MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Employee", "Self Managed Super Fund", Emp.Employee.Value, lsError + " KeyPay ID: " + (iEmployeeID).ToString());
 
@@ -115,7 +115,7 @@ namespace Lanvitro.Local
                 }
                 // Counted only when both models validate; a post that throws jumps to the catch
                 // first, so it is not counted.
-                if (loValidateErrors.Count == 0 && loValidateErrors2.Count == 0)
+                if (loValidateErrors.Count == 0 && loEmpFundValidateErrors.Count == 0)
                 {
                     SMSFCnt++;
                 }
@@ -130,20 +130,20 @@ namespace Lanvitro.Local
                 }
             }
 
-            return boolFlag;
+            return bMigrated;
         }
 
         /// <summary>
         /// Assign Employee Super Fund for none self managed super fund
         /// </summary>
-        private bool ProcessNoneSelfManagedSuperFund(SuperEmp Emp, string msUserID)
+        private bool ProcessNoneSelfManagedSuperFund(SuperEmp Emp, string psUserID)
         {
 
-            bool boolFlag = false;
+            bool bMigrated = false;
 
             try
             {
-                var objEmpSuperFundController = new EmployeeSuperFundsController(msUserID, iCompanyID, iBusinessID, iEmployeeID);
+                var objEmpSuperFundController = new EmployeeSuperFundsController(psUserID, iCompanyID, iBusinessID, iEmployeeID);
 
                 var objEmpFund = new SaveSuperFundModel();
                 objEmpFund.AllocateBalance = false;
@@ -167,24 +167,24 @@ namespace Lanvitro.Local
                     }
                 }
 
-                var loValidateErrors2 = objEmpFund.ValidateModel();
+                var loEmpFundValidateErrors = objEmpFund.ValidateModel();
 
-                if (loValidateErrors2.Count == 0)
+                if (loEmpFundValidateErrors.Count == 0)
                 {
                     objEmpSuperFundController.PostEmployeeSuperFundsData(objEmpFund);
                     // The counter below increments only when validation passes and the post does
                     // not throw.
-                    boolFlag = true;
+                    bMigrated = true;
                 }
                 else
                 {
-                    foreach (var lsError in loValidateErrors2)
+                    foreach (var lsError in loEmpFundValidateErrors)
                     {
                         MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Employee", "Super Fund", Emp.Employee.Value, lsError + " KeyPay ID: " + (iEmployeeID).ToString());
                     }
                 }
 
-                if (loValidateErrors2.Count == 0)
+                if (loEmpFundValidateErrors.Count == 0)
                 {
                     NSMSFCnt++;
                 }
@@ -198,20 +198,20 @@ namespace Lanvitro.Local
                 }
             }
 
-            return boolFlag;
+            return bMigrated;
         }
 
         /// <summary>
         /// determine if employee has any asigned super fund, and perform import
         /// </summary>
 
-        private bool ProcessAllSuperFunds(SuperEmp Emp, string msUserID)
+        private bool ProcessAllSuperFunds(SuperEmp Emp, string psUserID)
         {
-            bool boolFlag = false;
+            bool bMigrated = false;
 
             // The employee is looked up by its local counter as the external id, and iEmployeeID
             // changes to match it.
-            var objEmpController = new EmployeeDetailsController(msUserID, iCompanyID, iBusinessID);
+            var objEmpController = new EmployeeDetailsController(psUserID, iCompanyID, iBusinessID);
 
             var objEmp = objEmpController.GetEmployeeByExternalId(iBusinessID, Emp.Employee.Value);
             // The fund controllers read iEmployeeID, so it must be set before calling the fund
@@ -236,20 +236,20 @@ namespace Lanvitro.Local
             {
                 if (Emp.IsSMSF)
                 {
-                    boolFlag = ProcessSelfManagedSuperFund(Emp, msUserID);
+                    bMigrated = ProcessSelfManagedSuperFund(Emp, psUserID);
                 }
                 else
                 {
-                    boolFlag = ProcessNoneSelfManagedSuperFund(Emp, msUserID);
+                    bMigrated = ProcessNoneSelfManagedSuperFund(Emp, psUserID);
                 }
                 MigrationLog.ProgressInfo("Employee", "Superfund", objEmp.ExternalId, "");
             }
 
-            return boolFlag;
+            return bMigrated;
 
         }
 
-        public void SuperFundLocalDataMigration(string msUserID, string msCompanyName, string msBusinessID, string msEmployeeID)
+        public void SuperFundLocalDataMigration(string psUserID, string psCompanyNumber, string psBusinessID, string psEmployeeID)
         {
             try {
                 MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, "Super Funds",  "Migration Started");  
@@ -261,17 +261,17 @@ namespace Lanvitro.Local
                 NSMSFCnt = 0;
 
                 // A blank or non-numeric value skips the migration, but the finally still records
-                // the audit and logs the end. msEmployeeID is only parsed; it is overwritten for
+                // the audit and logs the end. psEmployeeID is only parsed; it is overwritten for
                 // each line.
-                if (!string.IsNullOrWhiteSpace(msUserID)
-                    && !string.IsNullOrWhiteSpace(msCompanyName)
-                    && !string.IsNullOrWhiteSpace(msBusinessID)
-                    && int.TryParse(msCompanyName, out iCompanyID)
-                    && int.TryParse(msBusinessID, out iBusinessID)
-                    && int.TryParse(msEmployeeID, out iEmployeeID)
+                if (!string.IsNullOrWhiteSpace(psUserID)
+                    && !string.IsNullOrWhiteSpace(psCompanyNumber)
+                    && !string.IsNullOrWhiteSpace(psBusinessID)
+                    && int.TryParse(psCompanyNumber, out iCompanyID)
+                    && int.TryParse(psBusinessID, out iBusinessID)
+                    && int.TryParse(psEmployeeID, out iEmployeeID)
                     ) 
                 {    
-                    var objSuperEmpLocalData = new SuperEmpLocalData(msUserID, iCompanyID); // get super funds
+                    var objSuperEmpLocalData = new SuperEmpLocalData(psUserID, iCompanyID); // get super funds
                     IList<SuperEmp> lstSuper = objSuperEmpLocalData.SuperEmpList; 
                     // Counts super lines, not employees; an employee with several funds adds
                     // several.
@@ -280,7 +280,7 @@ namespace Lanvitro.Local
                     {
                         try
                         {
-                            if(ProcessAllSuperFunds(Emp, msUserID))
+                            if(ProcessAllSuperFunds(Emp, psUserID))
                             {
                                objAudit.SuccessfullyMigratedCount ++;
                             }

@@ -6,6 +6,7 @@ using System.Data;
 
 using Lanvitro.Common;
 using BeltaRa.PayData;
+using BeltaRa.Enums;
 using Lanvitro.Transfer.Models;
 
 namespace Lanvitro.Local
@@ -231,15 +232,15 @@ namespace Lanvitro.Local
         {
             IList<EmployeeOBDeductionsModel> liEmpDedsList = new List<EmployeeOBDeductionsModel>();
 
-            IList<SuperPaid> lioldata = LoadEmployeeOpeningBalancesSuperDedPaidList(piEmployeeCounter);
+            IList<SuperPaid> lstSuperPaid = LoadEmployeeOpeningBalancesSuperDedPaidList(piEmployeeCounter);
 
             // The source method returns null when it finds nothing, so both null and an empty list
             // produce an empty result.
-            if (lioldata != null && lioldata.Count > 0)
+            if (lstSuperPaid != null && lstSuperPaid.Count > 0)
             {
                 EmployeeOBDeductionsModel loModel = null;
 
-                foreach (SuperPaid oPaid in lioldata)
+                foreach (SuperPaid oPaid in lstSuperPaid)
                 {
                     if (oPaid.Amount != null && oPaid.Amount.Value > 0)
                     {
@@ -266,7 +267,7 @@ namespace Lanvitro.Local
                         // SuperMethod 1 is non-voluntary and not taxable. Only methods 1 and 2
                         // reach this point, so every other case here is method 2, which is
                         // member-voluntary and taxable.
-                        if (oPaid.SuperMethod == 1)
+                        if (oPaid.SuperMethod == (int)SuperTypeSuperMethodEnum.SalarySacrificeSuper)
                         {
                             loModel.IsMemberVoluntary = false;
                             loModel.IsTaxable = false;

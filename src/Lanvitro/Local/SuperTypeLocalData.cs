@@ -3,6 +3,7 @@ using System.Text;
 using System.Data;
 
 using BeltaRa.PayData;
+using BeltaRa.Enums;
 using Lanvitro.Transfer.Models;
 
 namespace Lanvitro.Local
@@ -135,15 +136,15 @@ namespace Lanvitro.Local
         {
             IList<DeductionTypeModel> liDeductionTypes = new List<DeductionTypeModel>();
 
-            IList<SuperType> lidata = LoadSuperTypeList();
+            IList<SuperType> lstSuperTypes = LoadSuperTypeList();
 
-            if (lidata != null && lidata.Count > 0)
+            if (lstSuperTypes != null && lstSuperTypes.Count > 0)
             {
                 DeductionTypeModel loModel = null;
 
-                foreach (SuperType oSuper in lidata)
+                foreach (SuperType oSuper in lstSuperTypes)
                 {
-                    if (oSuper.SuperMethod != 1 && oSuper.SuperMethod != 2)
+                    if (oSuper.SuperMethod != (int)SuperTypeSuperMethodEnum.SalarySacrificeSuper && oSuper.SuperMethod != (int)SuperTypeSuperMethodEnum.MemberVoluntarySuperContribution)
                     {
                         continue;///Only employee funds
                     }
@@ -152,11 +153,11 @@ namespace Lanvitro.Local
 
                     // This taxable flag must match the one set for each method in
                     // LoadEmployeeOBSuperDedPaidList: method 1 is not taxable and method 2 is.
-                    if (oSuper.SuperMethod == 1)
+                    if (oSuper.SuperMethod == (int)SuperTypeSuperMethodEnum.SalarySacrificeSuper)
                     {
                         loModel.IsTaxable = false;
                     }
-                    else if (oSuper.SuperMethod == 2)
+                    else if (oSuper.SuperMethod == (int)SuperTypeSuperMethodEnum.MemberVoluntarySuperContribution)
                     {
                         loModel.IsTaxable = true;
                     }                   

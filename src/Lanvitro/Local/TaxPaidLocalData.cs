@@ -111,7 +111,7 @@ namespace Lanvitro.Local
         /// </summary>
         public double GetEmployeePAYGAmount(int piEmpCounter)
         {   
-            double pAYGPS = 0.0;
+            double ldPAYGAmount = 0.0;
 
             // This date must match the one in SuperPaidLocalData so that tax and super opening
             // balances cover the same pay day.
@@ -130,14 +130,14 @@ namespace Lanvitro.Local
                     DataRow ldr = ldh.FirstDataRow;
                     if (ldr.ItemArray.First() != null && ldr.ItemArray.First() != DBNull.Value)
                     {
-                        pAYGPS = Convert.ToDouble(ldr.ItemArray.First());
+                        ldPAYGAmount = Convert.ToDouble(ldr.ItemArray.First());
                     }
                 }
 
                 ldh.CloseDataHandler();
             }
 
-            return pAYGPS; 
+            return ldPAYGAmount; 
         }
     }
 }

@@ -17,7 +17,7 @@ namespace Lanvitro.Transfer.Controllers
         {
             LeaveEmpLocalData objLocal = new LeaveEmpLocalData(UserId, CompanyNumber);
             LeaveAllowanceTemplateApiData objTemplates = new LeaveAllowanceTemplateApiData(UserId, CompanyNumber);
-            objTemplates.MigrateLeaveAllowanceTemplatesList(BusinessId, objLocal.LoadEmployeeLeaveAllownceTemplateList());
+            objTemplates.MigrateLeaveAllowanceTemplatesList(BusinessId, objLocal.LoadEmployeeLeaveAllowanceTemplateList());
         }
 
         public void DeleteGlobalLeaveAllowanceTemplates()
