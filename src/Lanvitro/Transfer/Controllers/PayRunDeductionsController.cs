@@ -37,8 +37,7 @@ namespace Lanvitro.Transfer.Controllers
             IList<Transactions> tranList = null;
             Transactions trans;
             int iCounter = 0;
-            DateTime? poDate;
-            poDate = null;
+            DateTime? dtPaidDate = null;
             TransBuilder tBuilder = new TransBuilder(msUserId, miCompanyNumber);
 
             try
@@ -51,7 +50,7 @@ namespace Lanvitro.Transfer.Controllers
                 {
                     DataRow drPayRun = hPayRun.FirstDataRow;
                     iCounter = DataMethods.GetInteger(drPayRun, "Counter");
-                    poDate = DataMethods.GetNullableDate(drPayRun, "PaidDate");
+                    dtPaidDate = DataMethods.GetNullableDate(drPayRun, "PaidDate");
                 }
                 else
                 {
@@ -95,11 +94,11 @@ namespace Lanvitro.Transfer.Controllers
                         trans.Reference = TransRefTypeEnum.Deduction + iCounter.ToString();
                         trans.TType = (int)TransTypeEnum.PayrollLiability;
 
-                        if (poDate != null)
+                        if (dtPaidDate != null)
                         {
-                            trans.Date = poDate;
-                            trans.Date3 = poDate;
-                            trans.DueDate = poDate;
+                            trans.Date = dtPaidDate;
+                            trans.Date3 = dtPaidDate;
+                            trans.DueDate = dtPaidDate;
                         }
                         else
                         {
@@ -143,11 +142,11 @@ namespace Lanvitro.Transfer.Controllers
                         trans.Reference = TransRefTypeEnum.Deduction + iCounter.ToString();
                         trans.TType = (int)TransTypeEnum.PayrollLiability;
 
-                        if (poDate != null)
+                        if (dtPaidDate != null)
                         {
-                            trans.Date = poDate;
-                            trans.Date3 = poDate;
-                            trans.DueDate = poDate;
+                            trans.Date = dtPaidDate;
+                            trans.Date3 = dtPaidDate;
+                            trans.DueDate = dtPaidDate;
                         }
                         else
                         {

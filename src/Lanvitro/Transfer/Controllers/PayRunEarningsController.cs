@@ -142,7 +142,7 @@ namespace Lanvitro.Transfer.Controllers
                             lTrans.KeyPayPayRunID = piPayRunId;
                             // Example: pay run counter 42 gives reference "Pay42"; wage, employer
                             // tax and leave rows from one run share the counter.
-                            lTrans.Reference = TransRefTypeEnum.Pay.ToString() + lPayRunCounter;
+                            lTrans.Reference = TransRefTypeEnum.Pay + lPayRunCounter;
                             lTrans.TType = (int)TransTypeEnum.Wages;
 
                             //We want all Wages transaction to have the PAID date same as the PayRun so they will appear in the transaction tab of employees.
@@ -185,8 +185,8 @@ namespace Lanvitro.Transfer.Controllers
                             lTrans.GLac = emprTaxEarning.WagesGl;
                             lTrans.ClosingTran = -1;
                             lTrans.KeyPayPayRunID = piPayRunId;
-                            lTrans.Reference = TransRefTypeEnum.Pay.ToString() + lPayRunCounter;
-                            lTrans.TType = 3;
+                            lTrans.Reference = TransRefTypeEnum.Pay + lPayRunCounter;
+                            lTrans.TType = (int)TransTypeEnum.PayrollLiability;
 
                             //We want all Wages transaction to have the PAID date same as the PayRun so they will appear in the transaction tab of employees.
                             if (lPayRunPaidDate != null)

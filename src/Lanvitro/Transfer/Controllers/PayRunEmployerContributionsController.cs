@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Lanvitro.Common;
 using BeltaRa;
-using BeltaRa;
 using BeltaRa.JobData;
 using BeltaRa.Enums;
 using BeltaRa.Common;
@@ -140,7 +139,7 @@ namespace Lanvitro.Transfer.Controllers
                     {
                         SuperEmployerContributionsTransModel SupTrans = new SuperEmployerContributionsTransModel();
                         SupTrans.Amount = EmployerSuperContribution;
-                        SupTrans.SuperType = 0;
+                        SupTrans.SuperType = (int)PaySetupSuperTypeEnum.Compulsory;
                         SupTrans.FundName = "";
                         SupTrans.Supplier = "";
                         SupTrans.JobNo = "";
@@ -225,10 +224,10 @@ namespace Lanvitro.Transfer.Controllers
                             {
                                 SuperEmployerContributionsTransModel SupTrans = new SuperEmployerContributionsTransModel();
                                 SupTrans.Amount = data[i].Amount;
-                                // SuperType 3 marks an extra employer contribution, while 0 marks
-                                // compulsory. VerifySuperAdjustmentSettings looks up PaySetup by
+                                // The extra employer contribution type, unlike the compulsory
+                                // one above. VerifySuperAdjustmentSettings looks up PaySetup by
                                 // this value.
-                                SupTrans.SuperType = 3;
+                                SupTrans.SuperType = (int)PaySetupSuperTypeEnum.ExtraEmployerContribution;
                                 SupTrans.FundName = "";
                                 SupTrans.Supplier = "";
                                 SupTrans.JobNo = "";
@@ -291,7 +290,7 @@ namespace Lanvitro.Transfer.Controllers
                         {
                             double Amount = 0;
                             string Contact = "";
-                            string Description = "";
+                            string CostCentre = "";
                             double GLac = 0;
                             string JobNo = "";
                             Transactions SuperTrans;
@@ -304,7 +303,7 @@ namespace Lanvitro.Transfer.Controllers
                                     GLac = grouped.ElementAt(j).Elements.ElementAt(i).GL;
                                     Contact = grouped.ElementAt(j).Elements.ElementAt(i).Supplier;
                                     JobNo = grouped.ElementAt(j).Elements.ElementAt(i).JobNo;
-                                    Description = grouped.ElementAt(j).Elements.ElementAt(i).CostCentre;
+                                    CostCentre = grouped.ElementAt(j).Elements.ElementAt(i).CostCentre;
                                     Amount += grouped.ElementAt(j).Elements.ElementAt(i).Amount;
                             }
 
@@ -316,9 +315,7 @@ namespace Lanvitro.Transfer.Controllers
                             DueDate = oDueDate.CalculateDueDate();
                             SuperTrans.Amount = Amount;
                             SuperTrans.Contact = Contact;
-                            // The cost centre value read from the grouping goes into CostCentre.
-                            // The local variable is named Description.
-                            SuperTrans.CostCentre = Description;
+                            SuperTrans.CostCentre = CostCentre;
                             if (dtPaidDate.HasValue)
                             {
                                 SuperTrans.Date = dtPaidDate;
@@ -390,42 +387,42 @@ namespace Lanvitro.Transfer.Controllers
             for (int j = 0; j < Count; j++)
             {
                 int ItemID = 0;
-                // 4 is the PayLists TypeID searched for super funds. Once a row is found, TypeID
-                // is replaced by the value stored in that row.
-                int TypeID = 4; //Super Type
+                // The super type is the PayLists TypeID searched for super funds. Once a row is
+                // found, TypeID is replaced by the value stored in that row.
+                int TypeID = (int)PaySetupTypeIDEnum.Super;
                 string FundName = grouped.ElementAt(j).Key.FundName;
                 // Every element in the group shares one SuperType because it is part of the
                 // grouping key, so the first element stands for the group.
                 int SuperType = grouped.ElementAt(j).Elements.ElementAt(0).SuperType;
-                string ItemType = " Type " + ((SuperType == 0) ? "Compulsory" : "Extra Employer Contribution");
+                string ItemType = " Type " + ((SuperType == (int)PaySetupSuperTypeEnum.Compulsory) ? "Compulsory" : "Extra Employer Contribution");
                 // Single quotes are doubled so fund names containing an apostrophe still form a
                 // valid SQL literal.
                 string strSQLString = "SELECT Counter, Description, TypeID, ItemID FROM PayLists WHERE Description = " + "'" + FundName.Replace("'", "''") + "' AND TypeID = " + TypeID;
 
-                DataHandler oDataHandler2 = new DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, strSQLString, false);
+                DataHandler oPayListsDataHandler = new DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, strSQLString, false);
 
-                if (oDataHandler2.IsValidDataSet())
+                if (oPayListsDataHandler.IsValidDataSet())
                 {
-                    var dr = oDataHandler2.FirstDataRow;
+                    var dr = oPayListsDataHandler.FirstDataRow;
                     ItemID = dr.GetInteger("ItemID");
                     TypeID = dr.GetInteger("TypeID");
-                    oDataHandler2.CloseDataHandler();
+                    oPayListsDataHandler.CloseDataHandler();
                     // The PaySetup row must match the fund item and also the contribution kind. A
                     // fund set up only for compulsory super therefore fails for extra employer
                     // contributions.
                     strSQLString = "SELECT Counter, Supplier, JobNo, CostCentre, GL, ItemID FROM PaySetup "
                         + "WHERE TypeID = " + TypeID + " AND ItemID = " + ItemID + " AND SuperType = " + SuperType;
 
-                    DataHandler oDataHandler3 = new DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, strSQLString, false);
-                    if (oDataHandler3.IsValidDataSet())
+                    DataHandler oPaySetupDataHandler = new DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, strSQLString, false);
+                    if (oPaySetupDataHandler.IsValidDataSet())
                     {
-                        var dr2 = oDataHandler3.FirstDataRow;
-                        double GL = dr2.GetDouble("GL");
-                        string Description = dr2.GetString("CostCentre");
-                        string Supplier = dr2.GetString("Supplier");
-                        string JobNo = dr2.GetString("JobNo");
+                        var drPaySetup = oPaySetupDataHandler.FirstDataRow;
+                        double GL = drPaySetup.GetDouble("GL");
+                        string CostCentre = drPaySetup.GetString("CostCentre");
+                        string Supplier = drPaySetup.GetString("Supplier");
+                        string JobNo = drPaySetup.GetString("JobNo");
 
-                        oDataHandler3.CloseDataHandler();
+                        oPaySetupDataHandler.CloseDataHandler();
                         var errorMsg = PayRunSettingsValidator.ValidatePayCategory(
                             PaySetupTypeIDEnum.Super,
                             ItemID,
@@ -434,7 +431,7 @@ namespace Lanvitro.Transfer.Controllers
                             GL,
                             Supplier,
                             JobNo,
-                            Description);
+                            CostCentre);
                         if (string.IsNullOrEmpty(errorMsg))
                         {
                             for (int i = 0; i < grouped.ElementAt(j).Elements.Count(); i++)
@@ -442,7 +439,7 @@ namespace Lanvitro.Transfer.Controllers
                                 grouped.ElementAt(j).Elements.ElementAt(i).GL = GL;
                                 grouped.ElementAt(j).Elements.ElementAt(i).Supplier = Supplier;
                                 grouped.ElementAt(j).Elements.ElementAt(i).JobNo = JobNo;
-                                grouped.ElementAt(j).Elements.ElementAt(i).CostCentre = Description;
+                                grouped.ElementAt(j).Elements.ElementAt(i).CostCentre = CostCentre;
                             }
                         }
                         else
@@ -450,14 +447,14 @@ namespace Lanvitro.Transfer.Controllers
                     }
                     else
                     {
-                        oDataHandler3.CloseDataHandler();
+                        oPaySetupDataHandler.CloseDataHandler();
                         msError = msError + "Item " + FundName + "-" + ItemType + "  missing in database.\nPlease "
                        + "ensure that " + FundName + "-" + ItemType + " exists in your Lanvitro KeyPay Settings.\n";
                     }
                 }
                 else
                 {
-                    oDataHandler2.CloseDataHandler();
+                    oPayListsDataHandler.CloseDataHandler();
                     msError = msError + "Super Item " + FundName + "  missing in database.\nPlease ensure that "
                         + FundName + " exists in your Lanvitro KeyPay Settings.\n";
                 }

@@ -55,7 +55,7 @@ namespace Lanvitro.Transfer.Controllers
                  dictempEarningsLines = null;
 
             string messageInfo = string.Empty;
-            int lPayRunCount = 0;
+            int lPayRunCounter = 0;
             DateTime? lPayRunPaidDate = null;
             try
             {
@@ -66,7 +66,7 @@ namespace Lanvitro.Transfer.Controllers
                 if (lDH.IsValidDataSet() && lDH.DataRowCount == 1)
                 {
                     DataRow dr = lDH.FirstDataRow;
-                    lPayRunCount = DataMethods.GetInteger(dr, "Counter");
+                    lPayRunCounter = DataMethods.GetInteger(dr, "Counter");
                     lPayRunPaidDate = DataMethods.GetNullableDate(dr, "PaidDate");
                 }
                 else
@@ -142,7 +142,7 @@ namespace Lanvitro.Transfer.Controllers
                             lTrans.KeyPayPayRunID = piPayRunId;
                             // Example: counter 42 gives reference "Leave42", distinct from the
                             // wages "Pay42" of the same run.
-                            lTrans.Reference = TransRefTypeEnum.Leave.ToString() + lPayRunCount;
+                            lTrans.Reference = TransRefTypeEnum.Leave + lPayRunCounter;
                             lTrans.TType = (int)TransTypeEnum.LeaveProvision;
 
                             //We want all Wages transaction to have the PAID date same as the PayRun so they will appear in the transaction tab of employees.

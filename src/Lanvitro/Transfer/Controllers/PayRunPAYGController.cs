@@ -78,20 +78,20 @@ namespace Lanvitro.Transfer.Controllers
                     {
                         foreach (var taxRecord in payReportTaxDataModel)
                         {
-                            var loTransaction1 = loTransBuilder.GetNewTransaction();
-                            loTransaction1.Amount = taxRecord.Amount;
-                            loTransaction1.Contact = taxRecord.TaxSupplier;
-                            loTransaction1.CostCentre = taxRecord.TaxCostCentre;
-                            loTransaction1.JobNo = taxRecord.TaxJob;
-                            loTransaction1.GLac = taxRecord.TaxGl;
-                            loTransaction1.KeyPayPayRunID = piPayRunId;
-                            loTransaction1.Reference = TransRefTypeEnum.Tax + liCount.ToString();
-                            loTransaction1.TType = 3;
+                            var loNewTransaction = loTransBuilder.GetNewTransaction();
+                            loNewTransaction.Amount = taxRecord.Amount;
+                            loNewTransaction.Contact = taxRecord.TaxSupplier;
+                            loNewTransaction.CostCentre = taxRecord.TaxCostCentre;
+                            loNewTransaction.JobNo = taxRecord.TaxJob;
+                            loNewTransaction.GLac = taxRecord.TaxGl;
+                            loNewTransaction.KeyPayPayRunID = piPayRunId;
+                            loNewTransaction.Reference = TransRefTypeEnum.Tax + liCount.ToString();
+                            loNewTransaction.TType = (int)TransTypeEnum.PayrollLiability;
                             if (ldPaidDate != null)
                             {
-                                loTransaction1.Date = ldPaidDate;
-                                loTransaction1.Date3 = ldPaidDate;
-                                loTransaction1.DueDate = ldPaidDate;
+                                loNewTransaction.Date = ldPaidDate;
+                                loNewTransaction.Date3 = ldPaidDate;
+                                loNewTransaction.DueDate = ldPaidDate;
                             }
                             else
                             {
@@ -105,7 +105,7 @@ namespace Lanvitro.Transfer.Controllers
                             {
                                 loTransaction = new List<Transactions>();
                             }
-                            loTransaction.Add(loTransaction1);
+                            loTransaction.Add(loNewTransaction);
                         }
                     }
 
@@ -115,25 +115,25 @@ namespace Lanvitro.Transfer.Controllers
                     {
                         foreach (var adjustPayslipRecord in payReportWagesDataModel)
                         {
-                            var loTransaction1 = loTransBuilder.GetNewTransaction();
-                            loTransaction1.Amount = adjustPayslipRecord.Amount;
-                            loTransaction1.Contact = adjustPayslipRecord.WagesSupplier;
-                            loTransaction1.CostCentre = adjustPayslipRecord.WagesCostCentre;
-                            loTransaction1.JobNo = adjustPayslipRecord.WagesJob;
-                            loTransaction1.GLac = adjustPayslipRecord.WagesGl;
-                            loTransaction1.KeyPayPayRunID = piPayRunId;
+                            var loNewTransaction = loTransBuilder.GetNewTransaction();
+                            loNewTransaction.Amount = adjustPayslipRecord.Amount;
+                            loNewTransaction.Contact = adjustPayslipRecord.WagesSupplier;
+                            loNewTransaction.CostCentre = adjustPayslipRecord.WagesCostCentre;
+                            loNewTransaction.JobNo = adjustPayslipRecord.WagesJob;
+                            loNewTransaction.GLac = adjustPayslipRecord.WagesGl;
+                            loNewTransaction.KeyPayPayRunID = piPayRunId;
                             // Only adjustment transactions set ClosingTran; tax transactions keep
                             // whatever GetNewTransaction assigns.
-                            loTransaction1.ClosingTran = -1;
+                            loNewTransaction.ClosingTran = -1;
                             // Adjustments use the same Tax reference as withholding transactions,
                             // so reference alone does not tell the two apart.
-                            loTransaction1.Reference = TransRefTypeEnum.Tax + liCount.ToString(); 
-                            loTransaction1.TType = 3;
+                            loNewTransaction.Reference = TransRefTypeEnum.Tax + liCount.ToString(); 
+                            loNewTransaction.TType = (int)TransTypeEnum.PayrollLiability;
                             if (ldPaidDate != null)
                             {
-                                loTransaction1.Date = ldPaidDate;
-                                loTransaction1.Date3 = ldPaidDate;
-                                loTransaction1.DueDate = ldPaidDate;
+                                loNewTransaction.Date = ldPaidDate;
+                                loNewTransaction.Date3 = ldPaidDate;
+                                loNewTransaction.DueDate = ldPaidDate;
                             }
                             else
                             {
@@ -143,7 +143,7 @@ namespace Lanvitro.Transfer.Controllers
                             {
                                 loTransaction = new List<Transactions>();
                             }
-                            loTransaction.Add(loTransaction1);
+                            loTransaction.Add(loNewTransaction);
                         }
                     }
                 }

@@ -87,7 +87,7 @@ namespace Lanvitro.Transfer.Controllers
                             {
                                 // Tax-exempt categories map to 1 (salary sacrifice) and the rest
                                 // to 2 (voluntary). With no matching category, SuperType stays 0.
-                                tmpDedTran.SuperType = deductionCategory.TaxExempt ? 1 : 2;
+                                tmpDedTran.SuperType = deductionCategory.TaxExempt ? (int)Enums.PaySetupSuperTypeEnum.SalarySacrifice : (int)Enums.PaySetupSuperTypeEnum.Voluntary;
                             }
                             lobjDedSuperList.Add(tmpDedTran);
                         }
@@ -130,7 +130,7 @@ namespace Lanvitro.Transfer.Controllers
 
                             Transactions objTran = lobjTran.GetNewTransaction();
                             PayRunDueDate dueDate = new PayRunDueDate(msUserId, miCompanyNumber, pPayRunId);
-                            DateTime? strDueDate = dueDate.CalculateDueDate();
+                            DateTime? dtDueDate = dueDate.CalculateDueDate();
 
                             objTran.Amount = dblAmount;
                             objTran.Contact = strContact;
@@ -146,9 +146,9 @@ namespace Lanvitro.Transfer.Controllers
                             else
                                 msError += " Error in PayRun PaidDate calculation.\n";
 
-                            if (strDueDate != null)
+                            if (dtDueDate != null)
                             {
-                                objTran.DueDate = strDueDate;
+                                objTran.DueDate = dtDueDate;
                             }
                             else
                                 msError += " Error in DueDate calculation.\n";
@@ -159,7 +159,7 @@ namespace Lanvitro.Transfer.Controllers
                             // Counter, so every transaction from one run shares the same
                             // reference.
                             objTran.Reference = TransRefTypeEnum.Super + iCounter.ToString();
-                            objTran.TType = 3; // is Owed
+                            objTran.TType = (int)TransTypeEnum.Super; // is Owed
                             objTran.KeyPayPayRunID = pPayRunId;
 
                             if (lobjTranList == null)
@@ -201,7 +201,7 @@ namespace Lanvitro.Transfer.Controllers
                 int iSuperType = lobjDedFundGroups.ElementAt(fgroup).Elements.ElementAt(0).SuperType;
                 // Any SuperType other than 1 is labelled Voluntary, including 0, which is left
                 // when the deduction category was not found.
-                string strSuper = " Type " + (iSuperType == 1 ? "Salary Sacrifice" : "Voluntary");
+                string strSuper = " Type " + (iSuperType == (int)Enums.PaySetupSuperTypeEnum.SalarySacrifice ? "Salary Sacrifice" : "Voluntary");
                 // Single quotes are doubled so a fund name containing an apostrophe stays inside
                 // the SQL string literal.
                 string strSql = "SELECT Counter, Description, TypeID, ItemID FROM PayLists WHERE Description = '" + strFund.Replace("'", "''") + "' AND TypeID = " + iTypeId.ToString();
@@ -216,17 +216,17 @@ namespace Lanvitro.Transfer.Controllers
                     objData.CloseDataHandler();
                     strSql = "SELECT Counter, Supplier, JobNo, CostCentre, GL, ItemID FROM PaySetup WHERE TypeID = " + iTypeId.ToString() + " AND ItemID = " + iItemId.ToString()
                         + " AND SuperType = " + iSuperType.ToString();
-                    DataHandler objData2 = new DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, strSql, false);
+                    DataHandler objPaySetupData = new DataHandler(DatabaseTypeEnum.Job, msUserId, miCompanyNumber, strSql, false);
 
-                    if (objData2.IsValidDataSet())
+                    if (objPaySetupData.IsValidDataSet())
                     {
-                        System.Data.DataRow dr2 = objData2.FirstDataRow;
+                        System.Data.DataRow drPaySetup = objPaySetupData.FirstDataRow;
 
-                        double dblGL = DataMethods.GetDouble(dr2, "GL");
-                        string strCostCentre = DataMethods.GetString(dr2, "CostCentre");
-                        string strSupplier = DataMethods.GetString(dr2, "Supplier");
-                        string strJobNo = DataMethods.GetString(dr2, "JobNo");
-                        objData2.CloseDataHandler();
+                        double dblGL = DataMethods.GetDouble(drPaySetup, "GL");
+                        string strCostCentre = DataMethods.GetString(drPaySetup, "CostCentre");
+                        string strSupplier = DataMethods.GetString(drPaySetup, "Supplier");
+                        string strJobNo = DataMethods.GetString(drPaySetup, "JobNo");
+                        objPaySetupData.CloseDataHandler();
 
                         string err = PayRunSettingsValidator.ValidatePayCategory(Enums.PaySetupTypeIDEnum.Super, iItemId, msUserId, miCompanyNumber, dblGL, strSupplier, strJobNo, strCostCentre);
                         // Posting fields are copied onto the deduction models only when validation
@@ -249,7 +249,7 @@ namespace Lanvitro.Transfer.Controllers
                     }
                     else
                     {
-                        objData2.CloseDataHandler();
+                        objPaySetupData.CloseDataHandler();
                         msError = msError + "Item " + strFund + "-" + strSuper
                                  + " missing in database. \nPlease ensure that " + strFund + "-" + strSuper + " exists in your Lanvitro KeyPay Settings.\n";
                     }
@@ -327,10 +327,10 @@ namespace Lanvitro.Transfer.Controllers
                 string error = string.Empty;
                 if (lobjEmployeeAmountGroup != null && lobjEmployeeAmountGroup.Count > 0)
                 {
-                    PayRunEmployeeAmountList emplistBLL = new PayRunEmployeeAmountList(msUserId, miCompanyNumber);
+                    PayRunEmployeeAmountList objEmployeeAmountList = new PayRunEmployeeAmountList(msUserId, miCompanyNumber);
                     // The error text from the per-employee wages lookup replaces msError. Any
                     // error here stops the adjustments from being built.
-                    lobjPaySetupWagesList = emplistBLL.GetEmployeeAmountWagesCategoryList(lobjEmployeeAmountGroup, ref error);
+                    lobjPaySetupWagesList = objEmployeeAmountList.GetEmployeeAmountWagesCategoryList(lobjEmployeeAmountGroup, ref error);
                     msError = error;
                 }
                 if (string.IsNullOrEmpty(msError) && lobjPaySetupWagesList != null && lobjPaySetupWagesList.Count > 0)
@@ -381,7 +381,7 @@ namespace Lanvitro.Transfer.Controllers
                         // These adjustments are flagged as closing transactions, which the
                         // contribution transactions are not.
                         objTran.ClosingTran = -1;
-                        objTran.TType = 3; // is Owed
+                        objTran.TType = (int)TransTypeEnum.Super; // is Owed
                         objTran.KeyPayPayRunID = pPayRunId;
 
                         if (lobjTranList == null)
