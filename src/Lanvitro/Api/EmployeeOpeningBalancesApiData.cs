@@ -212,9 +212,9 @@ namespace Lanvitro.Api
                                     else
                                     {
                                         this.mbFailedToMigrate = true;
-                                        // The external id is blank here, so DecCode identifies the
+                                        // The external id is blank here, so DedCode identifies the
                                         // row in the log.
-                                        MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Employee Opening Balances - Deductions", empOBdedrow.DecCode, " Deductions Balance not migrated. External ID is invalid or missing. Match in Lanvitro Payroll source database cannot be found.");
+                                        MigrationLog.AddMigrationMessage(MessageSeverityEnum.Error, "Employee Opening Balances - Deductions", empOBdedrow.DedCode, " Deductions Balance not migrated. External ID is invalid or missing. Match in Lanvitro Payroll source database cannot be found.");
                                         continue;
                                     }
                                 }

@@ -261,7 +261,7 @@ namespace Lanvitro.Local
                                 LanvitroId = null,
                                 Amount = oDeductionPaid.Amount.Value,
                                 Name = oDeductionPaid.Name,
-                                DecCode = oDeductionPaid.DedCode,
+                                DedCode = oDeductionPaid.DedCode,
                             };
                             // ToUpper throws if DedCode is null.
                             if (string.Compare(oDeductionPaid.DedCode.ToUpper(), "MANUAL") == 0)

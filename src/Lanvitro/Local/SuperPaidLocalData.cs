@@ -249,7 +249,7 @@ namespace Lanvitro.Local
                         loModel.LanvitroId = null;
                         loModel.Amount = oPaid.Amount.Value;
                         loModel.Name = oPaid.SuperName;
-                        loModel.DecCode = oPaid.SuperCode;
+                        loModel.DedCode = oPaid.SuperCode;
                         // Manual fund codes are not unique across employees, so the ExternalId is
                         // built from the code, the employee and the payment counter, with "S"
                         // appended. Calling ToUpper throws if SuperCode is null.

@@ -38,17 +38,17 @@ namespace Lanvitro.Transfer.Controllers {
         /// </summary>
         public void PostChartOfAccountsJournalAccountsData() {
 
-            string psMessageItemCategory = "Chart of Accounts - Journal Accounts";
+            string lsMessageItemCategory = "Chart of Accounts - Journal Accounts";
 
-            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, psMessageItemCategory,
+            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, lsMessageItemCategory,
                 "Migration Started");
 
             JobJournalAccountsApiData objJobLedgerAccountsApiData
                 = new JobJournalAccountsApiData(msUserId, miCompanyNumber);
 
-            JobGeneralLedgerAccountsLocalData o = new JobGeneralLedgerAccountsLocalData(msUserId, miCompanyNumber);
+            JobGeneralLedgerAccountsLocalData objJobLedgerAccountsLocalData = new JobGeneralLedgerAccountsLocalData(msUserId, miCompanyNumber);
 
-            var oJobLedgerAccountsList = o.LoadJobGLAccountsList(); 
+            var oJobLedgerAccountsList = objJobLedgerAccountsLocalData.LoadJobGLAccountsList(); 
 
             // A null or empty local list skips posting and writes no audit entries.
             if (oJobLedgerAccountsList != null && oJobLedgerAccountsList.Count > 0) {
@@ -62,7 +62,7 @@ namespace Lanvitro.Transfer.Controllers {
                 }
             }
 
-            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, psMessageItemCategory,
+            MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, lsMessageItemCategory,
                 "Migration Finished");
         }
 

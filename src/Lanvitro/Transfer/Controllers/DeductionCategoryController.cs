@@ -42,8 +42,8 @@ namespace Lanvitro.Transfer.Controllers
         {
             // The delete runs against the whole business given by BusinessId and is not filtered
             // by employee.
-            DeductionCategoryApiData objAuditCategory = new DeductionCategoryApiData(UserId, CompanyNumber);
-            objAuditCategory.DeleteGlobalDeductionCategories(BusinessId);
+            DeductionCategoryApiData objDeductionCategory = new DeductionCategoryApiData(UserId, CompanyNumber);
+            objDeductionCategory.DeleteGlobalDeductionCategories(BusinessId);
         }
 
         /// <summary>
@@ -83,11 +83,11 @@ namespace Lanvitro.Transfer.Controllers
             // exists for them later.
             IList<DeductionTypeModel> colDedsCategories = objEmpLocal.LoadDeductionEmpManualCategoryList();
 
-            DeductionCategoryApiData objSaveEmpPayRun = new DeductionCategoryApiData(UserId, CompanyNumber);
+            DeductionCategoryApiData objSaveEmpManual = new DeductionCategoryApiData(UserId, CompanyNumber);
             processName = "Employee Manual Deduction";
-            objSaveEmpPayRun.SaveDeductionTypeList(BusinessId, processName, colDedsCategories);
-            auditMigratedCount += objSaveEmpPayRun.MigratedCount;
-            auditFailedToMigrateCount += objSaveEmpPayRun.NotMigratedCount;
+            objSaveEmpManual.SaveDeductionTypeList(BusinessId, processName, colDedsCategories);
+            auditMigratedCount += objSaveEmpManual.MigratedCount;
+            auditFailedToMigrateCount += objSaveEmpManual.NotMigratedCount;
 
             #endregion Deduction Types
 
@@ -107,11 +107,11 @@ namespace Lanvitro.Transfer.Controllers
 
             //Super Employee Manual Deduction
             SuperEmpLocalData objSuperEmpLocal = new SuperEmpLocalData(UserId, CompanyNumber);
-            IList<DeductionTypeModel> colSuperMEIC = objSuperEmpLocal.LoadSuperEmpManualDeductionCategoryList();
+            IList<DeductionTypeModel> colSuperEmpManual = objSuperEmpLocal.LoadSuperEmpManualDeductionCategoryList();
 
             DeductionCategoryApiData objSaveSuperEmpManual = new DeductionCategoryApiData(UserId, CompanyNumber);
             processName = "Employee Manual Deduction - Salary Sacrifice and Member Voluntary Contribution";
-            objSaveSuperEmpManual.SaveDeductionTypeList(BusinessId, processName, colSuperMEIC);
+            objSaveSuperEmpManual.SaveDeductionTypeList(BusinessId, processName, colSuperEmpManual);
             auditMigratedCount += objSaveSuperEmpManual.MigratedCount;
             auditFailedToMigrateCount += objSaveSuperEmpManual.NotMigratedCount;
 

@@ -60,12 +60,12 @@ namespace Lanvitro.Transfer.Controllers
                 MigrationTransactionAuditTrailses.Add(objEmpLocal.objAudit);
             }
 
-             EmployeeDetailsApiData obPayRunAdj = new EmployeeDetailsApiData(msUserId, miCompanyNumber);
-             obPayRunAdj.SaveEmployeeDetailsList(BusinessId, colPayE);
+             EmployeeDetailsApiData objEmpDetails = new EmployeeDetailsApiData(msUserId, miCompanyNumber);
+             objEmpDetails.SaveEmployeeDetailsList(BusinessId, colPayE);
  
             if (MigrationTransactionAuditTrailses != null)
             {
-                MigrationTransactionAuditTrailses.Add(obPayRunAdj.objAudit);
+                MigrationTransactionAuditTrailses.Add(objEmpDetails.objAudit);
             }
         }
 
@@ -88,8 +88,8 @@ namespace Lanvitro.Transfer.Controllers
         /// </summary>
         public EmployeeModel GetEmployeeByExternalId(int piBusinessId, int piExternalEmployeeId)
         {
-            EmployeeDetailsApiData obAudit = new EmployeeDetailsApiData(msUserId, miCompanyNumber);
-            return obAudit.LoadEmployeeFromKeyPayExternalID(piBusinessId, piExternalEmployeeId);
+            EmployeeDetailsApiData objEmpDetails = new EmployeeDetailsApiData(msUserId, miCompanyNumber);
+            return objEmpDetails.LoadEmployeeFromKeyPayExternalID(piBusinessId, piExternalEmployeeId);
         }
 
    
@@ -126,11 +126,11 @@ namespace Lanvitro.Transfer.Controllers
 
         public void SyncEmployeeDetails()
         {
-            EmployeeDetailsApiData obAudit = new EmployeeDetailsApiData(msUserId, miCompanyNumber);
-            obAudit.SyncEmployeeRefDetails(BusinessId);
+            EmployeeDetailsApiData objEmpDetails = new EmployeeDetailsApiData(msUserId, miCompanyNumber);
+            objEmpDetails.SyncEmployeeRefDetails(BusinessId);
 
             // Only an Unauthorized status is kept; it is never reset to OK afterwards.
-            if (obAudit.HttpStatusKeyPayApi == HttpStatusCode.Unauthorized)
+            if (objEmpDetails.HttpStatusKeyPayApi == HttpStatusCode.Unauthorized)
             {
                 mHttpStatusKeyPayApi = HttpStatusCode.Unauthorized;
             }
@@ -146,10 +146,10 @@ namespace Lanvitro.Transfer.Controllers
         /// </summary>
         public void SyncSuperSystemSettings()
         {
-            EmployeeDetailsApiData objAudit = new EmployeeDetailsApiData(msUserId, miCompanyNumber);
-            objAudit.SyncSuperSystemSettingsByEmployeeSuper(BusinessId);
+            EmployeeDetailsApiData objEmpDetails = new EmployeeDetailsApiData(msUserId, miCompanyNumber);
+            objEmpDetails.SyncSuperSystemSettingsByEmployeeSuper(BusinessId);
 
-            if (objAudit.HttpStatusKeyPayApi == HttpStatusCode.Unauthorized)
+            if (objEmpDetails.HttpStatusKeyPayApi == HttpStatusCode.Unauthorized)
             {
                 mHttpStatusKeyPayApi = HttpStatusCode.Unauthorized;
             }
@@ -157,8 +157,8 @@ namespace Lanvitro.Transfer.Controllers
 
         public IList<Lanvitro.DomainModels.V2.Employee.SuperFundModel> GetEmployeeSuperList(int piBusinessId, int piEmployeeId)
         {
-            EmployeeDetailsApiData objAudit = new EmployeeDetailsApiData(msUserId, miCompanyNumber);
-            return objAudit.GetEmployeeSuperList(piBusinessId, piEmployeeId);
+            EmployeeDetailsApiData objEmpDetails = new EmployeeDetailsApiData(msUserId, miCompanyNumber);
+            return objEmpDetails.GetEmployeeSuperList(piBusinessId, piEmployeeId);
         }
 
         /// <summary>
@@ -167,8 +167,8 @@ namespace Lanvitro.Transfer.Controllers
         /// </summary>
         public void CheckEmployeeSuperFundNameChange(int piBusinessId, int piEmployeeId, string psSuperFundName)
         {
-            EmployeeDetailsApiData objAudit = new EmployeeDetailsApiData(msUserId, miCompanyNumber);
-            objAudit.CheckEmployeeSuperFundNameChange(piBusinessId, piEmployeeId, psSuperFundName);
+            EmployeeDetailsApiData objEmpDetails = new EmployeeDetailsApiData(msUserId, miCompanyNumber);
+            objEmpDetails.CheckEmployeeSuperFundNameChange(piBusinessId, piEmployeeId, psSuperFundName);
         }
 
         #endregion "Super Fund"

@@ -28,14 +28,14 @@ namespace Lanvitro.Transfer.Controllers
             string processName = "Employee Opening Balances - Leave Balances";
             MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, processName, "Migration Started");
 
-            EmployeeDetailsApiData obAudit = new EmployeeDetailsApiData(UserId, CompanyNumber);
+            EmployeeDetailsApiData objEmpDetails = new EmployeeDetailsApiData(UserId, CompanyNumber);
 
             // An EmployeeId of 0 means every employee in the business. Any other value is treated
             // as a cloud service employee id.
             if (EmployeeId == 0)
             {   //entire Company
 
-                IList<EmployeeModel> colEmployeeListApi = obAudit.LoadEmployeeList(BusinessId);
+                IList<EmployeeModel> colEmployeeListApi = objEmpDetails.LoadEmployeeList(BusinessId);
                 if (colEmployeeListApi != null)
                 {
                     foreach (var objEmp in colEmployeeListApi)
@@ -45,14 +45,14 @@ namespace Lanvitro.Transfer.Controllers
                             // EmployeeId is overwritten on each pass, so after the loop it holds
                             // the last employee processed, not 0.
                             EmployeeId = objEmp.Id;//Set API EmployeeID
-                            int piEmpCounter = 0;
+                            int iEmpCounter = 0;
 
                             // ExternalId must parse as an integer to find the matching employee in
                             // the local payroll database.
-                            if (int.TryParse(objEmp.ExternalId, out piEmpCounter))//Int EmployeeID From
+                            if (int.TryParse(objEmp.ExternalId, out iEmpCounter))//Int EmployeeID From
                             {
-                                PostEmployeeOBLeaveBalancesData(piEmpCounter);
-                                MigrationLog.ProgressInfo("Employee", "Leave Balances", piEmpCounter.ToString(), "");
+                                PostEmployeeOBLeaveBalancesData(iEmpCounter);
+                                MigrationLog.ProgressInfo("Employee", "Leave Balances", iEmpCounter.ToString(), "");
                             }
                             else
                             {
@@ -72,12 +72,12 @@ namespace Lanvitro.Transfer.Controllers
                 EmployeeModel objEmpFound = apiEmpObj.LoadEmployeeFromKeyPayEmployeeID(BusinessId, EmployeeId);
                 if (objEmpFound != null)
                 {
-                    int piEmpCounter = 0;
+                    int iEmpCounter = 0;
                     // For a single employee, an unparsable external id is skipped silently and not
                     // counted.
-                    if (int.TryParse(objEmpFound.ExternalId, out piEmpCounter))//Int EmployeeID From
+                    if (int.TryParse(objEmpFound.ExternalId, out iEmpCounter))//Int EmployeeID From
                     {
-                        PostEmployeeOBLeaveBalancesData(piEmpCounter);
+                        PostEmployeeOBLeaveBalancesData(iEmpCounter);
                     }
                 }
             }
@@ -91,7 +91,7 @@ namespace Lanvitro.Transfer.Controllers
         /// </summary>
         private void PostEmployeeOBLeaveBalancesData(int piEmpCounter)
         {
-            EmployeeLeaveOpeningBalancesApiData objAudit = new EmployeeLeaveOpeningBalancesApiData(UserId, CompanyNumber);
+            EmployeeLeaveOpeningBalancesApiData objLeaveBalances = new EmployeeLeaveOpeningBalancesApiData(UserId, CompanyNumber);
 
             LeaveEmpLocalData obLocalLeave = new LeaveEmpLocalData(UserId, CompanyNumber);
             IList<EmployeeOBLeaveBalancesModel> colLeaves = obLocalLeave.LoadAnEmployeeLeaveBalancesList(piEmpCounter);
@@ -99,16 +99,16 @@ namespace Lanvitro.Transfer.Controllers
             // Employees with no leave balances are counted neither as migrated nor as failed.
             if (colLeaves != null && colLeaves.Count > 0)
             {
-                objAudit.SaveEmployeeOBLeaveBalancesList(BusinessId, EmployeeId, colLeaves);
+                objLeaveBalances.SaveEmployeeOBLeaveBalancesList(BusinessId, EmployeeId, colLeaves);
 
                 // Failure takes priority. Success is counted only when a combined leave code was
                 // returned.
-                if (objAudit.FailedToMigrate)
+                if (objLeaveBalances.FailedToMigrate)
                 {
                     miFailedToMigrateCount++;
                 }
 
-                else if (!string.IsNullOrWhiteSpace(objAudit.LeaveCombinedCode))
+                else if (!string.IsNullOrWhiteSpace(objLeaveBalances.LeaveCombinedCode))
                 {
                     miMigratedCount++;
                 }

@@ -51,14 +51,14 @@ namespace Lanvitro.Transfer.Controllers
             string processName = "Employees Opening Balances - Deductions";
             MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, processName, "Migration Started");
 
-            EmployeeDetailsApiData obAudit = new EmployeeDetailsApiData(UserId, CompanyNumber);
+            EmployeeDetailsApiData objEmpDetails = new EmployeeDetailsApiData(UserId, CompanyNumber);
 
             // An EmployeeId of 0 means the whole company. Any other value is a cloud service
             // employee id.
             if (EmployeeId == 0)
             {   //entire Company
 
-                IList<EmployeeModel> colEmployeeListApi = obAudit.LoadEmployeeList(BusinessId);
+                IList<EmployeeModel> colEmployeeListApi = objEmpDetails.LoadEmployeeList(BusinessId);
                 if (colEmployeeListApi != null)
                 {
                     foreach (var objEmp in colEmployeeListApi)
@@ -68,12 +68,12 @@ namespace Lanvitro.Transfer.Controllers
                             // EmployeeId is reassigned on each pass and keeps the last employee's
                             // id after the loop.
                             EmployeeId = objEmp.Id;//Set API EmployeeID
-                            int piEmpCounter = 0;
+                            int iEmpCounter = 0;
 
-                            if (int.TryParse(objEmp.ExternalId, out piEmpCounter))//Int EmployeeID From
+                            if (int.TryParse(objEmp.ExternalId, out iEmpCounter))//Int EmployeeID From
                             {
-                                PostEmployeeOBDeductionsData(piEmpCounter);
-                                MigrationLog.ProgressInfo("Employee", "Opening Balances - Deductions", piEmpCounter.ToString(), "");
+                                PostEmployeeOBDeductionsData(iEmpCounter);
+                                MigrationLog.ProgressInfo("Employee", "Opening Balances - Deductions", iEmpCounter.ToString(), "");
                             }
                             else
                             {
@@ -93,10 +93,10 @@ namespace Lanvitro.Transfer.Controllers
                 EmployeeModel objEmpFound = apiEmpObj.LoadEmployeeFromKeyPayEmployeeID(BusinessId, EmployeeId);
                 if (objEmpFound != null)
                 {
-                    int piEmpCounter = 0;
-                    if (int.TryParse(objEmpFound.ExternalId, out piEmpCounter))//Int EmployeeID From
+                    int iEmpCounter = 0;
+                    if (int.TryParse(objEmpFound.ExternalId, out iEmpCounter))//Int EmployeeID From
                     {
-                        PostEmployeeOBDeductionsData(piEmpCounter);
+                        PostEmployeeOBDeductionsData(iEmpCounter);
                     }
                     else
                     {
@@ -120,7 +120,7 @@ namespace Lanvitro.Transfer.Controllers
             // once.
             bool blnMigrated = false;
             bool failedToMigrate = false;
-            EmployeeOpeningBalancesApiData objAudit = new EmployeeOpeningBalancesApiData(UserId, CompanyNumber);
+            EmployeeOpeningBalancesApiData objOpeningBalances = new EmployeeOpeningBalancesApiData(UserId, CompanyNumber);
 
             //Deductions
             DeductionPaidLocalData objLocalDed = new DeductionPaidLocalData(UserId, CompanyNumber);
@@ -129,14 +129,14 @@ namespace Lanvitro.Transfer.Controllers
             if (colDeductions != null)
             {
                 // The local employee number is passed along with the cloud service employee id.
-                objAudit.SaveEmployeeOBDeductionsList(BusinessId, EmployeeId, piEmpCounter, colDeductions);
+                objOpeningBalances.SaveEmployeeOBDeductionsList(BusinessId, EmployeeId, piEmpCounter, colDeductions);
 
-                if (!string.IsNullOrWhiteSpace(objAudit.DeductionCombinedCode))
+                if (!string.IsNullOrWhiteSpace(objOpeningBalances.DeductionCombinedCode))
                 {
                     blnMigrated = true;
                 }
 
-                if (objAudit.FailedToMigrate)
+                if (objOpeningBalances.FailedToMigrate)
                 {
                     failedToMigrate = true;
                 }
@@ -150,14 +150,14 @@ namespace Lanvitro.Transfer.Controllers
             {
                 // The same API object is reused for the super save, so the combined code and
                 // failure flag then reflect its state after this second save.
-                objAudit.SaveEmployeeOBDeductionsList(BusinessId, EmployeeId, piEmpCounter, colSuper);
+                objOpeningBalances.SaveEmployeeOBDeductionsList(BusinessId, EmployeeId, piEmpCounter, colSuper);
 
-                if (!string.IsNullOrWhiteSpace(objAudit.DeductionCombinedCode))
+                if (!string.IsNullOrWhiteSpace(objOpeningBalances.DeductionCombinedCode))
                 {
                     blnMigrated = true;
                 }
 
-                if (objAudit.FailedToMigrate)
+                if (objOpeningBalances.FailedToMigrate)
                 {
                     failedToMigrate = true;
                 }
@@ -166,7 +166,7 @@ namespace Lanvitro.Transfer.Controllers
             if (blnMigrated)
             {
                 // Logs only the combined code read after both saves.
-                MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, "Employee Opening Balances - Deductions", objAudit.DeductionCombinedCode, piEmpCounter, "Deduction Amount updated");
+                MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, "Employee Opening Balances - Deductions", objOpeningBalances.DeductionCombinedCode, piEmpCounter, "Deduction Amount updated");
             }
 
             // Failure wins: an employee with any failed save counts as failed, even if the other

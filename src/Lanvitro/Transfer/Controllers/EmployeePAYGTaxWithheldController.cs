@@ -37,13 +37,13 @@ namespace Lanvitro.Transfer.Controllers
         public void PostEmployeesOBPAYGTaxWithheldData()
         {
             MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, sEmployeeOBPAYGTaxWithheld, "Migration Started");
-            EmployeeDetailsApiData obAudit = new EmployeeDetailsApiData(UserId, CompanyNumber);
+            EmployeeDetailsApiData objEmpDetails = new EmployeeDetailsApiData(UserId, CompanyNumber);
 
             // An EmployeeId of 0 means the whole company. Any other value is a cloud service
             // employee id.
             if (EmployeeId == 0)
             {   //entire Company
-                IList<EmployeeModel> colEmployeeListApi = obAudit.LoadEmployeeList(BusinessId);
+                IList<EmployeeModel> colEmployeeListApi = objEmpDetails.LoadEmployeeList(BusinessId);
                 if (colEmployeeListApi != null)
                 {
                     foreach (var objEmp in colEmployeeListApi)
@@ -53,12 +53,12 @@ namespace Lanvitro.Transfer.Controllers
                             // EmployeeId is reassigned per employee so the private save targets
                             // that employee.
                             EmployeeId = objEmp.Id;
-                            int piEmpCounter = 0;
+                            int iEmpCounter = 0;
 
-                            if (int.TryParse(objEmp.ExternalId, out piEmpCounter))//Int EmployeeID From
+                            if (int.TryParse(objEmp.ExternalId, out iEmpCounter))//Int EmployeeID From
                             {
-                                PostEmployeeOBPAYGTaxWithheldData(piEmpCounter);
-                                MigrationLog.ProgressInfo("Employee", "PAYG Tax Withholding", piEmpCounter.ToString(), "");
+                                PostEmployeeOBPAYGTaxWithheldData(iEmpCounter);
+                                MigrationLog.ProgressInfo("Employee", "PAYG Tax Withholding", iEmpCounter.ToString(), "");
 
                             }
                             else
@@ -80,10 +80,10 @@ namespace Lanvitro.Transfer.Controllers
                 // is skipped and not counted.
                 if (objEmpFound != null && objEmpFound.Id > 0)
                 {
-                    int piEmpCounter = 0;
-                    if (int.TryParse(objEmpFound.ExternalId, out piEmpCounter))//Int EmployeeID From
+                    int iEmpCounter = 0;
+                    if (int.TryParse(objEmpFound.ExternalId, out iEmpCounter))//Int EmployeeID From
                     {
-                        PostEmployeeOBPAYGTaxWithheldData(piEmpCounter);
+                        PostEmployeeOBPAYGTaxWithheldData(iEmpCounter);
                     }
                 }
             }
@@ -103,13 +103,13 @@ namespace Lanvitro.Transfer.Controllers
         /// </summary>
         private void PostEmployeeOBPAYGTaxWithheldData(int iEmpCounter)
         {
-            EmployeePAYGTaxWithheldApiData objAudit = new EmployeePAYGTaxWithheldApiData(UserId, CompanyNumber);
+            EmployeePAYGTaxWithheldApiData objPAYGTaxWithheld = new EmployeePAYGTaxWithheldApiData(UserId, CompanyNumber);
 
             bool blnMigrated = false;
 
             // blnMigrated is set by the save through ref. If it stays false, the employee counts
             // as not migrated.
-            objAudit.SaveEmployeeOBPAYGTaxWithheldAmount(BusinessId, EmployeeId, iEmpCounter, ref blnMigrated);
+            objPAYGTaxWithheld.SaveEmployeeOBPAYGTaxWithheldAmount(BusinessId, EmployeeId, iEmpCounter, ref blnMigrated);
 
             if (blnMigrated)
             {

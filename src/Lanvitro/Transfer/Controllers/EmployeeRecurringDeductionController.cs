@@ -32,7 +32,7 @@ namespace Lanvitro.Transfer.Controllers
             string processName = string.Format("An Employee ({0})  PayRunInclusions - Deductions", EmployeeId);
             MigrationLog.AddMigrationMessage(MessageSeverityEnum.Information, processName, "Migration Started");
 
-            EmployeeDetailsApiData objAudit1 = new EmployeeDetailsApiData(UserId, CompanyNumber);
+            EmployeeDetailsApiData objEmpDetails = new EmployeeDetailsApiData(UserId, CompanyNumber);
 
             try
             {
@@ -44,7 +44,7 @@ namespace Lanvitro.Transfer.Controllers
                     objAudit = new MigrationTransactionAuditTrail();
                     objAudit.BusinessProcessName = "PayRunInclusions - Deductions";
                     
-                    IList<EmployeeModel> colEmployeeListApi = objAudit1.LoadEmployeeList(BusinessId);
+                    IList<EmployeeModel> colEmployeeListApi = objEmpDetails.LoadEmployeeList(BusinessId);
                     if (colEmployeeListApi != null)
                     {
                         foreach (var objEmp in colEmployeeListApi)
@@ -52,12 +52,12 @@ namespace Lanvitro.Transfer.Controllers
                             if (objEmp.Id > 0)//Employee Found- for to Migrate
                             {
                                 EmployeeId = objEmp.Id;//Set API EmployeeID
-                                int piEmpCounter = 0;
+                                int iEmpCounter = 0;
 
-                                if (int.TryParse(objEmp.ExternalId, out piEmpCounter))//Int EmployeeID From
+                                if (int.TryParse(objEmp.ExternalId, out iEmpCounter))//Int EmployeeID From
                                 {
-                                    PostEmployeeRecurringDeductionsData(piEmpCounter);
-                                    MigrationLog.ProgressInfo("Employee", "PayRunInclusions - Deductions", piEmpCounter.ToString(), "");
+                                    PostEmployeeRecurringDeductionsData(iEmpCounter);
+                                    MigrationLog.ProgressInfo("Employee", "PayRunInclusions - Deductions", iEmpCounter.ToString(), "");
                                 }
                             }
                         }
@@ -68,15 +68,15 @@ namespace Lanvitro.Transfer.Controllers
                 }
                 else
                 {
-                    EmployeeModel objEmpFound = objAudit1.LoadEmployeeFromKeyPayEmployeeID(BusinessId, EmployeeId);
+                    EmployeeModel objEmpFound = objEmpDetails.LoadEmployeeFromKeyPayEmployeeID(BusinessId, EmployeeId);
                     if (objEmpFound != null && objEmpFound.Id > 0)
                     {
                         EmployeeId = objEmpFound.Id;
-                        int piEmpCounter = 0;
+                        int iEmpCounter = 0;
 
-                        if (int.TryParse(objEmpFound.ExternalId, out piEmpCounter))//Int EmployeeID From
+                        if (int.TryParse(objEmpFound.ExternalId, out iEmpCounter))//Int EmployeeID From
                         {
-                            PostEmployeeRecurringDeductionsData(piEmpCounter);
+                            PostEmployeeRecurringDeductionsData(iEmpCounter);
                         }
                     }
                 }

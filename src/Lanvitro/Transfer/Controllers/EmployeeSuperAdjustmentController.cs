@@ -18,13 +18,13 @@ namespace Lanvitro.Transfer.Controllers
 
         public void PostEmployeeSuperAdjustmentDetails()
         {
-            EmployeeSuperAdjustmentApiData obInd = new EmployeeSuperAdjustmentApiData(msUserId, miCompanyNumber);
-            obInd.MigrateEmployeeSuperAdjustment(miBusinessId);
+            EmployeeSuperAdjustmentApiData obSuperAdjustment = new EmployeeSuperAdjustmentApiData(msUserId, miCompanyNumber);
+            obSuperAdjustment.MigrateEmployeeSuperAdjustment(miBusinessId);
             if (MigrationTransactionAuditTrailses != null)
             {
                 // Only the details migration adds its audit; the open balances method below does
                 // not.
-                MigrationTransactionAuditTrailses.Add(obInd.objAudit);
+                MigrationTransactionAuditTrailses.Add(obSuperAdjustment.objAudit);
             }
         }
 
@@ -33,8 +33,8 @@ namespace Lanvitro.Transfer.Controllers
         /// </summary>
         public void PostEmployeeSuperAdjustmentOpenBalances()
         {
-            EmployeeSuperAdjustmentApiData obInd = new EmployeeSuperAdjustmentApiData(msUserId, miCompanyNumber);
-            obInd.MigrateEmployeeSuperAdjustmentOpenBalances(miBusinessId);
+            EmployeeSuperAdjustmentApiData obSuperAdjustment = new EmployeeSuperAdjustmentApiData(msUserId, miCompanyNumber);
+            obSuperAdjustment.MigrateEmployeeSuperAdjustmentOpenBalances(miBusinessId);
         }
         #endregion
     }

@@ -17,16 +17,16 @@ namespace Lanvitro.Transfer.Controllers
 
         public void CreatePayRateTemplate()
         {
-            var piData = new PayRateTemplateApiData(UserId, CompanyNumber);
-            piData.CreatePayRateTemplate(BusinessId, 0);
+            var objApiData = new PayRateTemplateApiData(UserId, CompanyNumber);
+            objApiData.CreatePayRateTemplate(BusinessId, 0);
             
         }
 
      
         public void DeletePayRateTemplate()
         {
-            var piData = new PayRateTemplateApiData(UserId, CompanyNumber);
-            piData.DeletePayRateTemplate(BusinessId, 0);
+            var objApiData = new PayRateTemplateApiData(UserId, CompanyNumber);
+            objApiData.DeletePayRateTemplate(BusinessId, 0);
         }
 
     }

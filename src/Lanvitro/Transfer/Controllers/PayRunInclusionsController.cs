@@ -24,14 +24,14 @@ namespace Lanvitro.Transfer.Controllers
         /// </summary>
         public void PostCreateEmployeeTaxAdjustmentData(int businessId, int employeeId, EmployeeRecurringTaxAdjustmentModel model)
         {
-            var piData = new PayRunInclusionsApiData(UserId,CompanyNumber);
-            piData.MigrateEmployeeTaxAdjustment(businessId, employeeId, model);
+            var objApiData = new PayRunInclusionsApiData(UserId,CompanyNumber);
+            objApiData.MigrateEmployeeTaxAdjustment(businessId, employeeId, model);
         }
 
         public IList<EmployeeRecurringTaxAdjustmentModel> GetEmployeeRecurringTaxAdjustment(int businessId, int employeeId)
         {
-            var piData = new PayRunInclusionsApiData(UserId, CompanyNumber);
-            return piData.ListEmployeeTaxAdjustments(businessId, employeeId);
+            var objApiData = new PayRunInclusionsApiData(UserId, CompanyNumber);
+            return objApiData.ListEmployeeTaxAdjustments(businessId, employeeId);
         }
     }
 }

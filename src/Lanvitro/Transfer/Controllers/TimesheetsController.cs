@@ -35,7 +35,7 @@ namespace Lanvitro.Transfer.Controllers
 
         private List<TimesheetPaySetupWageRecoveryDataModel> mTimesheetsEmpWageRecovList = new List<TimesheetPaySetupWageRecoveryDataModel>();
 
-        int miPRCounter = -1, mpiPayRunId = -1;
+        int miPRCounter = -1, miPayRunId = -1;
 
         public TimesheetsController(string psUserId, int piCompanyNumber, int piBusinessId) : base(psUserId, piCompanyNumber, piBusinessId, -1) { }
 
@@ -88,7 +88,7 @@ namespace Lanvitro.Transfer.Controllers
         public IList<Transactions> SyncTimesheetByPayRunID(int iPRCounter, int piPayRunId, System.DateTime dtPaidDate, ref Label plblStatus, bool bIsPreValidation)
         {
             miPRCounter = iPRCounter;
-            mpiPayRunId = piPayRunId;
+            miPayRunId = piPayRunId;
             mdtPaidDate = dtPaidDate;
 
             mbIsValidationMode = bIsPreValidation;
@@ -201,12 +201,12 @@ namespace Lanvitro.Transfer.Controllers
         /// </summary>
         private List<TimesheetLineItemModel> GenerateAndValidateTimesheetLines(List<TimesheetLineItemModel> timeSheetLineItemList)
         {
-            List<TimesheetLineItemModel> timeSheetLineItemList_1 = new List<TimesheetLineItemModel>();
+            List<TimesheetLineItemModel> selectedLineItemList = new List<TimesheetLineItemModel>();
 
             string sBuilder = string.Empty;
 
             if (timeSheetLineItemList.Count == 0) return null;
-            var timesheetLinesByGroup_1 =
+            var timesheetLinesByGroup =
                 from r in timeSheetLineItemList
                 group r by new { r.TimesheetLineId } into g
                 orderby g.Key.TimesheetLineId
@@ -217,24 +217,24 @@ namespace Lanvitro.Transfer.Controllers
                     Elements = g.ToArray()
                 };
 
-            int timesheetLinesByGroup_1Count = timesheetLinesByGroup_1.Count();
+            int timesheetLinesByGroupCount = timesheetLinesByGroup.Count();
 
-            for (int i = 0; i < timesheetLinesByGroup_1Count; i++)
+            for (int i = 0; i < timesheetLinesByGroupCount; i++)
             {
-                int group_1Count = timesheetLinesByGroup_1.ElementAt(i).Elements.Count();
-                if (group_1Count > 1)
+                int groupCount = timesheetLinesByGroup.ElementAt(i).Elements.Count();
+                if (groupCount > 1)
                 {
-                    for (int j = 0; j < group_1Count; j++)
+                    for (int j = 0; j < groupCount; j++)
                     {
-                        if (timesheetLinesByGroup_1.ElementAt(i).Elements.ElementAt(j).Units > 0)
+                        if (timesheetLinesByGroup.ElementAt(i).Elements.ElementAt(j).Units > 0)
                         {
-                            timeSheetLineItemList_1.Add(timesheetLinesByGroup_1.ElementAt(i).Elements.ElementAt(j));
+                            selectedLineItemList.Add(timesheetLinesByGroup.ElementAt(i).Elements.ElementAt(j));
                         }
                     }
                 }
                 else
                 {
-                    timeSheetLineItemList_1.Add(timesheetLinesByGroup_1.ElementAt(i).Elements.ElementAt(0));
+                    selectedLineItemList.Add(timesheetLinesByGroup.ElementAt(i).Elements.ElementAt(0));
                 }
             }
 
@@ -251,17 +251,17 @@ namespace Lanvitro.Transfer.Controllers
                 // RemoveAt to avoid skipping the next entry. Entries with no matching timesheet
                 // are always dropped. Entries that fail validation are dropped only outside
                 // validation mode, so validation mode can go on to report on them later.
-                for (int i = 0; i < timeSheetLineItemList_1.Count; i++)
+                for (int i = 0; i < selectedLineItemList.Count; i++)
                 {
                     // SingleOrDefault throws if two timesheets share an Id. The outer catch would
                     // then end the whole sync with the exception text.
-                    TimesheetModel objTimesheetResult = timesheetResult.SingleOrDefault(s => s.Id == timeSheetLineItemList_1[i].TimesheetLineId);
+                    TimesheetModel objTimesheetResult = timesheetResult.SingleOrDefault(s => s.Id == selectedLineItemList[i].TimesheetLineId);
                     if (objTimesheetResult != null)
                     {
                         bool bIsValidData = true;
-                        timeSheetLineItemList_1[i].StartTime = objTimesheetResult.StartTime;
+                        selectedLineItemList[i].StartTime = objTimesheetResult.StartTime;
 
-                        string sDetailMessage = "(Employee: " + timeSheetLineItemList_1[i].EmployeeFullName + ", StartTime: " + objTimesheetResult.StartTime.ToString() + ")";
+                        string sDetailMessage = "(Employee: " + selectedLineItemList[i].EmployeeFullName + ", StartTime: " + objTimesheetResult.StartTime.ToString() + ")";
 
                         //Validation for Location
                         if (string.IsNullOrWhiteSpace(objTimesheetResult.LocationId))
@@ -303,17 +303,17 @@ namespace Lanvitro.Transfer.Controllers
                         {
                             if (!string.IsNullOrWhiteSpace(objTimesheetResult.LocationId))
                             {
-                                timeSheetLineItemList_1[i].LocationId = objTimesheetResult.LocationId;
+                                selectedLineItemList[i].LocationId = objTimesheetResult.LocationId;
                             }
                             if (shiftConditionIdList != null && shiftConditionIdList.Count > 0)
                             {
-                                timeSheetLineItemList_1[i].ShiftConditions.Add(shiftConditionIdList[0]);
-                                timeSheetLineItemList_1[i].WorkTypeId = shiftConditionIdList[0];
+                                selectedLineItemList[i].ShiftConditions.Add(shiftConditionIdList[0]);
+                                selectedLineItemList[i].WorkTypeId = shiftConditionIdList[0];
                             }
 
                             //Add EmployeeName and Start Date to the Comments Field
 
-                            string sHeader = "Timesheet " + timeSheetLineItemList_1[i].EmployeeFullName + " - ";
+                            string sHeader = "Timesheet " + selectedLineItemList[i].EmployeeFullName + " - ";
 
                             if (string.IsNullOrWhiteSpace(objTimesheetResult.Comments))
                             {
@@ -322,48 +322,48 @@ namespace Lanvitro.Transfer.Controllers
                                 // comment.
                                 if (mbConsolidateTimesheets)
                                 {
-                                    timeSheetLineItemList_1[i].Comments = sHeader + timeSheetLineItemList_1[i].StartTime.ToString() + " - Consolidated";
+                                    selectedLineItemList[i].Comments = sHeader + selectedLineItemList[i].StartTime.ToString() + " - Consolidated";
                                 }
                                 else
                                 {
-                                    timeSheetLineItemList_1[i].Comments = sHeader + timeSheetLineItemList_1[i].Comments;
+                                    selectedLineItemList[i].Comments = sHeader + selectedLineItemList[i].Comments;
                                 }
                             }
                             else
                             {
                                 if (mbConsolidateTimesheets)
                                 {
-                                    timeSheetLineItemList_1[i].Comments = sHeader + timeSheetLineItemList_1[i].StartTime.ToString() + " - Consolidated - " + objTimesheetResult.Comments;
+                                    selectedLineItemList[i].Comments = sHeader + selectedLineItemList[i].StartTime.ToString() + " - Consolidated - " + objTimesheetResult.Comments;
                                 }
                                 else
                                 {
-                                    timeSheetLineItemList_1[i].Comments = sHeader + timeSheetLineItemList_1[i].Comments + " - " + objTimesheetResult.Comments;
+                                    selectedLineItemList[i].Comments = sHeader + selectedLineItemList[i].Comments + " - " + objTimesheetResult.Comments;
                                 }
                             }
                             // Comments are cut to at most 255 characters.
-                            if (timeSheetLineItemList_1[i].Comments.Length > 255)
+                            if (selectedLineItemList[i].Comments.Length > 255)
                             {
-                                timeSheetLineItemList_1[i].Comments = timeSheetLineItemList_1[i].Comments.Substring(0, 255);
+                                selectedLineItemList[i].Comments = selectedLineItemList[i].Comments.Substring(0, 255);
                             }
                         }
                         else
                         {
                             if (!mbIsValidationMode)
                             {
-                                timeSheetLineItemList_1.RemoveAt(i);
+                                selectedLineItemList.RemoveAt(i);
                                 i--;
                             }
                         }
                     }
                     else
                     {
-                        timeSheetLineItemList_1.RemoveAt(i);
+                        selectedLineItemList.RemoveAt(i);
                         i--;
                     }
                 }
             }
 
-            return timeSheetLineItemList_1;
+            return selectedLineItemList;
         }
 
         /// <summary>
@@ -373,7 +373,7 @@ namespace Lanvitro.Transfer.Controllers
         /// </summary>
         private List<TimesheetLineItemModel> GetJobs(List<TimesheetLineItemModel> timeSheetLineItemList)
         {
-            List<TimesheetLineItemModel> timeSheetLineItemList_1 = new List<TimesheetLineItemModel>();
+            List<TimesheetLineItemModel> selectedLineItemList = new List<TimesheetLineItemModel>();
             string sBuilder = string.Empty;
 
             if (timeSheetLineItemList.Count == 0)
@@ -388,7 +388,7 @@ namespace Lanvitro.Transfer.Controllers
 
             if (locationResult != null && locationResult.Count > 0)
             {
-                var timesheetLinesByGroup_1 =
+                var timesheetLinesByGroup =
                 from r in timeSheetLineItemList
                 group r by new { r.LocationId } into g
                 orderby g.Key.LocationId
@@ -399,20 +399,20 @@ namespace Lanvitro.Transfer.Controllers
                     Elements = g.ToArray()
                 };
 
-                int timesheetLinesByGroup_1Count = timesheetLinesByGroup_1.Count();
-                for (int i = 0; i < timesheetLinesByGroup_1Count; i++)
+                int timesheetLinesByGroupCount = timesheetLinesByGroup.Count();
+                for (int i = 0; i < timesheetLinesByGroupCount; i++)
                 {
-                    int group_1Count = timesheetLinesByGroup_1.ElementAt(i).Elements.Count();
+                    int groupCount = timesheetLinesByGroup.ElementAt(i).Elements.Count();
                     // Lines with no location are skipped without any message. This only happens in
                     // validation mode, because otherwise they were already removed.
-                    if (!string.IsNullOrWhiteSpace(timesheetLinesByGroup_1.ElementAt(i).Elements.ElementAt(0).LocationId))
+                    if (!string.IsNullOrWhiteSpace(timesheetLinesByGroup.ElementAt(i).Elements.ElementAt(0).LocationId))
                     {
-                        LocationModel objLocation = locationResult.SingleOrDefault(s => s.Id.ToString() == timesheetLinesByGroup_1.ElementAt(i).Elements.ElementAt(0).LocationId);
+                        LocationModel objLocation = locationResult.SingleOrDefault(s => s.Id.ToString() == timesheetLinesByGroup.ElementAt(i).Elements.ElementAt(0).LocationId);
                         if (objLocation == null)
                         {
-                            for (int j = 0; j < group_1Count; j++)
+                            for (int j = 0; j < groupCount; j++)
                             {
-                                string sDetailMessage = "(Employee: " + timesheetLinesByGroup_1.ElementAt(i).Elements.ElementAt(j).EmployeeFullName + ", StartTime: " + timesheetLinesByGroup_1.ElementAt(i).Elements.ElementAt(j).StartTime.ToString() + ")";
+                                string sDetailMessage = "(Employee: " + timesheetLinesByGroup.ElementAt(i).Elements.ElementAt(j).EmployeeFullName + ", StartTime: " + timesheetLinesByGroup.ElementAt(i).Elements.ElementAt(j).StartTime.ToString() + ")";
                                 sBuilder = "- Timesheet has an invalid job (location) allocated. Ensure the job exists in the KeyPay global location list. " + sDetailMessage + Environment.NewLine + Environment.NewLine;
                                 if (mbIsValidationMode)
                                 {
@@ -455,11 +455,11 @@ namespace Lanvitro.Transfer.Controllers
 
                             if (bIsValidatedJob)
                             {
-                                for (int j = 0; j < group_1Count; j++)
+                                for (int j = 0; j < groupCount; j++)
                                 {
-                                    timesheetLinesByGroup_1.ElementAt(i).Elements.ElementAt(j).Job = objLocation.ExternalId;
-                                    timesheetLinesByGroup_1.ElementAt(i).Elements.ElementAt(j).CCBank = sCCBank;
-                                    timeSheetLineItemList_1.Add(timesheetLinesByGroup_1.ElementAt(i).Elements.ElementAt(j));
+                                    timesheetLinesByGroup.ElementAt(i).Elements.ElementAt(j).Job = objLocation.ExternalId;
+                                    timesheetLinesByGroup.ElementAt(i).Elements.ElementAt(j).CCBank = sCCBank;
+                                    selectedLineItemList.Add(timesheetLinesByGroup.ElementAt(i).Elements.ElementAt(j));
                                 }
                             }
                             else
@@ -490,7 +490,7 @@ namespace Lanvitro.Transfer.Controllers
             }
             else
             {
-                return timeSheetLineItemList_1;
+                return selectedLineItemList;
             }
         }
 
@@ -500,7 +500,7 @@ namespace Lanvitro.Transfer.Controllers
         /// </summary>
         private List<TimesheetLineItemModel> GetCostCentres(List<TimesheetLineItemModel> timeSheetLineItemList)
         {
-            List<TimesheetLineItemModel> timeSheetLineItemList_1 = new List<TimesheetLineItemModel>();
+            List<TimesheetLineItemModel> selectedLineItemList = new List<TimesheetLineItemModel>();
             string sBuilder = string.Empty;
 
             if (timeSheetLineItemList.Count == 0) return null;
@@ -514,7 +514,7 @@ namespace Lanvitro.Transfer.Controllers
 
             if (workTypeResult != null && workTypeResult.Count > 0)
             {
-                var timesheetLinesByGroup_1 =
+                var timesheetLinesByGroup =
                 from r in timeSheetLineItemList
                 group r by new { r.WorkTypeId } into g
                 orderby g.Key.WorkTypeId
@@ -525,19 +525,19 @@ namespace Lanvitro.Transfer.Controllers
                     Elements = g.ToArray()
                 };
 
-                int timesheetLinesByGroup_1Count = timesheetLinesByGroup_1.Count();
-                for (int i = 0; i < timesheetLinesByGroup_1Count; i++)
+                int timesheetLinesByGroupCount = timesheetLinesByGroup.Count();
+                for (int i = 0; i < timesheetLinesByGroupCount; i++)
                 {
-                    int group_1Count = timesheetLinesByGroup_1.ElementAt(i).Elements.Count();
-                    if (!string.IsNullOrWhiteSpace(timesheetLinesByGroup_1.ElementAt(i).Elements.ElementAt(0).WorkTypeId))
+                    int groupCount = timesheetLinesByGroup.ElementAt(i).Elements.Count();
+                    if (!string.IsNullOrWhiteSpace(timesheetLinesByGroup.ElementAt(i).Elements.ElementAt(0).WorkTypeId))
                     {
-                        WorkTypeModel objWorkType = workTypeResult.SingleOrDefault(s => s.Id.ToString() == timesheetLinesByGroup_1.ElementAt(i).Elements.ElementAt(0).WorkTypeId);
+                        WorkTypeModel objWorkType = workTypeResult.SingleOrDefault(s => s.Id.ToString() == timesheetLinesByGroup.ElementAt(i).Elements.ElementAt(0).WorkTypeId);
 
                         if (objWorkType == null)
                         {
-                            for (int j = 0; j < group_1Count; j++)
+                            for (int j = 0; j < groupCount; j++)
                             {
-                                string sDetailMessage = "(Employee: " + timesheetLinesByGroup_1.ElementAt(i).Elements.ElementAt(j).EmployeeFullName + ", StartTime: " + timesheetLinesByGroup_1.ElementAt(i).Elements.ElementAt(j).StartTime.ToString() + ")";
+                                string sDetailMessage = "(Employee: " + timesheetLinesByGroup.ElementAt(i).Elements.ElementAt(j).EmployeeFullName + ", StartTime: " + timesheetLinesByGroup.ElementAt(i).Elements.ElementAt(j).StartTime.ToString() + ")";
                                 sBuilder = "- Timesheet has an invalid cost centre (shift condition) allocated. Ensure the cost centre exists in the KeyPay global shift condition list. " + sDetailMessage + Environment.NewLine + Environment.NewLine;
                                 if (mbIsValidationMode)
                                 {
@@ -579,9 +579,9 @@ namespace Lanvitro.Transfer.Controllers
                                 string sSQLCCBank = string.Empty;
                                 double dGLAccount;
 
-                                for (int j = 0; j < group_1Count; j++)
+                                for (int j = 0; j < groupCount; j++)
                                 {
-                                    sSQLCCBank = timesheetLinesByGroup_1.ElementAt(i).Elements.ElementAt(j).CCBank;
+                                    sSQLCCBank = timesheetLinesByGroup.ElementAt(i).Elements.ElementAt(j).CCBank;
 
                                     dGLAccount = GetGLAccount(objWorkType.ExternalId, sSQLCCBank);
 
@@ -589,10 +589,10 @@ namespace Lanvitro.Transfer.Controllers
                                     // line is dropped outside validation mode.
                                     if (dGLAccount > 0)
                                     {
-                                        timesheetLinesByGroup_1.ElementAt(i).Elements.ElementAt(j).CostCentre = objWorkType.ExternalId;
-                                        timesheetLinesByGroup_1.ElementAt(i).Elements.ElementAt(j).GLAccount = dGLAccount;
+                                        timesheetLinesByGroup.ElementAt(i).Elements.ElementAt(j).CostCentre = objWorkType.ExternalId;
+                                        timesheetLinesByGroup.ElementAt(i).Elements.ElementAt(j).GLAccount = dGLAccount;
 
-                                        timeSheetLineItemList_1.Add(timesheetLinesByGroup_1.ElementAt(i).Elements.ElementAt(j));
+                                        selectedLineItemList.Add(timesheetLinesByGroup.ElementAt(i).Elements.ElementAt(j));
                                     }
                                     else
                                     {
@@ -636,7 +636,7 @@ namespace Lanvitro.Transfer.Controllers
             }
             else
             {
-                return timeSheetLineItemList_1;
+                return selectedLineItemList;
             }
         }
 
@@ -841,7 +841,7 @@ namespace Lanvitro.Transfer.Controllers
             objTrans.BunFilePath = null;
             objTrans.TaxCode = null;
             objTrans.PaySchedule = false;
-            objTrans.KeyPayPayRunID = mpiPayRunId;
+            objTrans.KeyPayPayRunID = miPayRunId;
 
             if (mTransList == null)
                 mTransList = new List<Transactions>();
@@ -1102,7 +1102,7 @@ namespace Lanvitro.Transfer.Controllers
         private void ConsolidateTimesheetLines(TimesheetLineItemModel[] timeSheetLineItemList)
         {
             if (timeSheetLineItemList.Count() == 0) return;
-            var timesheetLinesByGroup_1 =
+            var timesheetLinesByGroup =
             from r in timeSheetLineItemList
             group r by new { r.TimesheetLineId } into g
             orderby g.Key.TimesheetLineId
@@ -1113,24 +1113,24 @@ namespace Lanvitro.Transfer.Controllers
                 Elements = g.ToArray()
             };
 
-            int timesheetLinesByGroup_1Count = timesheetLinesByGroup_1.Count();
-            for (int i = 0; i < timesheetLinesByGroup_1Count; i++)
+            int timesheetLinesByGroupCount = timesheetLinesByGroup.Count();
+            for (int i = 0; i < timesheetLinesByGroupCount; i++)
             {
-                int group_1Count = timesheetLinesByGroup_1.ElementAt(i).Elements.Count();
-                if (group_1Count > 1)
+                int groupCount = timesheetLinesByGroup.ElementAt(i).Elements.Count();
+                if (groupCount > 1)
                 {
                     double amount = 0;
-                    for (int j = 0; j < group_1Count; j++)
+                    for (int j = 0; j < groupCount; j++)
                     {
-                        if (timesheetLinesByGroup_1.ElementAt(i).Elements.ElementAt(j).Units > 0)
+                        if (timesheetLinesByGroup.ElementAt(i).Elements.ElementAt(j).Units > 0)
                         {
-                            amount += timesheetLinesByGroup_1.ElementAt(i).Elements.ElementAt(j).Amount;
+                            amount += timesheetLinesByGroup.ElementAt(i).Elements.ElementAt(j).Amount;
                         }
                     }
-                    timesheetLinesByGroup_1.ElementAt(i).Elements.ElementAt(0).Amount = amount;
+                    timesheetLinesByGroup.ElementAt(i).Elements.ElementAt(0).Amount = amount;
                 }
                 // A group with only one line is posted as it is.
-                GenerateTransaction(timesheetLinesByGroup_1.ElementAt(i).Elements.ElementAt(0));
+                GenerateTransaction(timesheetLinesByGroup.ElementAt(i).Elements.ElementAt(0));
             }
         }
 
@@ -1176,7 +1176,7 @@ namespace Lanvitro.Transfer.Controllers
             objTrans.BunFilePath = null;
             objTrans.TaxCode = null;
             objTrans.PaySchedule = false;
-            objTrans.KeyPayPayRunID = mpiPayRunId;
+            objTrans.KeyPayPayRunID = miPayRunId;
 
             if (mTransList == null)
                 mTransList = new List<Transactions>();

@@ -13,7 +13,7 @@ namespace Lanvitro.Transfer.Models {
 
         public int? Employee { get; set; }
 
-        public string DecCode { get; set; }
+        public string DedCode { get; set; }
 
         public string Name { get; set; }
 
