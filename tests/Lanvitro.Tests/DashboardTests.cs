@@ -89,7 +89,7 @@ namespace Lanvitro.Tests
             RunDashboard(oForm =>
             {
                 Box(oForm, "txtUserID").Text = UserId;
-                Box(oForm, "txtCompanyName").Text = CompanyNumber.ToString();
+                Box(oForm, "txtCompanyID").Text = CompanyNumber.ToString();
                 Box(oForm, "txtBusinessID").Text = BusinessId.ToString();
                 ((Button)oForm.Controls.Find("btnMigPayCategories", true).Single()).PerformClick();
             });

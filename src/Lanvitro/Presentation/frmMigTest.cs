@@ -21,11 +21,11 @@ namespace Lanvitro.Presentation
 	public class frmMigTest : Form
 	{
 		/// <summary>
-		/// msCompanyName holds the company ID text, and handlers parse it to int before use. Each
+		/// msCompanyID holds the company ID text, and handlers parse it to int before use. Each
 		/// of these fields is null until its box's text first changes.
 		/// </summary>
 		private string		        msUserID;
-		private string		        msCompanyName;
+		private string		        msCompanyID;
 		private string		        msBusinessID;
 		private string              msEmployeeID;
 		private string              msEmployeeLanvitroID;
@@ -47,10 +47,10 @@ namespace Lanvitro.Presentation
 		private Button btnMigGlobalDeductionTypes;
 		private Button btnMigLocation;
 		private TextBox txtUserID;
-		private TextBox txtCompanyName;
+		private TextBox txtCompanyID;
 		private TextBox txtBusinessID;
 		private Label lblUserID;
-		private Label lblCompanyName;
+		private Label lblCompanyID;
 		private Label lblBusinessID;
 		private Button btnMigPaySchedules;
         private Button btnTestMigrationLog;
@@ -64,14 +64,14 @@ namespace Lanvitro.Presentation
 		private Button btn_MigrateEmployeeManualSpecialRateTypes;
 		private Button btn_CreateEmployeesPayRateTemplates;
 		private Button btn_DeletePayCategories;
-		private Button btn_DeletePayRateTeplates;
+		private Button btn_DeletePayRateTemplates;
 		private Button btn_DeleteAllEmployees;
 		private Label lblEmployeeLanvitroID;
 		private TextBox txtEmployeeLanvitroID;
         private Button btnLATemplate;
         private Button btn_DeleteIncompleteEmployees;
-        private Button btnDeleteComoleteEmployee;
-        private Button btnPayRrunInclusions;
+        private Button btnDeleteCompleteEmployee;
+        private Button btnPayRunInclusions;
         private Button btnDelLeaveCategories;
         private Button btnDelLeaveTemplates;
         private Button btnOBLeaveBalances;
@@ -110,9 +110,9 @@ namespace Lanvitro.Presentation
             int     liBusinessID;
 
             if (   !string.IsNullOrWhiteSpace(msUserID)
-                && !string.IsNullOrWhiteSpace(msCompanyName)
+                && !string.IsNullOrWhiteSpace(msCompanyID)
                 && !string.IsNullOrWhiteSpace(msBusinessID)
-                && int.TryParse(msCompanyName, out liCompanyID)
+                && int.TryParse(msCompanyID, out liCompanyID)
                 && int.TryParse(msBusinessID, out liBusinessID))
             {
                 PayCategoriesController lPayCategoriesController = new PayCategoriesController(msUserID, liCompanyID, liBusinessID);
@@ -128,9 +128,9 @@ namespace Lanvitro.Presentation
             int     liBusinessID;
 
             if (   !string.IsNullOrWhiteSpace(msUserID)
-                && !string.IsNullOrWhiteSpace(msCompanyName)
+                && !string.IsNullOrWhiteSpace(msCompanyID)
                 && !string.IsNullOrWhiteSpace(msBusinessID)
-                && int.TryParse(msCompanyName, out liCompanyID)
+                && int.TryParse(msCompanyID, out liCompanyID)
                 && int.TryParse(msBusinessID, out liBusinessID))
             {
                 PaySchedulesController lPaySchedulesController = new PaySchedulesController(msUserID, liCompanyID, liBusinessID);
@@ -147,9 +147,9 @@ namespace Lanvitro.Presentation
             int     liBusinessID;
 
             if (    !string.IsNullOrWhiteSpace(msUserID)
-                    && !string.IsNullOrWhiteSpace(msCompanyName)
+                    && !string.IsNullOrWhiteSpace(msCompanyID)
                     && !string.IsNullOrWhiteSpace(msBusinessID)
-                    && int.TryParse(msCompanyName, out liCompanyID)
+                    && int.TryParse(msCompanyID, out liCompanyID)
                     && int.TryParse(msBusinessID, out liBusinessID))
             {
                 LeaveCategoryController lLeaveCategoryController = new LeaveCategoryController(msUserID, liCompanyID, liBusinessID);
@@ -166,9 +166,9 @@ namespace Lanvitro.Presentation
             int     liBusinessID;
 
             if (   !string.IsNullOrWhiteSpace(msUserID)
-                   && !string.IsNullOrWhiteSpace(msCompanyName)
+                   && !string.IsNullOrWhiteSpace(msCompanyID)
                    && !string.IsNullOrWhiteSpace(msBusinessID)
-                   && int.TryParse(msCompanyName, out liCompanyID)
+                   && int.TryParse(msCompanyID, out liCompanyID)
                    && int.TryParse(msBusinessID, out liBusinessID))
             {
                 DeductionCategoryController lDeductionCategoryController = new DeductionCategoryController(msUserID, liCompanyID, liBusinessID);
@@ -185,7 +185,7 @@ namespace Lanvitro.Presentation
             
             // Only the two numeric IDs are checked here. msUserID is passed as it stands, and it
             // may be "" or null.
-            if (int.TryParse(msCompanyName, out liCompanyID)
+            if (int.TryParse(msCompanyID, out liCompanyID)
                 && int.TryParse(msBusinessID, out liBusinessID))
             {
                 EmployeeDetailsController lEmployeeDetailsController = new EmployeeDetailsController(msUserID, liCompanyID, liBusinessID);
@@ -200,7 +200,7 @@ namespace Lanvitro.Presentation
             bool lb;
 
             lb = !string.IsNullOrWhiteSpace(msUserID)
-                   && !string.IsNullOrWhiteSpace(msCompanyName)
+                   && !string.IsNullOrWhiteSpace(msCompanyID)
                    && !string.IsNullOrWhiteSpace(msBusinessID);
 
             if (lb == true)
@@ -209,7 +209,7 @@ namespace Lanvitro.Presentation
                 int liBusinessID;
                 int liEmployeeID = 0;
 
-                if (int.TryParse(msCompanyName, out liCompanyID)
+                if (int.TryParse(msCompanyID, out liCompanyID)
                     && int.TryParse(msBusinessID, out liBusinessID))
                 {
                     EmployeeBankAccountController lEmployeeBankAccountController = new EmployeeBankAccountController(msUserID, liCompanyID, liBusinessID);
@@ -239,9 +239,9 @@ namespace Lanvitro.Presentation
             int     liBusinessID;
 
             if (   !string.IsNullOrWhiteSpace(msUserID)
-                 && !string.IsNullOrWhiteSpace(msCompanyName)
+                 && !string.IsNullOrWhiteSpace(msCompanyID)
                  && !string.IsNullOrWhiteSpace(msBusinessID)
-                 && int.TryParse(msCompanyName, out liCompanyID)
+                 && int.TryParse(msCompanyID, out liCompanyID)
                  && int.TryParse(msBusinessID, out liBusinessID))
             {
                 JobCodeController lJobCodeController = new JobCodeController(msUserID, liCompanyID, liBusinessID);
@@ -269,15 +269,15 @@ namespace Lanvitro.Presentation
 		}
 
 
-        private void txtCompanyName_TextChanged(object sender , EventArgs e)
+        private void txtCompanyID_TextChanged(object sender , EventArgs e)
 		{
-            if (!string.IsNullOrWhiteSpace(txtCompanyName.Text))
+            if (!string.IsNullOrWhiteSpace(txtCompanyID.Text))
             {
-		        msCompanyName = txtCompanyName.Text; 
+		        msCompanyID = txtCompanyID.Text; 
                 return;
             }
 
-            msCompanyName = "";
+            msCompanyID = "";
         }
 
 
@@ -364,7 +364,7 @@ namespace Lanvitro.Presentation
             // the field stays null. Keep these assignments as Text writes rather than writing the
             // fields directly.
             txtUserID.Text = IniFileMethods.GetIniValue(lsMasterTesterIniFilePath, "LastIDs", "UserID");
-            txtCompanyName.Text = IniFileMethods.GetIniValue(lsMasterTesterIniFilePath, "LastIDs", "CompanyID");
+            txtCompanyID.Text = IniFileMethods.GetIniValue(lsMasterTesterIniFilePath, "LastIDs", "CompanyID");
             txtBusinessID.Text = IniFileMethods.GetIniValue(lsMasterTesterIniFilePath, "LastIDs", "BusinessID");
             txtEmployeeID.Text = IniFileMethods.GetIniValue(lsMasterTesterIniFilePath, "LastIDs", "EmployeeID");
             txtEmployeeLanvitroID.Text = IniFileMethods.GetIniValue(lsMasterTesterIniFilePath, "LastIDs", "EmployeeLanvitroID");
@@ -373,15 +373,14 @@ namespace Lanvitro.Presentation
 
         /// <summary>
         /// The raw box text is written, not the ms fields. A box holding only spaces is therefore
-        /// saved with those spaces, even though its field holds "". Note that the company box is
-        /// stored under the key CompanyID, not a company name.
+        /// saved with those spaces, even though its field holds "".
         /// </summary>
         private void frmMigTest_FormClosing(object sender , FormClosingEventArgs e)
 		{
             string lsMasterTesterIniFilePath = GetTesterIniFilePath();
 
             IniFileMethods.WriteIniValue(lsMasterTesterIniFilePath, "LastIDs", "UserID", txtUserID.Text);
-            IniFileMethods.WriteIniValue(lsMasterTesterIniFilePath, "LastIDs", "CompanyID", txtCompanyName.Text);
+            IniFileMethods.WriteIniValue(lsMasterTesterIniFilePath, "LastIDs", "CompanyID", txtCompanyID.Text);
             IniFileMethods.WriteIniValue(lsMasterTesterIniFilePath, "LastIDs", "BusinessID", txtBusinessID.Text);
             IniFileMethods.WriteIniValue(lsMasterTesterIniFilePath, "LastIDs", "EmployeeID", txtEmployeeID.Text);
             IniFileMethods.WriteIniValue(lsMasterTesterIniFilePath, "LastIDs", "EmployeeLanvitroID", txtEmployeeLanvitroID.Text);
@@ -406,11 +405,11 @@ namespace Lanvitro.Presentation
             // parsed, only checked for being non-blank.
             if (int.TryParse(msBusinessID, out liBusinessID)
                 && !string.IsNullOrWhiteSpace(msUserID)
-                && !string.IsNullOrWhiteSpace(msCompanyName)
+                && !string.IsNullOrWhiteSpace(msCompanyID)
                 && !string.IsNullOrWhiteSpace(msBusinessID))
             {
                 SuperFundLocalData lSuperFundLocalData = new SuperFundLocalData(msUserID, liBusinessID);
-                lSuperFundLocalData.SuperFundLocalDataMigration(msUserID, msCompanyName, msBusinessID, msEmployeeID);
+                lSuperFundLocalData.SuperFundLocalDataMigration(msUserID, msCompanyID, msBusinessID, msEmployeeID);
                 OpenMigrationLogFile();
             }
         }
@@ -421,7 +420,7 @@ namespace Lanvitro.Presentation
             bool lb;
 
             lb = !string.IsNullOrWhiteSpace(msUserID)
-                   && !string.IsNullOrWhiteSpace(msCompanyName)
+                   && !string.IsNullOrWhiteSpace(msCompanyID)
                    && !string.IsNullOrWhiteSpace(msBusinessID);
 
             if (lb == true)
@@ -429,7 +428,7 @@ namespace Lanvitro.Presentation
                 int liCompanyID;
                 int liBusinessID;
 
-                if (int.TryParse(msCompanyName, out liCompanyID)
+                if (int.TryParse(msCompanyID, out liCompanyID)
                     && int.TryParse(msBusinessID, out liBusinessID))
                 {
                     int liEmployeeID;
@@ -461,9 +460,9 @@ namespace Lanvitro.Presentation
             int     liBusinessID;
 
             if (   !string.IsNullOrWhiteSpace(msUserID)
-                && !string.IsNullOrWhiteSpace(msCompanyName)
+                && !string.IsNullOrWhiteSpace(msCompanyID)
                 && !string.IsNullOrWhiteSpace(msBusinessID)
-                && int.TryParse(msCompanyName, out liCompanyID)
+                && int.TryParse(msCompanyID, out liCompanyID)
                 && int.TryParse(msBusinessID, out liBusinessID))
             {
                 EmployeeSuperAdjustmentController lEmployeeSuperAdjustmentController = new EmployeeSuperAdjustmentController(msUserID, liCompanyID, liBusinessID);
@@ -479,9 +478,9 @@ namespace Lanvitro.Presentation
             int     liBusinessID;
 
             if (   !string.IsNullOrWhiteSpace(msUserID)
-                && !string.IsNullOrWhiteSpace(msCompanyName)
+                && !string.IsNullOrWhiteSpace(msCompanyID)
                 && !string.IsNullOrWhiteSpace(msBusinessID)
-                && int.TryParse(msCompanyName, out liCompanyID)
+                && int.TryParse(msCompanyID, out liCompanyID)
                 && int.TryParse(msBusinessID, out liBusinessID))
             {
                 EmployeeSuperAdjustmentController lEmployeeSuperAdjustmentController = new EmployeeSuperAdjustmentController(msUserID, liCompanyID, liBusinessID);
@@ -496,7 +495,7 @@ namespace Lanvitro.Presentation
             bool lb;
 
             lb = !string.IsNullOrWhiteSpace(msUserID)
-                   && !string.IsNullOrWhiteSpace(msCompanyName)
+                   && !string.IsNullOrWhiteSpace(msCompanyID)
                    && !string.IsNullOrWhiteSpace(msBusinessID);
             
             if (lb == true)
@@ -504,7 +503,7 @@ namespace Lanvitro.Presentation
                 int liCompanyID;
                 int liBusinessID;
 
-                if (int.TryParse(msCompanyName, out liCompanyID)
+                if (int.TryParse(msCompanyID, out liCompanyID)
                     && int.TryParse(msBusinessID, out liBusinessID))
                 {
                     int liEmployeeID;
@@ -534,9 +533,9 @@ namespace Lanvitro.Presentation
             int     liBusinessID;
 
             if (   !string.IsNullOrWhiteSpace(msUserID)
-               && !string.IsNullOrWhiteSpace(msCompanyName)
+               && !string.IsNullOrWhiteSpace(msCompanyID)
                && !string.IsNullOrWhiteSpace(msBusinessID)
-               && int.TryParse(msCompanyName, out liCompanyID)
+               && int.TryParse(msCompanyID, out liCompanyID)
                && int.TryParse(msBusinessID, out liBusinessID))
             {
                 // This uses the same controller as the global pay-category button, but posts the
@@ -554,9 +553,9 @@ namespace Lanvitro.Presentation
             int     liBusinessID;
 
             if (   !string.IsNullOrWhiteSpace(msUserID)
-               && !string.IsNullOrWhiteSpace(msCompanyName)
+               && !string.IsNullOrWhiteSpace(msCompanyID)
                && !string.IsNullOrWhiteSpace(msBusinessID)
-               && int.TryParse(msCompanyName, out liCompanyID)
+               && int.TryParse(msCompanyID, out liCompanyID)
                && int.TryParse(msBusinessID, out liBusinessID))
             {
                 // Unlike the employee, leave, deduction and expense deletions, no confirmation is
@@ -574,9 +573,9 @@ namespace Lanvitro.Presentation
             int     liBusinessID;
 
             if (   !string.IsNullOrWhiteSpace(msUserID)
-               && !string.IsNullOrWhiteSpace(msCompanyName)
+               && !string.IsNullOrWhiteSpace(msCompanyID)
                && !string.IsNullOrWhiteSpace(msBusinessID)
-               && int.TryParse(msCompanyName, out liCompanyID)
+               && int.TryParse(msCompanyID, out liCompanyID)
                && int.TryParse(msBusinessID, out liBusinessID))
             {
                 // No confirmation is asked before this delete either.
@@ -593,9 +592,9 @@ namespace Lanvitro.Presentation
             int     liBusinessID;
 
             if (   !string.IsNullOrWhiteSpace(msUserID)
-                && !string.IsNullOrWhiteSpace(msCompanyName)
+                && !string.IsNullOrWhiteSpace(msCompanyID)
                 && !string.IsNullOrWhiteSpace(msBusinessID)
-                && int.TryParse(msCompanyName, out liCompanyID)
+                && int.TryParse(msCompanyID, out liCompanyID)
                 && int.TryParse(msBusinessID, out liBusinessID))
             {
                 PayRateTemplateController lPayRateTemplateController = new PayRateTemplateController(msUserID, liCompanyID, liBusinessID);
@@ -611,9 +610,9 @@ namespace Lanvitro.Presentation
             int lBusinessID;
 
             if (!string.IsNullOrWhiteSpace(msUserID)
-                && !string.IsNullOrWhiteSpace(msCompanyName)
+                && !string.IsNullOrWhiteSpace(msCompanyID)
                 && !string.IsNullOrWhiteSpace(msBusinessID)
-                && int.TryParse(msCompanyName, out lCompanyID)
+                && int.TryParse(msCompanyID, out lCompanyID)
                 && int.TryParse(msBusinessID, out lBusinessID)
                )
             {
@@ -633,9 +632,9 @@ namespace Lanvitro.Presentation
             // it only after every ID has passed. Invalid IDs make the click do nothing, with no
             // prompt at all. Any answer other than Yes leaves the data untouched.
             if (   !string.IsNullOrWhiteSpace(msUserID)
-                && !string.IsNullOrWhiteSpace(msCompanyName)
+                && !string.IsNullOrWhiteSpace(msCompanyID)
                 && !string.IsNullOrWhiteSpace(msBusinessID)
-                && int.TryParse(msCompanyName , out liCompanyID)
+                && int.TryParse(msCompanyID , out liCompanyID)
                 && int.TryParse(msBusinessID , out liBusinessID)
                 && MessageBox.Show("You are about to delete all Employees. Click No to Cancel"
                                    , "Delete All Employees"
@@ -656,7 +655,7 @@ namespace Lanvitro.Presentation
 
 			// The confirmation is last in the chain, so it appears only once both numeric IDs
 			// parse. The user ID is not checked.
-			if (int.TryParse(msCompanyName , out liCompanyID)
+			if (int.TryParse(msCompanyID , out liCompanyID)
 				&& int.TryParse(msBusinessID , out liBusinessID)
 				&& MessageBox.Show("You are about to delete all Employees with Incomplete Status. Click No to Cancel"
 								   , "Delete All Employees with Incomplete Status"
@@ -670,14 +669,14 @@ namespace Lanvitro.Presentation
 		}
 
 
-		private void btnDeleteComoleteEmployee_Click(object sender , EventArgs e)
+		private void btnDeleteCompleteEmployee_Click(object sender , EventArgs e)
 		{
             int liCompanyID;
 			int liBusinessID;
 
 			// The confirmation is last in the chain, so it appears only once both numeric IDs
 			// parse. The user ID is not checked.
-			if (int.TryParse(msCompanyName , out liCompanyID)
+			if (int.TryParse(msCompanyID , out liCompanyID)
 				&& int.TryParse(msBusinessID , out liBusinessID)
 				&& MessageBox.Show("You are about to delete all Active Employees. Click No to Cancel"
 								   , "Delete All Active Employees"
@@ -691,7 +690,7 @@ namespace Lanvitro.Presentation
 		}
 
 
-		private void btnPayRrunInclusions_Click(object sender , EventArgs e)
+		private void btnPayRunInclusions_Click(object sender , EventArgs e)
 		{
             int liBusinessID;
 
@@ -700,7 +699,7 @@ namespace Lanvitro.Presentation
             if (int.TryParse(msBusinessID, out liBusinessID))
             {
                 PayRunInclusionLocalData lPayRunInclusionLocalData = new PayRunInclusionLocalData(msUserID, liBusinessID);
-                lPayRunInclusionLocalData.PayRunInclusionLocalDataMigration(msUserID, msCompanyName, msBusinessID);
+                lPayRunInclusionLocalData.PayRunInclusionLocalDataMigration(msUserID, msCompanyID, msBusinessID);
                 OpenMigrationLogFile();
             }
         }
@@ -712,9 +711,9 @@ namespace Lanvitro.Presentation
             int     liBusinessID;
 
             if (   !string.IsNullOrWhiteSpace(msUserID)
-               && !string.IsNullOrWhiteSpace(msCompanyName)
+               && !string.IsNullOrWhiteSpace(msCompanyID)
                && !string.IsNullOrWhiteSpace(msBusinessID)
-               && int.TryParse(msCompanyName, out liCompanyID)
+               && int.TryParse(msCompanyID, out liCompanyID)
                && int.TryParse(msBusinessID, out liBusinessID)
                && MessageBox.Show("You are about to delete leave categories. Click No to Cancel"
                                   , "Delete Leave Categories"
@@ -734,9 +733,9 @@ namespace Lanvitro.Presentation
             int     liBusinessID;
 
             if (   !string.IsNullOrWhiteSpace(msUserID)
-               && !string.IsNullOrWhiteSpace(msCompanyName)
+               && !string.IsNullOrWhiteSpace(msCompanyID)
                && !string.IsNullOrWhiteSpace(msBusinessID)
-               && int.TryParse(msCompanyName, out liCompanyID)
+               && int.TryParse(msCompanyID, out liCompanyID)
                && int.TryParse(msBusinessID, out liBusinessID)
                && MessageBox.Show("You are about to delete leave allowance templates. Click No to Cancel"
                                   , "Delete Leave Allowance Templates"
@@ -755,7 +754,7 @@ namespace Lanvitro.Presentation
             bool lb;
 
             lb = !string.IsNullOrWhiteSpace(msUserID)
-                   && !string.IsNullOrWhiteSpace(msCompanyName)
+                   && !string.IsNullOrWhiteSpace(msCompanyID)
                    && !string.IsNullOrWhiteSpace(msBusinessID);
 
             if (lb == true)
@@ -765,7 +764,7 @@ namespace Lanvitro.Presentation
                 
                 // If the numeric IDs fail to parse, nothing is posted, but the log still opens,
                 // because the call sits outside this if.
-                if (int.TryParse(msCompanyName, out liCompanyID)
+                if (int.TryParse(msCompanyID, out liCompanyID)
                     && int.TryParse(msBusinessID, out liBusinessID))
                 {
                     int liEmployeeID;
@@ -793,7 +792,7 @@ namespace Lanvitro.Presentation
 			bool lb;
 
             lb = !string.IsNullOrWhiteSpace(msUserID)
-              && !string.IsNullOrWhiteSpace(msCompanyName)
+              && !string.IsNullOrWhiteSpace(msCompanyID)
               && !string.IsNullOrWhiteSpace(msBusinessID);
 
             if (lb == true)
@@ -803,7 +802,7 @@ namespace Lanvitro.Presentation
 
                 // If the numeric IDs fail to parse, nothing is posted, but the log still opens,
                 // because the call sits outside this if.
-                if (int.TryParse(msCompanyName, out liCompanyID)
+                if (int.TryParse(msCompanyID, out liCompanyID)
                     && int.TryParse(msBusinessID, out liBusinessID))
                 {
                     int liEmployeeID;
@@ -834,7 +833,7 @@ namespace Lanvitro.Presentation
 			bool lb;
 
 			lb = !string.IsNullOrWhiteSpace(msUserID)
-				  && !string.IsNullOrWhiteSpace(msCompanyName)
+				  && !string.IsNullOrWhiteSpace(msCompanyID)
 				  && !string.IsNullOrWhiteSpace(msBusinessID);
 
 			if (lb == true)
@@ -843,7 +842,7 @@ namespace Lanvitro.Presentation
 				int liBusinessID;
 				int liEmployeeID = 0;
 
-				if (int.TryParse(msCompanyName, out liCompanyID)  
+				if (int.TryParse(msCompanyID, out liCompanyID)  
 				    && int.TryParse(msBusinessID, out liBusinessID))
 				{
 					// The employee ID is parsed after the controller is built, and it falls back
@@ -863,7 +862,7 @@ namespace Lanvitro.Presentation
 			bool lb;
 
 			lb = !string.IsNullOrWhiteSpace(msUserID)
-				  && !string.IsNullOrWhiteSpace(msCompanyName)
+				  && !string.IsNullOrWhiteSpace(msCompanyID)
 				  && !string.IsNullOrWhiteSpace(msBusinessID);
 
 			if (lb == true)
@@ -872,7 +871,7 @@ namespace Lanvitro.Presentation
 				int liBusinessID;
 				int liEmployeeID = 0;
 
-				if (int.TryParse(msCompanyName, out liCompanyID)  
+				if (int.TryParse(msCompanyID, out liCompanyID)  
 				    && int.TryParse(msBusinessID, out liBusinessID))
 				{
 					// The employee ID falls back to 0 on blank or unparsable text, and
@@ -892,9 +891,9 @@ namespace Lanvitro.Presentation
             int liBusinessID;
 
             if (!string.IsNullOrWhiteSpace(msUserID)
-                 && !string.IsNullOrWhiteSpace(msCompanyName)
+                 && !string.IsNullOrWhiteSpace(msCompanyID)
                  && !string.IsNullOrWhiteSpace(msBusinessID)
-                 && int.TryParse(msCompanyName, out liCompanyID)
+                 && int.TryParse(msCompanyID, out liCompanyID)
                  && int.TryParse(msBusinessID, out liBusinessID))
             {
                 EmployerLiabilityCategoryController EmployerLiabilityCategoryController = new EmployerLiabilityCategoryController(msUserID, liCompanyID, liBusinessID);
@@ -909,7 +908,7 @@ namespace Lanvitro.Presentation
 			bool lb;
 
 			lb = !string.IsNullOrWhiteSpace(msUserID)
-				  && !string.IsNullOrWhiteSpace(msCompanyName)
+				  && !string.IsNullOrWhiteSpace(msCompanyID)
 				  && !string.IsNullOrWhiteSpace(msBusinessID);
 
 			if (lb == true)
@@ -918,7 +917,7 @@ namespace Lanvitro.Presentation
 				int liBusinessID;
 				int liEmployeeID = 0;
 
-				if (int.TryParse(msCompanyName, out liCompanyID)
+				if (int.TryParse(msCompanyID, out liCompanyID)
 					&& int.TryParse(msBusinessID, out liBusinessID))
 				{
 					// The create, opening-balance and delete handlers for employer recurring
@@ -940,7 +939,7 @@ namespace Lanvitro.Presentation
 			bool lb;
 
 			lb = !string.IsNullOrWhiteSpace(msUserID)
-				  && !string.IsNullOrWhiteSpace(msCompanyName)
+				  && !string.IsNullOrWhiteSpace(msCompanyID)
 				  && !string.IsNullOrWhiteSpace(msBusinessID);
 
 			if (lb == true)
@@ -949,7 +948,7 @@ namespace Lanvitro.Presentation
 				int liBusinessID;
 				int liEmployeeID = 0;
 
-				if (int.TryParse(msCompanyName, out liCompanyID)
+				if (int.TryParse(msCompanyID, out liCompanyID)
 					&& int.TryParse(msBusinessID, out liBusinessID))
 				{
 					// The employee ID falls back to 0 on blank or unparsable text before the
@@ -975,9 +974,9 @@ namespace Lanvitro.Presentation
                 int liBusinessID;
 
                 if (!string.IsNullOrWhiteSpace(msUserID)
-                     && !string.IsNullOrWhiteSpace(msCompanyName)
+                     && !string.IsNullOrWhiteSpace(msCompanyID)
                      && !string.IsNullOrWhiteSpace(msBusinessID)
-                     && int.TryParse(msCompanyName, out liCompanyID)
+                     && int.TryParse(msCompanyID, out liCompanyID)
                      && int.TryParse(msBusinessID, out liBusinessID))
 				{
                     CalculateYearToDateLumpSumPaymentsController lCalculateYearToDateLumpSumPaymentsController = new CalculateYearToDateLumpSumPaymentsController(msUserID, liCompanyID, liBusinessID);
@@ -999,9 +998,9 @@ namespace Lanvitro.Presentation
             int liBusinessID;
 
             if (!string.IsNullOrWhiteSpace(msUserID)
-                 && !string.IsNullOrWhiteSpace(msCompanyName)
+                 && !string.IsNullOrWhiteSpace(msCompanyID)
                  && !string.IsNullOrWhiteSpace(msBusinessID)
-                 && int.TryParse(msCompanyName, out liCompanyID)
+                 && int.TryParse(msCompanyID, out liCompanyID)
                  && int.TryParse(msBusinessID, out liBusinessID))
             {
 				ChartOfAccountsManageAccountsController ChartOfAccountController = new ChartOfAccountsManageAccountsController(msUserID, liCompanyID, liBusinessID);
@@ -1027,9 +1026,9 @@ namespace Lanvitro.Presentation
 			int liBusinessID;
 
 			if (!string.IsNullOrWhiteSpace(msUserID)
-				 && !string.IsNullOrWhiteSpace(msCompanyName)
+				 && !string.IsNullOrWhiteSpace(msCompanyID)
 				 && !string.IsNullOrWhiteSpace(msBusinessID)
-				 && int.TryParse(msCompanyName, out liCompanyID)
+				 && int.TryParse(msCompanyID, out liCompanyID)
 				 && int.TryParse(msBusinessID, out liBusinessID))
 			{
 				ChartOfAccountsManageAccountsController ChartOfAccountController = new ChartOfAccountsManageAccountsController(msUserID, liCompanyID, liBusinessID);
@@ -1049,7 +1048,7 @@ namespace Lanvitro.Presentation
 			bool lb;
 
 			lb = !string.IsNullOrWhiteSpace(msUserID)
-				  && !string.IsNullOrWhiteSpace(msCompanyName)
+				  && !string.IsNullOrWhiteSpace(msCompanyID)
 				  && !string.IsNullOrWhiteSpace(msBusinessID);
 
 			if (lb == true)
@@ -1058,7 +1057,7 @@ namespace Lanvitro.Presentation
 				int liBusinessID;
 				int liEmployeeID = 0;
 
-				if (int.TryParse(msCompanyName, out liCompanyID)
+				if (int.TryParse(msCompanyID, out liCompanyID)
 					&& int.TryParse(msBusinessID, out liBusinessID))
 				{
 					// No confirmation is asked before this delete, and an unparsable employee ID
@@ -1078,9 +1077,9 @@ namespace Lanvitro.Presentation
 			int liBusinessID;
 
 			if (   !string.IsNullOrWhiteSpace(msUserID)
-				  && !string.IsNullOrWhiteSpace(msCompanyName)
+				  && !string.IsNullOrWhiteSpace(msCompanyID)
 				  && !string.IsNullOrWhiteSpace(msBusinessID)
-				  && int.TryParse(msCompanyName, out liCompanyID)
+				  && int.TryParse(msCompanyID, out liCompanyID)
 				  && int.TryParse(msBusinessID, out liBusinessID))
 			{
 				EmployerLiabilityCategoryController EmployerLiabilityCategoryController = new EmployerLiabilityCategoryController(msUserID, liCompanyID, liBusinessID);
@@ -1098,9 +1097,9 @@ namespace Lanvitro.Presentation
 			// The confirmation is evaluated last, so it appears only when all three IDs are
 			// present and both numeric IDs parse.
 			if (   !string.IsNullOrWhiteSpace(msUserID)
-				  && !string.IsNullOrWhiteSpace(msCompanyName)
+				  && !string.IsNullOrWhiteSpace(msCompanyID)
 				  && !string.IsNullOrWhiteSpace(msBusinessID)
-				  && int.TryParse(msCompanyName, out liCompanyID)
+				  && int.TryParse(msCompanyID, out liCompanyID)
 				  && int.TryParse(msBusinessID, out liBusinessID)
 				  && MessageBox.Show("You are about to delete deduction categories. Click No to Cancel"
 										 , "Delete Deduction Categories"
@@ -1120,9 +1119,9 @@ namespace Lanvitro.Presentation
 			int liBusinessID;
 
 			if (   !string.IsNullOrWhiteSpace(msUserID)
-				  && !string.IsNullOrWhiteSpace(msCompanyName)
+				  && !string.IsNullOrWhiteSpace(msCompanyID)
 				  && !string.IsNullOrWhiteSpace(msBusinessID)
-				  && int.TryParse(msCompanyName, out liCompanyID)
+				  && int.TryParse(msCompanyID, out liCompanyID)
 				  && int.TryParse(msBusinessID, out liBusinessID)
 				  && MessageBox.Show("You are about to delete expense categories. Click No to Cancel"
 										 , "Delete Expense Categories"
@@ -1169,10 +1168,10 @@ namespace Lanvitro.Presentation
             this.btnMigGlobalDeductionTypes = new System.Windows.Forms.Button();
             this.btnMigLocation = new System.Windows.Forms.Button();
             this.txtUserID = new System.Windows.Forms.TextBox();
-            this.txtCompanyName = new System.Windows.Forms.TextBox();
+            this.txtCompanyID = new System.Windows.Forms.TextBox();
             this.txtBusinessID = new System.Windows.Forms.TextBox();
             this.lblUserID = new System.Windows.Forms.Label();
-            this.lblCompanyName = new System.Windows.Forms.Label();
+            this.lblCompanyID = new System.Windows.Forms.Label();
             this.lblBusinessID = new System.Windows.Forms.Label();
             this.btnMigPaySchedules = new System.Windows.Forms.Button();
             this.btnTestMigrationLog = new System.Windows.Forms.Button();
@@ -1186,14 +1185,14 @@ namespace Lanvitro.Presentation
             this.btn_MigrateEmployeeManualSpecialRateTypes = new System.Windows.Forms.Button();
             this.btn_CreateEmployeesPayRateTemplates = new System.Windows.Forms.Button();
             this.btn_DeletePayCategories = new System.Windows.Forms.Button();
-            this.btn_DeletePayRateTeplates = new System.Windows.Forms.Button();
+            this.btn_DeletePayRateTemplates = new System.Windows.Forms.Button();
             this.btn_DeleteAllEmployees = new System.Windows.Forms.Button();
             this.lblEmployeeLanvitroID = new System.Windows.Forms.Label();
             this.txtEmployeeLanvitroID = new System.Windows.Forms.TextBox();
             this.btnLATemplate = new System.Windows.Forms.Button();
             this.btn_DeleteIncompleteEmployees = new System.Windows.Forms.Button();
-            this.btnDeleteComoleteEmployee = new System.Windows.Forms.Button();
-            this.btnPayRrunInclusions = new System.Windows.Forms.Button();
+            this.btnDeleteCompleteEmployee = new System.Windows.Forms.Button();
+            this.btnPayRunInclusions = new System.Windows.Forms.Button();
             this.btnDelLeaveCategories = new System.Windows.Forms.Button();
             this.btnDelLeaveTemplates = new System.Windows.Forms.Button();
             this.btnOBLeaveBalances = new System.Windows.Forms.Button();
@@ -1339,13 +1338,13 @@ namespace Lanvitro.Presentation
             this.txtUserID.TabIndex = 10;
             this.txtUserID.TextChanged += new System.EventHandler(this.txtUserID_TextChanged);
             // 
-            // txtCompanyName
+            // txtCompanyID
             // 
-            this.txtCompanyName.Location = new System.Drawing.Point(114, 50);
-            this.txtCompanyName.Name = "txtCompanyName";
-            this.txtCompanyName.Size = new System.Drawing.Size(316, 20);
-            this.txtCompanyName.TabIndex = 11;
-            this.txtCompanyName.TextChanged += new System.EventHandler(this.txtCompanyName_TextChanged);
+            this.txtCompanyID.Location = new System.Drawing.Point(114, 50);
+            this.txtCompanyID.Name = "txtCompanyID";
+            this.txtCompanyID.Size = new System.Drawing.Size(316, 20);
+            this.txtCompanyID.TabIndex = 11;
+            this.txtCompanyID.TextChanged += new System.EventHandler(this.txtCompanyID_TextChanged);
             // 
             // txtBusinessID
             // 
@@ -1364,14 +1363,14 @@ namespace Lanvitro.Presentation
             this.lblUserID.TabIndex = 13;
             this.lblUserID.Text = "UserID:";
             // 
-            // lblCompanyName
+            // lblCompanyID
             // 
-            this.lblCompanyName.AutoSize = true;
-            this.lblCompanyName.Location = new System.Drawing.Point(23, 50);
-            this.lblCompanyName.Name = "lblCompanyName";
-            this.lblCompanyName.Size = new System.Drawing.Size(65, 13);
-            this.lblCompanyName.TabIndex = 14;
-            this.lblCompanyName.Text = "Company ID";
+            this.lblCompanyID.AutoSize = true;
+            this.lblCompanyID.Location = new System.Drawing.Point(23, 50);
+            this.lblCompanyID.Name = "lblCompanyID";
+            this.lblCompanyID.Size = new System.Drawing.Size(65, 13);
+            this.lblCompanyID.TabIndex = 14;
+            this.lblCompanyID.Text = "Company ID";
             // 
             // lblBusinessID
             // 
@@ -1513,16 +1512,16 @@ namespace Lanvitro.Presentation
             this.btn_DeletePayCategories.UseVisualStyleBackColor = true;
             this.btn_DeletePayCategories.Click += new System.EventHandler(this.btn_DeletePayCategories_Click);
             // 
-            // btn_DeletePayRateTeplates
+            // btn_DeletePayRateTemplates
             // 
-            this.btn_DeletePayRateTeplates.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F);
-            this.btn_DeletePayRateTeplates.Location = new System.Drawing.Point(451, 441);
-            this.btn_DeletePayRateTeplates.Name = "btn_DeletePayRateTeplates";
-            this.btn_DeletePayRateTeplates.Size = new System.Drawing.Size(205, 26);
-            this.btn_DeletePayRateTeplates.TabIndex = 28;
-            this.btn_DeletePayRateTeplates.Text = "Delete Pay Rate Templates";
-            this.btn_DeletePayRateTeplates.UseVisualStyleBackColor = true;
-            this.btn_DeletePayRateTeplates.Click += new System.EventHandler(this.btn_DeletePayRateTemplates_Click);
+            this.btn_DeletePayRateTemplates.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F);
+            this.btn_DeletePayRateTemplates.Location = new System.Drawing.Point(451, 441);
+            this.btn_DeletePayRateTemplates.Name = "btn_DeletePayRateTemplates";
+            this.btn_DeletePayRateTemplates.Size = new System.Drawing.Size(205, 26);
+            this.btn_DeletePayRateTemplates.TabIndex = 28;
+            this.btn_DeletePayRateTemplates.Text = "Delete Pay Rate Templates";
+            this.btn_DeletePayRateTemplates.UseVisualStyleBackColor = true;
+            this.btn_DeletePayRateTemplates.Click += new System.EventHandler(this.btn_DeletePayRateTemplates_Click);
             // 
             // btn_DeleteAllEmployees
             // 
@@ -1574,27 +1573,27 @@ namespace Lanvitro.Presentation
             this.btn_DeleteIncompleteEmployees.UseVisualStyleBackColor = true;
             this.btn_DeleteIncompleteEmployees.Click += new System.EventHandler(this.btn_DeleteIncompleteEmployees_Click);
             // 
-            // btnDeleteComoleteEmployee
+            // btnDeleteCompleteEmployee
             // 
-            this.btnDeleteComoleteEmployee.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F);
-            this.btnDeleteComoleteEmployee.Location = new System.Drawing.Point(666, 408);
-            this.btnDeleteComoleteEmployee.Name = "btnDeleteComoleteEmployee";
-            this.btnDeleteComoleteEmployee.Size = new System.Drawing.Size(183, 26);
-            this.btnDeleteComoleteEmployee.TabIndex = 34;
-            this.btnDeleteComoleteEmployee.Text = "Delete Complete Employee";
-            this.btnDeleteComoleteEmployee.UseVisualStyleBackColor = true;
-            this.btnDeleteComoleteEmployee.Click += new System.EventHandler(this.btnDeleteComoleteEmployee_Click);
+            this.btnDeleteCompleteEmployee.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F);
+            this.btnDeleteCompleteEmployee.Location = new System.Drawing.Point(666, 408);
+            this.btnDeleteCompleteEmployee.Name = "btnDeleteCompleteEmployee";
+            this.btnDeleteCompleteEmployee.Size = new System.Drawing.Size(183, 26);
+            this.btnDeleteCompleteEmployee.TabIndex = 34;
+            this.btnDeleteCompleteEmployee.Text = "Delete Complete Employee";
+            this.btnDeleteCompleteEmployee.UseVisualStyleBackColor = true;
+            this.btnDeleteCompleteEmployee.Click += new System.EventHandler(this.btnDeleteCompleteEmployee_Click);
             // 
-            // btnPayRrunInclusions
+            // btnPayRunInclusions
             // 
-            this.btnPayRrunInclusions.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F);
-            this.btnPayRrunInclusions.Location = new System.Drawing.Point(447, 571);
-            this.btnPayRrunInclusions.Name = "btnPayRrunInclusions";
-            this.btnPayRrunInclusions.Size = new System.Drawing.Size(402, 27);
-            this.btnPayRrunInclusions.TabIndex = 35;
-            this.btnPayRrunInclusions.Text = "Pay Run Inclusions (employees)";
-            this.btnPayRrunInclusions.UseVisualStyleBackColor = true;
-            this.btnPayRrunInclusions.Click += new System.EventHandler(this.btnPayRrunInclusions_Click);
+            this.btnPayRunInclusions.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F);
+            this.btnPayRunInclusions.Location = new System.Drawing.Point(447, 571);
+            this.btnPayRunInclusions.Name = "btnPayRunInclusions";
+            this.btnPayRunInclusions.Size = new System.Drawing.Size(402, 27);
+            this.btnPayRunInclusions.TabIndex = 35;
+            this.btnPayRunInclusions.Text = "Pay Run Inclusions (employees)";
+            this.btnPayRunInclusions.UseVisualStyleBackColor = true;
+            this.btnPayRunInclusions.Click += new System.EventHandler(this.btnPayRunInclusions_Click);
             // 
             // btnDelLeaveCategories
             // 
@@ -1785,14 +1784,14 @@ namespace Lanvitro.Presentation
             this.Controls.Add(this.btnOBLeaveBalances);
             this.Controls.Add(this.btnDelLeaveCategories);
             this.Controls.Add(this.btnDelLeaveTemplates);
-            this.Controls.Add(this.btnPayRrunInclusions);
-            this.Controls.Add(this.btnDeleteComoleteEmployee);
+            this.Controls.Add(this.btnPayRunInclusions);
+            this.Controls.Add(this.btnDeleteCompleteEmployee);
             this.Controls.Add(this.btn_DeleteIncompleteEmployees);
             this.Controls.Add(this.btnLATemplate);
             this.Controls.Add(this.txtEmployeeLanvitroID);
             this.Controls.Add(this.lblEmployeeLanvitroID);
             this.Controls.Add(this.btn_DeleteAllEmployees);
-            this.Controls.Add(this.btn_DeletePayRateTeplates);
+            this.Controls.Add(this.btn_DeletePayRateTemplates);
             this.Controls.Add(this.btn_DeletePayCategories);
             this.Controls.Add(this.btn_CreateEmployeesPayRateTemplates);
             this.Controls.Add(this.btn_MigrateEmployeeManualSpecialRateTypes);
@@ -1806,10 +1805,10 @@ namespace Lanvitro.Presentation
             this.Controls.Add(this.btnTestMigrationLog);
             this.Controls.Add(this.btnMigPaySchedules);
             this.Controls.Add(this.lblBusinessID);
-            this.Controls.Add(this.lblCompanyName);
+            this.Controls.Add(this.lblCompanyID);
             this.Controls.Add(this.lblUserID);
             this.Controls.Add(this.txtBusinessID);
-            this.Controls.Add(this.txtCompanyName);
+            this.Controls.Add(this.txtCompanyID);
             this.Controls.Add(this.txtUserID);
             this.Controls.Add(this.btnMigLocation);
             this.Controls.Add(this.btnMigGlobalDeductionTypes);
