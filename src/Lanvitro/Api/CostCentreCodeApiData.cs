@@ -85,7 +85,6 @@ namespace Lanvitro.Api
             {
                 if (dh.DataRowCount >= 1)
                 {
-                    objCost = new CostCentreModel();
                     objCost = GenerateCostCentreModelItem(dh.FirstDataRow);
                 }
             }

@@ -347,8 +347,7 @@ namespace Lanvitro.Api
 
             foreach (EmployeeModel objEmp in objEmployees)
             {
-                IList<BankAccountModel> objEmployeeBankAccounts = null;
-                objEmployeeBankAccounts = GetEmployeeBankAccountData(objEmp);
+                IList<BankAccountModel> objEmployeeBankAccounts = GetEmployeeBankAccountData(objEmp);
                 if (objEmployeeBankAccounts != null && objEmployeeBankAccounts.Count > 0)
                 {
                     foreach (BankAccountModel objBankAccountItem in objEmployeeBankAccounts)

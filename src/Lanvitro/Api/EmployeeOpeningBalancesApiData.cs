@@ -114,8 +114,7 @@ namespace Lanvitro.Api
 
             if (pEmpOBDedList != null && pEmpOBDedList.Count > 0)
             {
-                OpeningBalancesModel existingOBmodel = new OpeningBalancesModel();
-                existingOBmodel = LoadEmployeeOpeningBalances(piBusinessId, piEmployeeID);
+                OpeningBalancesModel existingOBmodel = LoadEmployeeOpeningBalances(piBusinessId, piEmployeeID);
 
                 // The load failure has already been logged, so stop without sending anything.
                 if (existingOBmodel == null)
@@ -151,8 +150,7 @@ namespace Lanvitro.Api
                                                 // category to match, so they are passed over.
                                                 if (obDedmodelrow.DeductionCategoryId > 0)
                                                 {
-                                                    DeductionCategoryModel DedCatModel = new DeductionCategoryModel();
-                                                    DedCatModel = this.PayrollApi.DeductionCategory.Get(piBusinessId, (int)obDedmodelrow.DeductionCategoryId);
+                                                    DeductionCategoryModel DedCatModel = this.PayrollApi.DeductionCategory.Get(piBusinessId, (int)obDedmodelrow.DeductionCategoryId);
                                                     if (DedCatModel != null)
                                                     {
                                                         bool bMigrate = false;

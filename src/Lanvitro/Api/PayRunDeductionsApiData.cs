@@ -229,7 +229,6 @@ namespace Lanvitro.Api
             if (mDictionaryEmployeeTotalDedAmount != null && mDictionaryEmployeeTotalDedAmount.Count > 0)
             {
                 PayRunEmployeeAmountList payRunEmployeeAmountList = new PayRunEmployeeAmountList(msUserId, miCompanyNumber);
-                plstPayRunPaySetupWagesDataModel = new List<PayRunPaySetupWagesDataModel>();
                 plstPayRunPaySetupWagesDataModel = payRunEmployeeAmountList.GetEmployeeAmountWagesCategoryList(mDictionaryEmployeeTotalDedAmount, ref sError);
                 if (plstPayRunPaySetupWagesDataModel.Count > 0)
                 {

@@ -108,8 +108,7 @@ namespace Lanvitro.Api
                 if (objEmpDictionary != null && objEmpDictionary.Count > 0)
                 {
                     Common.PayRunEmployeeAmountList objPayRunEmployeeAmountList = new Common.PayRunEmployeeAmountList(msUserId, miCompanyNumber);
-                    List<PayRunPaySetupWagesDataModel> objPayRunPaySetupWages = new List<PayRunPaySetupWagesDataModel>();
-                    objPayRunPaySetupWages = objPayRunEmployeeAmountList.GetEmployeeAmountWagesCategoryList(objEmpDictionary, ref sError);
+                    List<PayRunPaySetupWagesDataModel> objPayRunPaySetupWages = objPayRunEmployeeAmountList.GetEmployeeAmountWagesCategoryList(objEmpDictionary, ref sError);
 
                     if (objPayRunPaySetupWages.Count > 0)
                     {
@@ -154,8 +153,7 @@ namespace Lanvitro.Api
                 if (objEmpDictionary != null && objEmpDictionary.Count > 0)
                 {
                     Common.PayRunEmployeeAmountList objPayRunEmployeeAmountList = new Common.PayRunEmployeeAmountList(msUserId, miCompanyNumber);
-                    List<PayRunPaySetupWagesDataModel> objPayRunPaySetupWages = new List<PayRunPaySetupWagesDataModel>();
-                    objPayRunPaySetupWages = objPayRunEmployeeAmountList.GetEmployeeAmountWagesCategoryList(objEmpDictionary, ref sError);
+                    List<PayRunPaySetupWagesDataModel> objPayRunPaySetupWages = objPayRunEmployeeAmountList.GetEmployeeAmountWagesCategoryList(objEmpDictionary, ref sError);
 
                     if (objPayRunPaySetupWages.Count > 0)
                     {

@@ -51,12 +51,10 @@ namespace Lanvitro.Api
                 if (objEmpDictionary != null && objEmpDictionary.Count > 0)
                 {
                     Common.PayRunEmployeeAmountList objPayRunEmployeeAmountList = new Common.PayRunEmployeeAmountList(msUserId, miCompanyNumber);
-                    List<PayRunPaySetupTaxDataModel> objPayRunPaySetupTax = new List<PayRunPaySetupTaxDataModel>();
-                    objPayRunPaySetupTax = objPayRunEmployeeAmountList.GetEmployeeAmountTaxCategoryList(objEmpDictionary, ref sError);
+                    List<PayRunPaySetupTaxDataModel> objPayRunPaySetupTax = objPayRunEmployeeAmountList.GetEmployeeAmountTaxCategoryList(objEmpDictionary, ref sError);
 
                     if (objPayRunPaySetupTax.Count > 0)
                     {
-                        apiPayRunPaySetupTax = new List<PayRunPaySetupTaxDataModel>();
                         // Unlike the wage lists, this is grouped even when there is only one
                         // entry.
                         apiPayRunPaySetupTax = Common.PayRunGroupByTaxCategory.GetGroupedListGroupByTaxCategory(objPayRunPaySetupTax);

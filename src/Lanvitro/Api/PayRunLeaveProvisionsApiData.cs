@@ -219,8 +219,7 @@ namespace Lanvitro.Api
                     string keypayEmpID = employeeLA.Key;
                     bool bFoundEarningsLine = DictPayRunEmpCombinedEarningsLineList.ContainsKey(keypayEmpID);
 
-                    List<LeaveAccrualModel> employeeLeaveList = new List<LeaveAccrualModel>();
-                    employeeLeaveList = employeeLA.Value;
+                    List<LeaveAccrualModel> employeeLeaveList = employeeLA.Value;
 
                     if (employeeLeaveList != null && employeeLeaveList.Count > 0)
                     {
@@ -472,8 +471,7 @@ namespace Lanvitro.Api
                 foreach (var empListEarningsLine in DictPayRunEmpCombinedEarningsLineList)
                 {
                     string keypayEmpID = empListEarningsLine.Key;
-                    List<EarningsLineModel> objDictEmpEarningsLineList = new List<EarningsLineModel>();
-                    objDictEmpEarningsLineList = empListEarningsLine.Value;
+                    List<EarningsLineModel> objDictEmpEarningsLineList = empListEarningsLine.Value;
 
                     if (objDictEmpEarningsLineList != null && objDictEmpEarningsLineList.Count > 0)
                     {

@@ -45,9 +45,8 @@ namespace Lanvitro.Transfer.Controllers
         {
  
             PayEmployeeLocalData objEmpLocal = new PayEmployeeLocalData(msUserId, miCompanyNumber);
-            IList<PayEmployee> colPayE = new List<PayEmployee>();
             // The empty string is passed through as the filter for the employee load.
-            colPayE = objEmpLocal.LoadPayEmployeeList("");
+            IList<PayEmployee> colPayE = objEmpLocal.LoadPayEmployeeList("");
 
             // Messages from the local load audit are suppressed before that audit is added to the
             // audit list.

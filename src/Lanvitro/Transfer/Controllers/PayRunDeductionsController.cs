@@ -71,10 +71,9 @@ namespace Lanvitro.Transfer.Controllers
 
                 // Generate the deduction transaction records.
                 plblStatus.Text = "Calculating Deductions";
-                List<PayRunPaySetupDataModel> tranDataModel = new List<PayRunPaySetupDataModel>();
                 // Errors are appended to msError by reference, and this is also how the caller
                 // sees them.
-                tranDataModel = aData.GenerateDeductionsTrnRecordList(ref msError);
+                List<PayRunPaySetupDataModel> tranDataModel = aData.GenerateDeductionsTrnRecordList(ref msError);
 
                 // Deductions summarised during sync
                 if (tranDataModel != null && tranDataModel.Count > 0)
@@ -119,8 +118,7 @@ namespace Lanvitro.Transfer.Controllers
 
                 #region Superannuation Wages Adjustments
 
-                List<PayRunPaySetupWagesDataModel> tranWagesAdjDataModel = new List<PayRunPaySetupWagesDataModel>();
-                tranWagesAdjDataModel = aData.CreateEmpDeductionsWagesAdjustmentTransactionRecordList(ref msError);
+                List<PayRunPaySetupWagesDataModel> tranWagesAdjDataModel = aData.CreateEmpDeductionsWagesAdjustmentTransactionRecordList(ref msError);
 
                 // Wages Adjustment Summarised
                 if (tranWagesAdjDataModel != null && tranWagesAdjDataModel.Count > 0)

@@ -124,10 +124,8 @@ namespace Lanvitro.Transfer.Controllers
                 if (PayRunTotalDetailList != null && PayRunTotalDetailList.Count > 0)
                 {
 
-                    List<PayRunPaySetupWagesDataModel> lEmpNetEarningsListFromKeyPay = new List<PayRunPaySetupWagesDataModel>();
-
                     //NET wages data
-                    lEmpNetEarningsListFromKeyPay = lPayRunEarningApiData.GetPayRunEmpNetEarningList(PayRunTotalDetailList, ref msError);
+                    List<PayRunPaySetupWagesDataModel> lEmpNetEarningsListFromKeyPay = lPayRunEarningApiData.GetPayRunEmpNetEarningList(PayRunTotalDetailList, ref msError);
 
                     if (lEmpNetEarningsListFromKeyPay != null && lEmpNetEarningsListFromKeyPay.Count > 0)
                     {
@@ -168,10 +166,9 @@ namespace Lanvitro.Transfer.Controllers
                         }
                     }
                     //EMPLOYEER taxe data
-                    List<PayRunPaySetupWagesDataModel> lEmpGrossEarningsListFromKeyPay = new List<PayRunPaySetupWagesDataModel>();
                     // Unlike net wages, these rows carry a GL account and no bank, and are marked
                     // with ClosingTran -1.
-                    lEmpGrossEarningsListFromKeyPay = lPayRunEarningApiData.GetPayRunEmpGrossEarningList(PayRunTotalDetailList, ref msError);
+                    List<PayRunPaySetupWagesDataModel> lEmpGrossEarningsListFromKeyPay = lPayRunEarningApiData.GetPayRunEmpGrossEarningList(PayRunTotalDetailList, ref msError);
 
                     if (lEmpGrossEarningsListFromKeyPay != null && lEmpGrossEarningsListFromKeyPay.Count > 0)
                     {

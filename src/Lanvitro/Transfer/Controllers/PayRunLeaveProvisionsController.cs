@@ -101,13 +101,11 @@ namespace Lanvitro.Transfer.Controllers
                 if ((dictEmployeeLeaveProvisions != null && dictEmployeeLeaveProvisions.Count > 0) ||
                     (dictempEarningsLines != null && dictempEarningsLines.Count > 0))
                 {
-                    List<PayRunPaySetupLeaveProvisionDataModel> lEmpLeaveAccrualsProvisionsListFromKeyPay = new List<PayRunPaySetupLeaveProvisionDataModel>();
-                    lEmpLeaveAccrualsProvisionsListFromKeyPay = lPayRunLeaveApiData.GenerateEmployeeLeaveProvisionsList(ref msError, dictEmployeeLeaveProvisions, dictempEarningsLines);
+                    List<PayRunPaySetupLeaveProvisionDataModel> lEmpLeaveAccrualsProvisionsListFromKeyPay = lPayRunLeaveApiData.GenerateEmployeeLeaveProvisionsList(ref msError, dictEmployeeLeaveProvisions, dictempEarningsLines);
 
-                    List<PayRunPaySetupLeaveProvisionDataModel> lEmpLeaveTakenProvisionsListFromKeyPay = new List<PayRunPaySetupLeaveProvisionDataModel>();
                     // Messages from the leave-taken step go to messageInfo, which is never copied
                     // into Error, so they do not reach the caller.
-                    lEmpLeaveTakenProvisionsListFromKeyPay = lPayRunLeaveApiData.GenerateEmployeeLeaveTakensList(ref messageInfo, dictempEarningsLines);
+                    List<PayRunPaySetupLeaveProvisionDataModel> lEmpLeaveTakenProvisionsListFromKeyPay = lPayRunLeaveApiData.GenerateEmployeeLeaveTakensList(ref messageInfo, dictempEarningsLines);
 
                     if (lEmpLeaveTakenProvisionsListFromKeyPay != null && lEmpLeaveTakenProvisionsListFromKeyPay.Count > 0)
                     {

@@ -71,9 +71,8 @@ namespace Lanvitro.Transfer.Controllers
                 {
                     var loPayRunEmployeePAYGApiData = new PayRunEmployeePAYGApiData(msUserId, miCompanyNumber);
 
-                    var payReportTaxDataModel = new List<PayRunPaySetupTaxDataModel>();
                     // The API call may add its own messages to msError through the ref argument.
-                    payReportTaxDataModel = loPayRunEmployeePAYGApiData.GetPayRunEmpPAYGList(payRunTotalModel, ref msError);
+                    var payReportTaxDataModel = loPayRunEmployeePAYGApiData.GetPayRunEmpPAYGList(payRunTotalModel, ref msError);
                     if (payReportTaxDataModel != null && payReportTaxDataModel.Count > 0)
                     {
                         foreach (var taxRecord in payReportTaxDataModel)
@@ -109,8 +108,7 @@ namespace Lanvitro.Transfer.Controllers
                         }
                     }
 
-                    var payReportWagesDataModel = new List<PayRunPaySetupWagesDataModel>();
-                    payReportWagesDataModel = loPayRunEmployeePAYGApiData.GetPayRunEmpPAYGAdjustmentList(payRunTotalModel, ref msError);
+                    var payReportWagesDataModel = loPayRunEmployeePAYGApiData.GetPayRunEmpPAYGAdjustmentList(payRunTotalModel, ref msError);
                     if (payReportWagesDataModel != null && payReportWagesDataModel.Count > 0)
                     {
                         foreach (var adjustPayslipRecord in payReportWagesDataModel)

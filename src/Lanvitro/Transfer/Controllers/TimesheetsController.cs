@@ -152,16 +152,13 @@ namespace Lanvitro.Transfer.Controllers
                 if (timeSheetLineItemList != null && timeSheetLineItemList.Count > 0)
                 {
                     // Generate and validate timesheet lines
-                    List<TimesheetLineItemModel> timeSheetLinesList = new List<TimesheetLineItemModel>();
-                    timeSheetLinesList = GenerateAndValidateTimesheetLines(timeSheetLineItemList);
+                    List<TimesheetLineItemModel> timeSheetLinesList = GenerateAndValidateTimesheetLines(timeSheetLineItemList);
 
                     // Validate Jobs/Locations
-                    List<TimesheetLineItemModel> jobsList = new List<TimesheetLineItemModel>();
-                    jobsList = GetJobs(timeSheetLinesList);
+                    List<TimesheetLineItemModel> jobsList = GetJobs(timeSheetLinesList);
 
                     // Validate Cost Centers/WorkTypes
-                    List<TimesheetLineItemModel> costCentersList = new List<TimesheetLineItemModel>();
-                    costCentersList = GetCostCentres(jobsList);
+                    List<TimesheetLineItemModel> costCentersList = GetCostCentres(jobsList);
 
                     // Get Charge Out Rates for Amount Calc.
                     mTimeSheetLineItemSelectedList = GetAmounts(costCentersList);
@@ -275,11 +272,10 @@ namespace Lanvitro.Transfer.Controllers
                         }
 
                         // Validation for Cost Centre (Shift Conditions)
-                        IList<string> shiftConditionIdList = new List<string>();
                         // Exactly one shift condition is required. It is used as both the cost
                         // centre list entry and the WorkTypeId that GetCostCentres later groups
                         // by.
-                        shiftConditionIdList = objTimesheetResult.ShiftConditionIds;
+                        IList<string> shiftConditionIdList = objTimesheetResult.ShiftConditionIds;
                         if (shiftConditionIdList == null || shiftConditionIdList.Count == 0)
                         {
                             if (mbIsValidationMode)
