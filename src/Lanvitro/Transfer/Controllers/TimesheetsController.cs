@@ -572,14 +572,14 @@ namespace Lanvitro.Transfer.Controllers
 
                             if (bIsValidatedCostCentre)
                             {
-                                string sSQLCCBank = string.Empty;
+                                string sCCBank = string.Empty;
                                 double dGLAccount;
 
                                 for (int j = 0; j < groupCount; j++)
                                 {
-                                    sSQLCCBank = timesheetLinesByGroup.ElementAt(i).Elements.ElementAt(j).CCBank;
+                                    sCCBank = timesheetLinesByGroup.ElementAt(i).Elements.ElementAt(j).CCBank;
 
-                                    dGLAccount = GetGLAccount(objWorkType.ExternalId, sSQLCCBank);
+                                    dGLAccount = GetGLAccount(objWorkType.ExternalId, sCCBank);
 
                                     // A GL account of 0 or less means no account was found, so the
                                     // line is dropped outside validation mode.
